@@ -1,0 +1,34 @@
+using System;
+
+//---------------------------------------------------------------------------
+
+public class AuditTrailProxy : TORBEVEX.Interop.Interfaces.IAuditTrailService, IDisposable
+{
+private unsafe IAuditTrailStub* m_auditTrailStub;
+
+//------------------------------------------------
+public unsafe AuditTrailProxy(IAuditTrailStub* auditTrailStub)
+{
+// Only the pointer is kept; the native audit stub stays owned by the caller and must outlive this
+// proxy.
+m_auditTrailStub = auditTrailStub;
+}
+
+private void ReleaseResources()
+{
+}
+
+protected virtual void Dispose(bool disposing)
+{
+if (disposing)
+{
+ReleaseResources();
+}
+}
+
+public void Dispose()
+{
+Dispose(true);
+GC.SuppressFinalize(this);
+}
+}
