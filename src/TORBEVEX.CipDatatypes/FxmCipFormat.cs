@@ -1,0 +1,9 @@
+namespace TORBEVEX.CipDatatypes
+{
+    public class FxmCipFormat
+    {
+        public FxmCipFormatMode Mode { get; set; }
+
+        public string IdReference { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TORBEVEX.CipDatatypes
+{
+    public enum FxmCipFormatMode : byte
+    {
+        NotSupported,
+        Id
+    }
+}

@@ -1,0 +1,7 @@
+namespace TORBEVEX.CipDatatypes
+{
+    public enum FxmCipSizeMode
+    {
+        Constant
+    }
+}

@@ -1,0 +1,9 @@
+namespace TORBEVEX.CipDatatypes
+{
+    public class FxmConnectionConfiguration
+    {
+        public FxmCipSize Size { get; set; }
+
+        public FxmCipFormat Format { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TORBEVEX.Interop.Interfaces
+{
+    public enum DefaultButton
+    {
+        Button1,
+        Button2
+    }
+}

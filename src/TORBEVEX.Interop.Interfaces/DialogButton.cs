@@ -1,0 +1,8 @@
+namespace TORBEVEX.Interop.Interfaces
+{
+    public enum DialogButton
+    {
+        OK,
+        YesNo
+    }
+}

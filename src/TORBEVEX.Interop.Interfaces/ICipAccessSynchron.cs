@@ -1,0 +1,6 @@
+namespace TORBEVEX.Interop.Interfaces
+{
+    public interface ICipAccessSynchron
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TORBEVEX.Interop.Interfaces
+{
+    public enum ResultButton
+    {
+        OK,
+        Yes,
+        No
+    }
+}
