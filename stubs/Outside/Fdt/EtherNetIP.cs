@@ -29,6 +29,7 @@ namespace Fdt.Dtm.Cip.EtherNetIP
             ProductName = productName;
             MajorRevision = majorRevision;
             MinorRevision = minorRevision;
+            Revision = majorRevision + "." + minorRevision.ToString("D3");
         }
 
         public EtherNetIPNodeAddress NodeAddress { get; }
@@ -45,6 +46,9 @@ namespace Fdt.Dtm.Cip.EtherNetIP
 
         public byte MinorRevision { get; }
 
+        /// <summary>
+        /// The revision text "major.minor" (minor with three digits), from the constructor's revision unless set.
+        /// </summary>
         public string Revision { get; set; }
 
         public uint SerialNumber { get; set; }
