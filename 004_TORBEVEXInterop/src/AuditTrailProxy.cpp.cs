@@ -18,6 +18,15 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe void RecordVariableChange(string name, string oldValue, string newValue)
+{
+    using (_bstr_t bstrName = new _bstr_t(name), bstrOldValue = new _bstr_t(oldValue), bstrNewValue = new _bstr_t(newValue))
+    {
+        m_auditTrailStub->RecordVariableChange(bstrName, bstrOldValue, bstrNewValue);
+    }
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

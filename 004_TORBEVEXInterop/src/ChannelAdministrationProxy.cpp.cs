@@ -21,6 +21,21 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe void RemoveAllProcessChannels()
+{
+    m_pChannelStub->RemoveAllProcessChannels();
+}
+
+//------------------------------------------------
+public unsafe void CreateProcessChannel(string channelId, string channelParameterXml)
+{
+    using (_bstr_t bstrChannelId = new _bstr_t(channelId), bstrChannelParameterXml = new _bstr_t(channelParameterXml))
+    {
+        m_pChannelStub->CreateProcessChannel(bstrChannelId, bstrChannelParameterXml);
+    }
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

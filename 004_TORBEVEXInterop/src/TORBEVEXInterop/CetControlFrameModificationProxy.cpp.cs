@@ -20,6 +20,24 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe bool ValidateModification(string modificationNotificationXml)
+{
+    using (_bstr_t bstrNotification = new _bstr_t(modificationNotificationXml))
+    {
+        return m_pFrameModification->ValidateModification(bstrNotification);
+    }
+}
+
+//------------------------------------------------
+public unsafe bool ApplyModification(string modificationNotificationXml)
+{
+    using (_bstr_t bstrNotification = new _bstr_t(modificationNotificationXml))
+    {
+        return m_pFrameModification->ApplyModification(bstrNotification);
+    }
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

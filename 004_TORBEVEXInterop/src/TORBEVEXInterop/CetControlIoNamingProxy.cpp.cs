@@ -20,6 +20,41 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe bool IsValidVariableName(string name)
+{
+    using (_bstr_t bstrName = new _bstr_t(name))
+    {
+        return m_ioNamingHandler->IsValidVariableName(bstrName);
+    }
+}
+
+//------------------------------------------------
+public unsafe bool IsValidSubFieldName(string name)
+{
+    using (_bstr_t bstrName = new _bstr_t(name))
+    {
+        return m_ioNamingHandler->IsValidSubFieldName(bstrName);
+    }
+}
+
+//------------------------------------------------
+public unsafe string CreateValidSubFieldName(string name)
+{
+    using (_bstr_t bstrName = new _bstr_t(name))
+    {
+        _bstr_t validName = m_ioNamingHandler->CreateValidSubFieldName(bstrName);
+        try
+        {
+            return InteropConverter.FromBstrToSystemString(&validName);
+        }
+        finally
+        {
+            validName.Dispose();
+        }
+    }
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

@@ -19,6 +19,20 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe string GetDtmInfo()
+{
+    _bstr_t dtmInfo = m_dtmInfoService->GetDtmInfo();
+    try
+    {
+        return InteropConverter.FromBstrToSystemString(&dtmInfo);
+    }
+    finally
+    {
+        dtmInfo.Dispose();
+    }
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

@@ -19,6 +19,21 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe void SignalError(string message)
+{
+    using (_bstr_t bstrMessage = new _bstr_t(message))
+    {
+        m_pDtmNotificationStub->SignalError(bstrMessage);
+    }
+}
+
+//------------------------------------------------
+public unsafe void SignalSaveRequestToPersistenceManager(bool saveRequired)
+{
+    m_pDtmNotificationStub->SignalSaveRequestToPersistenceManager(saveRequired);
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

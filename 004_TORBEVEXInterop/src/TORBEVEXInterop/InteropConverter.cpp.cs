@@ -4,7 +4,7 @@ using Fdt.Dtm.Cip.EtherNetIP;
 using Fdt.Dtm.Network.Cip;
 #endregion
 #region Vendor specific
-using Schneider.CIPLibrary.Communication.Cip.CipModeling;
+using Zallanex.CIPLibrary.Communication.Cip.Util;
 #endregion
 #region SE Reference order
 using TORBEVEX.CipDatatypes;

@@ -20,6 +20,23 @@ private void ReleaseResources()
 {
 }
 
+//------------------------------------------------
+public unsafe string GetNlsString(string nlsKey)
+{
+    using (_bstr_t bstrNlsKey = new _bstr_t(nlsKey))
+    {
+        _bstr_t text = m_pLanguageSupport->GetNlsString(bstrNlsKey);
+        try
+        {
+            return InteropConverter.FromBstrToSystemString(&text);
+        }
+        finally
+        {
+            text.Dispose();
+        }
+    }
+}
+
 protected virtual void Dispose(bool disposing)
 {
 if (disposing)

@@ -1,4 +1,5 @@
 using System;
+using TORBEVEX.Interop.Interfaces;
 
 namespace TORBEVEXInterop
 {
@@ -18,6 +19,16 @@ m_pLogger = pLogger;
 
 private void ReleaseResources()
 {
+}
+
+//------------------------------------------------
+public unsafe void LogMessage(LoggerLevel level, string className, string methodName, string message, string details)
+{
+    using (_bstr_t bstrClassName = new _bstr_t(className), bstrMethodName = new _bstr_t(methodName),
+        bstrMessage = new _bstr_t(message), bstrDetails = new _bstr_t(details))
+    {
+        m_pLogger->LogMessage((int)level, bstrClassName, bstrMethodName, bstrMessage, bstrDetails);
+    }
 }
 
 protected virtual void Dispose(bool disposing)

@@ -1,4 +1,5 @@
 using System;
+using TORBEVEX.Interop.Interfaces;
 
 namespace TORBEVEXInterop
 {
@@ -18,6 +19,21 @@ m_updateUiService = updateUiService;
 
 private void ReleaseResources()
 {
+}
+
+//------------------------------------------------
+public unsafe void OnUpdateUi(int reason, string details)
+{
+    using (_bstr_t bstrDetails = new _bstr_t(details))
+    {
+        m_updateUiService->OnUpdateUi(reason, bstrDetails);
+    }
+}
+
+//------------------------------------------------
+public void OnUpdateUi(UpdateUiEvent updateEvent, string details)
+{
+    OnUpdateUi((int)updateEvent, details);
 }
 
 protected virtual void Dispose(bool disposing)

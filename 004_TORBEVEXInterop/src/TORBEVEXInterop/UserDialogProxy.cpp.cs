@@ -1,4 +1,5 @@
 using System;
+using TORBEVEX.Interop.Interfaces;
 
 namespace TORBEVEXInterop
 {
@@ -26,6 +27,19 @@ private void ReleaseResources()
 public virtual void SetDtmTag(string dtmTag)
 {
 m_dtmTag = dtmTag;
+}
+
+//------------------------------------------------
+/// <summary>
+/// The frame shows the DTM tag and the title, joined by " - ", as the dialog's caption; an empty part is left out.
+/// </summary>
+public unsafe ResultButton ShowDialog(IconType icon, string title, string message, DialogButton buttons, DefaultButton defaultButton)
+{
+    string caption = string.IsNullOrEmpty(m_dtmTag) ? title : (string.IsNullOrEmpty(title) ? m_dtmTag : m_dtmTag + " - " + title);
+    using (_bstr_t bstrCaption = new _bstr_t(caption), bstrMessage = new _bstr_t(message))
+    {
+        return (ResultButton)m_pUserDialogStub->ShowDialog((int)icon, bstrCaption, bstrMessage, (int)buttons, (int)defaultButton);
+    }
 }
 
 protected virtual void Dispose(bool disposing)
