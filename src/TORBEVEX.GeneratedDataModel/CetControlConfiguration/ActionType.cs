@@ -1,0 +1,10 @@
+namespace TORBEVEX.GeneratedDataModel.CetControlConfiguration
+{
+    /// <summary>
+    /// Who asks for a configuration action.
+    /// </summary>
+    public enum ActionType
+    {
+        dtmRequest
+    }
+}

@@ -1,0 +1,10 @@
+namespace TORBEVEX.GeneratedDataModel.CetProcessData
+{
+    /// <summary>
+    /// What was modified: the task of the process image.
+    /// </summary>
+    public enum ActionModificationId
+    {
+        ProcessImageTask
+    }
+}
