@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Tests.GeneratedDataModel
 {
+    using Parameter = TORBEVEX.GeneratedDataModel.CetDtmInformation.Parameter;
+
     public class CetXmlTests
     {
         [Fact]
