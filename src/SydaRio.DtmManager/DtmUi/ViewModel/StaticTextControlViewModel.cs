@@ -1,0 +1,23 @@
+namespace SydaRio.DtmManager.DtmUi.ViewModel
+{
+    /// <summary>
+    /// A fixed text (its Label).
+    /// </summary>
+    public class StaticTextControlViewModel : ControlViewModel
+    {
+        private int _controlHeight;
+        private int _controlWidth;
+
+        public int ControlHeight
+        {
+            get { return _controlHeight; }
+            set { SetProperty(ref _controlHeight, value); }
+        }
+
+        public int ControlWidth
+        {
+            get { return _controlWidth; }
+            set { SetProperty(ref _controlWidth, value); }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// SeVariableEditor.cs imports this namespace; no type of it is used, so it is only declared.
+namespace SydaRio.DtmManager.DtmUi.ViewModel.VariableEditor
+{
+}
