@@ -1,0 +1,60 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using SydaRio.DtmManager.DtmUi.ViewModel;
+
+namespace SydaRio.DtmManager.DtmUi.WinFormsControls
+{
+    /// <summary>
+    /// A button captioned with the view model's Label; clicking it raises the view model's action.
+    /// </summary>
+    public class FdtButtonControl : FdtControl, IDtmUiArea<ButtonControlViewModel>
+    {
+        private readonly Button _button = new Button { Dock = DockStyle.Fill };
+
+        public FdtButtonControl()
+        {
+            _button.Click += (sender, e) => ViewModelElement?.Click();
+            Controls.Add(_button);
+        }
+
+        public ButtonControlViewModel ViewModelElement { get; private set; }
+
+        public void AttachViewModelElement(ButtonControlViewModel viewModelElement)
+        {
+            if (viewModelElement == null)
+            {
+                throw new ArgumentNullException(nameof(viewModelElement));
+            }
+
+            ReleaseViewModelElement();
+            ViewModelElement = viewModelElement;
+            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
+            UpdateProperty(null);
+        }
+
+        public void ReleaseViewModelElement()
+        {
+            if (ViewModelElement != null)
+            {
+                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
+                ViewModelElement = null;
+            }
+        }
+
+        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            UpdateProperty(e.PropertyName);
+        }
+
+        private void UpdateProperty(string propertyName)
+        {
+            OnControlPropertyChanged(ViewModelElement, propertyName);
+            _button.Text = ViewModelElement.Label;
+            _button.Enabled = !ViewModelElement.ReadOnly;
+            Size textSize = TextRenderer.MeasureText(_button.Text ?? string.Empty, _button.Font);
+            Size = new Size(Math.Max(100, textSize.Width + 24), 26);
+        }
+    }
+}

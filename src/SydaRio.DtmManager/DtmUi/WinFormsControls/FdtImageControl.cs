@@ -1,0 +1,84 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using SydaRio.DtmManager.DtmUi.ViewModel;
+
+namespace SydaRio.DtmManager.DtmUi.WinFormsControls
+{
+    /// <summary>
+    /// An image from ImagePath (relative paths from the UiManager's assembly directory), a placeholder when there is
+    /// no such file; clicking it raises the view model's action when it has an action id.
+    /// </summary>
+    public class FdtImageControl : FdtControl, IDtmUiArea<ImageControlViewModel>
+    {
+        private readonly PictureBox _pictureBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
+
+        public FdtImageControl()
+        {
+            _pictureBox.Click += HandlePictureBoxClick;
+            Controls.Add(_pictureBox);
+        }
+
+        public ImageControlViewModel ViewModelElement { get; private set; }
+
+        public void AttachViewModelElement(ImageControlViewModel viewModelElement)
+        {
+            if (viewModelElement == null)
+            {
+                throw new ArgumentNullException(nameof(viewModelElement));
+            }
+
+            ReleaseViewModelElement();
+            ViewModelElement = viewModelElement;
+            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
+            UpdateProperty(null);
+        }
+
+        public void ReleaseViewModelElement()
+        {
+            if (ViewModelElement != null)
+            {
+                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
+                ViewModelElement = null;
+            }
+        }
+
+        private void HandlePictureBoxClick(object sender, EventArgs e)
+        {
+            if (ViewModelElement != null && ViewModelElement.ActionId != 0)
+            {
+                ViewModelElement.Click();
+            }
+        }
+
+        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            UpdateProperty(e.PropertyName);
+        }
+
+        private void UpdateProperty(string propertyName)
+        {
+            ImageControlViewModel viewModel = ViewModelElement;
+            OnControlPropertyChanged(viewModel, propertyName);
+            if (!string.IsNullOrEmpty(propertyName) && propertyName != "ImagePath" && propertyName != "Width" && propertyName != "Height")
+            {
+                return;
+            }
+
+            if (_pictureBox.Image != Utility.PlaceholderImage)
+            {
+                _pictureBox.Image?.Dispose();
+            }
+
+            string path = string.IsNullOrEmpty(viewModel.ImagePath) || Path.IsPathRooted(viewModel.ImagePath)
+                ? viewModel.ImagePath
+                : Path.Combine(ApplicationView?.UiManager?.AssemblyDirectory ?? string.Empty, viewModel.ImagePath);
+            _pictureBox.Image = File.Exists(path) ? Image.FromFile(path) : Utility.PlaceholderImage;
+            Size = new Size(
+                viewModel.Width > 0 ? viewModel.Width : _pictureBox.Image.Width,
+                viewModel.Height > 0 ? viewModel.Height : _pictureBox.Image.Height);
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.ComponentModel;
+using SydaRio.DtmManager.DtmUi.ViewModel;
+using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
+
+namespace SydaRio.DtmManager.DtmUi.WinFormsControls
+{
+    /// <summary>
+    /// An IPv4 address parameter: the edited address goes to the view model when the editor is left.
+    /// </summary>
+    public class FdtIpAddressControl : FdtParameterControl, IDtmUiArea<IpAddressControlViewModel>
+    {
+        private readonly IpAddressControl _ipAddressControl = new IpAddressControl();
+
+        public FdtIpAddressControl()
+        {
+            _ipAddressControl.Leave += HandleIpAddressControlLeave;
+            Controls.Add(_ipAddressControl);
+        }
+
+        public IpAddressControlViewModel ViewModelElement { get; private set; }
+
+        public void AttachViewModelElement(IpAddressControlViewModel viewModelElement)
+        {
+            if (viewModelElement == null)
+            {
+                throw new ArgumentNullException(nameof(viewModelElement));
+            }
+
+            ReleaseViewModelElement();
+            ViewModelElement = viewModelElement;
+            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
+            StateIconControl.AttachViewModelElement(viewModelElement);
+            UpdateProperty(null);
+        }
+
+        public void ReleaseViewModelElement()
+        {
+            if (ViewModelElement != null)
+            {
+                StateIconControl.ReleaseViewModelElement();
+                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
+                ViewModelElement = null;
+            }
+        }
+
+        private void HandleIpAddressControlLeave(object sender, EventArgs e)
+        {
+            if (ViewModelElement != null && _ipAddressControl.Text != (ViewModelElement.Value ?? string.Empty))
+            {
+                ViewModelElement.ApplyValueFromString(_ipAddressControl.Text);
+            }
+        }
+
+        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            UpdateProperty(e.PropertyName);
+        }
+
+        private void UpdateProperty(string propertyName)
+        {
+            OnControlPropertyChanged(ViewModelElement, propertyName);
+            OnParameterControlPropertyChanged(ViewModelElement, propertyName);
+            bool all = string.IsNullOrEmpty(propertyName);
+            if (all || propertyName == "Value")
+            {
+                _ipAddressControl.Text = ViewModelElement.Value ?? string.Empty;
+            }
+
+            if (all || propertyName == "ReadOnly")
+            {
+                _ipAddressControl.Enabled = !ViewModelElement.ReadOnly;
+            }
+
+            if (all || propertyName == "LabelLines")
+            {
+                ArrangeParts(_ipAddressControl, 150, 20);
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using SydaRio.DtmManager.DtmUi.ViewModel;
+
+namespace SydaRio.DtmManager.DtmUi.WinFormsControls
+{
+    /// <summary>
+    /// A fixed text (the view model's Label), sized by ControlWidth/ControlHeight or else by the text.
+    /// </summary>
+    public class FdtStaticTextControl : FdtControl, IDtmUiArea<StaticTextControlViewModel>
+    {
+        private readonly Label _label = new Label { Dock = DockStyle.Fill };
+
+        public FdtStaticTextControl()
+        {
+            Controls.Add(_label);
+        }
+
+        public StaticTextControlViewModel ViewModelElement { get; private set; }
+
+        public void AttachViewModelElement(StaticTextControlViewModel viewModelElement)
+        {
+            if (viewModelElement == null)
+            {
+                throw new ArgumentNullException(nameof(viewModelElement));
+            }
+
+            ReleaseViewModelElement();
+            ViewModelElement = viewModelElement;
+            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
+            UpdateProperty(null);
+        }
+
+        public void ReleaseViewModelElement()
+        {
+            if (ViewModelElement != null)
+            {
+                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
+                ViewModelElement = null;
+            }
+        }
+
+        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            UpdateProperty(e.PropertyName);
+        }
+
+        private void UpdateProperty(string propertyName)
+        {
+            OnControlPropertyChanged(ViewModelElement, propertyName);
+            _label.Text = ViewModelElement.Label;
+            Size preferred = _label.PreferredSize;
+            Size = new Size(
+                ViewModelElement.ControlWidth > 0 ? ViewModelElement.ControlWidth : preferred.Width,
+                ViewModelElement.ControlHeight > 0 ? ViewModelElement.ControlHeight : preferred.Height);
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using SydaRio.DtmManager.DtmUi.ViewModel;
+
+namespace SydaRio.DtmManager.DtmUi.WinFormsControls
+{
+    /// <summary>
+    /// A text parameter: the typed text goes to the view model when the box is left or Enter is pressed.
+    /// </summary>
+    public class FdtTextControl : FdtParameterControl, IDtmUiArea<TextControlViewModel>
+    {
+        public FdtTextControl()
+        {
+            TextBoxControl.Leave += (sender, e) => DispatchValue();
+            TextBoxControl.KeyPress += HandleTextBoxKeyPress;
+            Controls.Add(TextBoxControl);
+        }
+
+        public TextControlViewModel ViewModelElement { get; private set; }
+
+        protected FdtTextBox TextBoxControl { get; } = new FdtTextBox { AutoSize = false };
+
+        public void AttachViewModelElement(TextControlViewModel viewModelElement)
+        {
+            if (viewModelElement == null)
+            {
+                throw new ArgumentNullException(nameof(viewModelElement));
+            }
+
+            ReleaseViewModelElement();
+            ViewModelElement = viewModelElement;
+            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
+            StateIconControl.AttachViewModelElement(viewModelElement);
+            UpdateProperty(null);
+        }
+
+        public void ReleaseViewModelElement()
+        {
+            if (ViewModelElement != null)
+            {
+                StateIconControl.ReleaseViewModelElement();
+                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
+                ViewModelElement = null;
+            }
+        }
+
+        private void DispatchValue()
+        {
+            if (ViewModelElement != null && TextBoxControl.Text != (ViewModelElement.Value ?? string.Empty))
+            {
+                ViewModelElement.ApplyValueFromString(TextBoxControl.Text);
+            }
+        }
+
+        private void HandleTextBoxKeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (e.KeyChar == '\r')
+            {
+                DispatchValue();
+                e.Handled = true;
+            }
+        }
+
+        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            UpdateProperty(e.PropertyName);
+        }
+
+        private void UpdateProperty(string propertyName)
+        {
+            TextControlViewModel viewModel = ViewModelElement;
+            OnControlPropertyChanged(viewModel, propertyName);
+            OnParameterControlPropertyChanged(viewModel, propertyName);
+            bool all = string.IsNullOrEmpty(propertyName);
+            if (all || propertyName == "Value")
+            {
+                TextBoxControl.Text = viewModel.Value ?? string.Empty;
+            }
+
+            if (all || propertyName == "ReadOnly")
+            {
+                TextBoxControl.ReadOnly = viewModel.ReadOnly;
+            }
+
+            if (all || propertyName == "StringLength" || propertyName == "ControlWidth" || propertyName == "ControlHeight"
+                || propertyName == "AutoSize" || propertyName == "LabelLines")
+            {
+                TextBoxControl.MaxLength = viewModel.StringLength > 0 ? viewModel.StringLength : 32767;
+                int width = viewModel.ControlWidth > 0 ? viewModel.ControlWidth : 150;
+                if (viewModel.AutoSize && viewModel.StringLength > 0)
+                {
+                    width = Math.Max(width, (int)(CalculateCharSize().Width * viewModel.StringLength));
+                }
+
+                ArrangeParts(TextBoxControl, width, viewModel.ControlHeight > 0 ? viewModel.ControlHeight : 20);
+            }
+        }
+    }
+}
