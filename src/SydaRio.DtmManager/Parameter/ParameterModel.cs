@@ -118,6 +118,9 @@ namespace SydaRio.DtmManager.Parameter
             _enabledRules = flags;
         }
 
+        /// <summary>The categories of rules that run now.</summary>
+        public EnableRulesFlags EnabledRules => _enabledRules;
+
         /// <summary>Adds a parameter to the working copy's root.</summary>
         protected T AddParameter<T>(T parameter) where T : ParameterCore
         {

@@ -41,5 +41,14 @@ namespace SydaRio.DtmManager.Parameter.TORBEVEXParameters
         public uint VarPosition { get; set; }
 
         public FxmCipDatatype VarFdtCipDataType { get; set; }
+
+        /// <summary>The variable is dirty when any of its data differs from the committed variable.</summary>
+        protected override bool HasSameValue(ParameterCore committed)
+        {
+            var other = (ConfigVariableOfflineParameter)committed;
+            return VarName == other.VarName && VarComment == other.VarComment && VarDescriptor == other.VarDescriptor && VarUnit == other.VarUnit
+                && VarType == other.VarType && VarOffset == other.VarOffset && VarArrayCount == other.VarArrayCount && VarBitOffset == other.VarBitOffset
+                && VarBitSize == other.VarBitSize && VarPosition == other.VarPosition && VarFdtCipDataType == other.VarFdtCipDataType;
+        }
     }
 }
