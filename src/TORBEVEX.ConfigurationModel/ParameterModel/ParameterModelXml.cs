@@ -14,7 +14,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
     /// <summary>
     /// The plain XML of a parameter model: its committed parameters (type and every public settable property) and
     /// its group tree. Loading puts such XML into the working copy with no rule running: groups and parameters the
-    /// model lacks are created, child groups and group members the XML lacks are removed, then the model commits.
+    /// model lacks are created, child groups and child-group members the XML lacks are removed, then the model commits.
     /// </summary>
     internal static class ParameterModelXml
     {
@@ -49,7 +49,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
             model.EnableRules(EnableRulesFlags.Disable);
             try
             {
-                LoadGroup(model.GetWorkingCopy(), element.Element("Group"), savedParameters, parameters, new HashSet<string>());
+                LoadGroup(model.GetWorkingCopy(), element.Element("Group"), savedParameters, parameters, new HashSet<string>(), true);
             }
             finally
             {
@@ -69,11 +69,16 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
                 group.GroupAccess.GetGroups().Select(SaveGroup));
         }
 
-        private static void LoadGroup(IParameterGroup group, XElement element, Dictionary<string, XElement> savedParameters, Dictionary<string, IParameter> parameters, HashSet<string> loaded)
+        /// <summary>Members of a child group the XML lacks are removed; those of the root stay (the model's own parameters).</summary>
+        private static void LoadGroup(IParameterGroup group, XElement element, Dictionary<string, XElement> savedParameters, Dictionary<string, IParameter> parameters, HashSet<string> loaded, bool isRoot)
         {
             group.Label = LoadToken(element.Element("Label"));
             var ids = element.Elements("ParameterRef").Select(reference => (string)reference.Attribute("id")).ToList();
-            group.ParameterIds.Except(ids).ToList().ForEach(group.RemoveParameter);
+            if (!isRoot)
+            {
+                group.ParameterIds.Except(ids).ToList().ForEach(group.RemoveParameter);
+            }
+
             foreach (var id in ids)
             {
                 if (parameters.TryGetValue(id, out var parameter))
@@ -99,7 +104,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
             {
                 var id = (string)groupElement.Attribute("id");
                 var child = group.GroupAccess.GetGroups().FirstOrDefault(existing => existing.Id == id) ?? group.GroupAccess.CreateGroup(group.Id, id);
-                LoadGroup(child, groupElement, savedParameters, parameters, loaded);
+                LoadGroup(child, groupElement, savedParameters, parameters, loaded, false);
             }
         }
 
