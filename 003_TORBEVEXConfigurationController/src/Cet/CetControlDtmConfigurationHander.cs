@@ -13,6 +13,7 @@ namespace TORBEVEX.ConfigurationController.Cet
     using PrmFileGenerator;
     using UtilityLib;
     using Action = GeneratedDataModel.CetControlConfiguration.Action;
+    using Stream = GeneratedDataModel.CetControlConfiguration.Stream;
 
     /// <summary>
     /// Handles the translation of DTM data into the configuration xml for CET interface.

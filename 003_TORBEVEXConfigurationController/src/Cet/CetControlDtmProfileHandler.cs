@@ -10,7 +10,7 @@ using TORBEVEX.Exceptions;
 using TORBEVEX.GeneratedDataModel.CetDtmProfile;
 using TORBEVEX.ConfigurationModel.ParameterModel;
 
-using SettingFileAccess;
+using static TORBEVEX.ConfigurationController.SettingFileAccess;
 
 namespace TORBEVEX.ConfigurationController.Cet
 {

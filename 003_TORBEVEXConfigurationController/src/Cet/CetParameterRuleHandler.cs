@@ -7,7 +7,6 @@ using SydaRio.DtmManager.Parameter.Types;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.ConfigurationModel.Common;
 using TORBEVEX.ConfigurationModel.ParameterModel.GeneralSettings.EthernetIoSettings;
-using TORBEVEX.ConfigurationModel.ParameterResource;
 using TORBEVEX.Interop.Interfaces;
 using TORBEVEX.ConfigurationController.IntegrationEntities.RPICalculation;
 using TORBEVEX.Exceptions;

@@ -13,7 +13,6 @@ namespace TORBEVEX.ConfigurationController.Cet
 	using SydaRio.DtmManager.Parameter.ParameterAccess;
 	using SydaRio.DtmManager.Parameter.Rules;
 	using SydaRio.DtmManager.Parameter.Types;
-	using SydaRio.DtmManager.Utilities;
 	using UtilityLib;
 
 	public class CetTaskHandler

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.ConfigurationModel.ParameterModel;
+using ModificationManagementModel = TORBEVEX.ConfigurationModel.ParameterModel.ModificationManagementModel;
 using TORBEVEX.ConfigurationModel.ParameterModel.GeneralSettings.IpDhcpSettings;
 using TORBEVEX.GeneratedDataModel.CetDtmInformation;
 using TORBEVEX.Interop.Interfaces;

@@ -1,7 +1,7 @@
 using System;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice;
 using TORBEVEX.Interop.Interfaces;
-using TORBEVEX.LanguageProxy;
+using static TORBEVEX.ConfigurationController.LanguageProxy;
 using TORBEVEX.UtilityLib;
 using TORBEVEX.VariableEditor.DataModel;
 

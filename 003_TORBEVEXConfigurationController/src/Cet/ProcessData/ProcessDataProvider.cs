@@ -1,7 +1,5 @@
-using TORBEVEX.ConfigurationController.Exceptions;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.CipDatatypes;
-using TORBEVEX.ConfigurationModel.Exceptions;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice;
 using System.Collections.Generic;
 using System.Globalization;

@@ -3,7 +3,6 @@ using System.Linq;
 using TORBEVEX.ConfigurationController.Cet;
 using TORBEVEX.CipDatatypes;
 using TORBEVEX.ConfigurationDataTypes;
-using TORBEVEX.ConfigurationController.ServiceInterface;
 using Zallanex.CIPLibrary.Communication.Cip.Util;
 using System;
 using TORBEVEX.UtilityLib;

@@ -10,7 +10,7 @@ using TORBEVEX.GeneratedDataModel.CetModificationNotification;
 using TORBEVEX.GeneratedDataModel.CetProcessData;
 using TORBEVEX.Interop.Interfaces;
 using TORBEVEX.UtilityLib;
-using SettingFileAccess;
+using static TORBEVEX.ConfigurationController.SettingFileAccess;
 using System.IO;
 using System.Text;
 

@@ -3,7 +3,7 @@ using System.Text;
 using System.Xml.Linq;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.UtilityLib;
-using LanguageProxy;
+using static TORBEVEX.ConfigurationController.LanguageProxy;
 using SydaRio.DtmManager.Parameter.TORBEVEXParameters;
 
 namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing

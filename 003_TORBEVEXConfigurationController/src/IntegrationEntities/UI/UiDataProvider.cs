@@ -1,4 +1,3 @@
-using TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport.EngineeringIoCalculation;
 using TORBEVEX.ConfigurationController.IntegrationEntities.Modification;
 using TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector;
 using TORBEVEX.ConfigurationModel.ParameterModel;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TORBEVEX.ConfigurationController.LanguageProxy;
+using static TORBEVEX.ConfigurationController.LanguageProxy;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice;
 using TORBEVEX.UtilityLib;

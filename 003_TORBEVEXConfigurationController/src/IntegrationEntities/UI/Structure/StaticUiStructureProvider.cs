@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using TORBEVEX.UtilityLib;
-using LanguageProxy;
+using static TORBEVEX.ConfigurationController.LanguageProxy;
 using static TORBEVEX.ConfigurationController.Resources.Constants.Constants.NlsKeyConstants;
 using TORBEVEX.UtilityLib.XmlEntities.FdtControls;
 using TORBEVEX.UtilityLib.XmlEntities.SeControls;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TORBEVEX.ConfigurationModel.ParameterModel.ModificationManagementModel;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice;
-using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.Types;
 using TORBEVEX.ConfigurationModel.Utilities;
 using TORBEVEX.Exceptions;
 using TORBEVEX.Interop.Interfaces;
