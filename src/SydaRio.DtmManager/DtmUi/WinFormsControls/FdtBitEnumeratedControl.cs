@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -9,7 +8,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// A bit mask parameter: one check box per bit enumerator, stacked; the enumerators carry the value.
     /// </summary>
-    public class FdtBitEnumeratedControl : FdtParameterControl, IDtmUiArea<BitEnumeratedControlViewModel>
+    public class FdtBitEnumeratedControl : FdtParameterControl<BitEnumeratedControlViewModel>
     {
         private const int BoxHeight = 20;
         private readonly Panel _boxes = new Panel();
@@ -19,31 +18,10 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             Controls.Add(_boxes);
         }
 
-        public BitEnumeratedControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(BitEnumeratedControlViewModel viewModelElement)
+        public override void ReleaseViewModelElement()
         {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            StateIconControl.AttachViewModelElement(viewModelElement);
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                StateIconControl.ReleaseViewModelElement();
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ClearBoxes();
-                ViewModelElement = null;
-            }
+            base.ReleaseViewModelElement();
+            ClearBoxes();
         }
 
         private void ClearBoxes()
@@ -55,12 +33,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             OnControlPropertyChanged(ViewModelElement, propertyName);
             OnParameterControlPropertyChanged(ViewModelElement, propertyName);

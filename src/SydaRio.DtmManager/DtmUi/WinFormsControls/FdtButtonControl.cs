@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -9,7 +8,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// A button captioned with the view model's Label; clicking it raises the view model's action.
     /// </summary>
-    public class FdtButtonControl : FdtControl, IDtmUiArea<ButtonControlViewModel>
+    public class FdtButtonControl : FdtControl<ButtonControlViewModel>
     {
         private readonly Button _button = new Button { Dock = DockStyle.Fill };
 
@@ -19,36 +18,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             Controls.Add(_button);
         }
 
-        public ButtonControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(ButtonControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
-        }
-
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             OnControlPropertyChanged(ViewModelElement, propertyName);
             _button.Text = ViewModelElement.Label;

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -9,7 +8,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// A parameter chosen from a drop-down list of its choices' captions; choosing one sets the value to its tag.
     /// </summary>
-    public class FdtComboBoxControl : FdtParameterControl, IDtmUiArea<ComboBoxControlViewModel>
+    public class FdtComboBoxControl : FdtParameterControl<ComboBoxControlViewModel>
     {
         private readonly ComboBox _comboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
         private bool _updating;
@@ -18,32 +17,6 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         {
             _comboBox.SelectedIndexChanged += HandleSelectedIndexChanged;
             Controls.Add(_comboBox);
-        }
-
-        public ComboBoxControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(ComboBoxControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            StateIconControl.AttachViewModelElement(viewModelElement);
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                StateIconControl.ReleaseViewModelElement();
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
         }
 
         private void HandleSelectedIndexChanged(object sender, EventArgs e)
@@ -55,12 +28,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             ComboBoxControlViewModel viewModel = ViewModelElement;
             OnControlPropertyChanged(viewModel, propertyName);

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -11,7 +10,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// An image from ImagePath (relative paths from the UiManager's assembly directory), a placeholder when there is
     /// no such file; clicking it raises the view model's action when it has an action id.
     /// </summary>
-    public class FdtImageControl : FdtControl, IDtmUiArea<ImageControlViewModel>
+    public class FdtImageControl : FdtControl<ImageControlViewModel>
     {
         private readonly PictureBox _pictureBox = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
 
@@ -19,30 +18,6 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         {
             _pictureBox.Click += HandlePictureBoxClick;
             Controls.Add(_pictureBox);
-        }
-
-        public ImageControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(ImageControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
         }
 
         private void HandlePictureBoxClick(object sender, EventArgs e)
@@ -53,12 +28,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             ImageControlViewModel viewModel = ViewModelElement;
             OnControlPropertyChanged(viewModel, propertyName);

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
 
@@ -8,7 +7,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// An IPv4 address parameter: the edited address goes to the view model when the editor is left.
     /// </summary>
-    public class FdtIpAddressControl : FdtParameterControl, IDtmUiArea<IpAddressControlViewModel>
+    public class FdtIpAddressControl : FdtParameterControl<IpAddressControlViewModel>
     {
         private readonly IpAddressControl _ipAddressControl = new IpAddressControl();
 
@@ -16,32 +15,6 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         {
             _ipAddressControl.Leave += HandleIpAddressControlLeave;
             Controls.Add(_ipAddressControl);
-        }
-
-        public IpAddressControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(IpAddressControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            StateIconControl.AttachViewModelElement(viewModelElement);
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                StateIconControl.ReleaseViewModelElement();
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
         }
 
         private void HandleIpAddressControlLeave(object sender, EventArgs e)
@@ -52,12 +25,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             OnControlPropertyChanged(ViewModelElement, propertyName);
             OnParameterControlPropertyChanged(ViewModelElement, propertyName);

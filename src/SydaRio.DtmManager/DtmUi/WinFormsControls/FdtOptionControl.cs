@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -9,7 +8,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// A parameter chosen from option buttons, one per choice; choosing one sets the value to its tag.
     /// </summary>
-    public class FdtOptionControl : FdtParameterControl, IDtmUiArea<OptionControlViewModel>
+    public class FdtOptionControl : FdtParameterControl<OptionControlViewModel>
     {
         private const int OptionHeight = 20;
         private readonly Panel _options = new Panel();
@@ -18,32 +17,6 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         public FdtOptionControl()
         {
             Controls.Add(_options);
-        }
-
-        public OptionControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(OptionControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            StateIconControl.AttachViewModelElement(viewModelElement);
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                StateIconControl.ReleaseViewModelElement();
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
         }
 
         private void HandleOptionCheckedChanged(object sender, EventArgs e)
@@ -55,12 +28,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             OptionControlViewModel viewModel = ViewModelElement;
             OnControlPropertyChanged(viewModel, propertyName);

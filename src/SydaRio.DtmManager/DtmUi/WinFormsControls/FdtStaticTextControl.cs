@@ -1,5 +1,3 @@
-using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -9,7 +7,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// A fixed text (the view model's Label), sized by ControlWidth/ControlHeight or else by the text.
     /// </summary>
-    public class FdtStaticTextControl : FdtControl, IDtmUiArea<StaticTextControlViewModel>
+    public class FdtStaticTextControl : FdtControl<StaticTextControlViewModel>
     {
         private readonly Label _label = new Label { Dock = DockStyle.Fill };
 
@@ -18,36 +16,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             Controls.Add(_label);
         }
 
-        public StaticTextControlViewModel ViewModelElement { get; private set; }
-
-        public void AttachViewModelElement(StaticTextControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
-        }
-
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             OnControlPropertyChanged(ViewModelElement, propertyName);
             _label.Text = ViewModelElement.Label;

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 
@@ -8,7 +7,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     /// <summary>
     /// A text parameter: the typed text goes to the view model when the box is left or Enter is pressed.
     /// </summary>
-    public class FdtTextControl : FdtParameterControl, IDtmUiArea<TextControlViewModel>
+    public class FdtTextControl : FdtParameterControl<TextControlViewModel>
     {
         public FdtTextControl()
         {
@@ -17,33 +16,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             Controls.Add(TextBoxControl);
         }
 
-        public TextControlViewModel ViewModelElement { get; private set; }
-
         protected FdtTextBox TextBoxControl { get; } = new FdtTextBox { AutoSize = false };
-
-        public void AttachViewModelElement(TextControlViewModel viewModelElement)
-        {
-            if (viewModelElement == null)
-            {
-                throw new ArgumentNullException(nameof(viewModelElement));
-            }
-
-            ReleaseViewModelElement();
-            ViewModelElement = viewModelElement;
-            ViewModelElement.PropertyChanged += HandleViewModelPropertyChanged;
-            StateIconControl.AttachViewModelElement(viewModelElement);
-            UpdateProperty(null);
-        }
-
-        public void ReleaseViewModelElement()
-        {
-            if (ViewModelElement != null)
-            {
-                StateIconControl.ReleaseViewModelElement();
-                ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                ViewModelElement = null;
-            }
-        }
 
         private void DispatchValue()
         {
@@ -62,12 +35,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             }
         }
 
-        private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            UpdateProperty(e.PropertyName);
-        }
-
-        private void UpdateProperty(string propertyName)
+        protected override void UpdateProperty(string propertyName)
         {
             TextControlViewModel viewModel = ViewModelElement;
             OnControlPropertyChanged(viewModel, propertyName);
