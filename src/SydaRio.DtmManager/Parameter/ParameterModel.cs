@@ -46,9 +46,13 @@ namespace SydaRio.DtmManager.Parameter
             return _workingCopy;
         }
 
-        /// <summary>Takes the values built so far as the start values: they become the committed state.</summary>
+        /// <summary>
+        /// Takes the values built so far as the start values: parameters never assigned get their default value (rules
+        /// run), then all become the committed state.
+        /// </summary>
         public void Initialize()
         {
+            ApplyDefaultValue();
             CommitChanges();
         }
 

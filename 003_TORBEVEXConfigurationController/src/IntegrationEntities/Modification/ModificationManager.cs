@@ -59,6 +59,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         {
             string incModification = _lastModification.GetIncrementalModificationXml(IncrementalModificationSource.CetProcessImage);
             var processData = (ProcessData) FxmXmlSerializer.Deserialize(typeof(ProcessData), incModification);
+            if (processData == null) return; // no process image was told to the CET yet: no action list to remove
             processData.ActionList.Clear();
             string modifProcessImageXml = FxmXmlSerializer.Serialize(processData);
 
