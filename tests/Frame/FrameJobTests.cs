@@ -75,7 +75,7 @@ namespace Tests.Frame
             Assert.Contains("channel InputChannel_1: input, assembly size 128, 41 members", output);
             Assert.Contains("channel OutputChannel_1: output, assembly size 32, 15 members", output);
             Assert.Contains("bus connection PlcTask_Connection_1 \"Connection-1 Exclusive owner\" path 340401000C0001008205200424642C662C65800000 " +
-                "O2T RPI 30000 size 1400 format OutputChannel_1, T2O RPI 30000 size 1400 format InputChannel_1", output);
+                "O2T RPI 63000 size 1400 format OutputChannel_1, T2O RPI 63000 size 1400 format InputChannel_1", output);
             Assert.Contains("bus assembly member DEVICE_NAME tag DEVICE_NAME type 208 bits 128", output);
         }
 
