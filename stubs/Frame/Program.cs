@@ -43,8 +43,9 @@ namespace Frame
                 output.WriteLine(Usage);
                 return 2;
             }
+            settings = Path.GetFullPath(settings);
             var host = new FrameHost(output, options["--role"]);
-            var dtm = new DeviceModel(Path.GetFullPath(settings), CLanguageSupport.Create(host), CLogger.Create(host),
+            var dtm = new DeviceModel(settings, CLanguageSupport.Create(host), CLogger.Create(host),
                 IDtmInfoService.Create(host), IUserDialogStub.Create(host), IDtmNotificationStub.Create(host),
                 IAuditTrailStub.Create(host), IEtherNetIPBusInformationStub.Create(host), IChannelAdministrationStub.Create(host),
                 NativeHost.NativeObject.Alloc<IUnityProEventLogger>(), ICetControlFrameIONamingHandler.Create(host),
@@ -64,7 +65,7 @@ namespace Frame
             int exitCode;
             try
             {
-                exitCode = RunVerb(dtm.Controller, verb, Path.GetFullPath(settings), output);
+                exitCode = RunVerb(dtm.Controller, verb, settings, output);
             }
             catch (Exception e)
             {
