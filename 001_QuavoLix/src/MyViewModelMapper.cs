@@ -1,16 +1,13 @@
 using System.Xml.Serialization;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 using TORBEVEX.UtilityLib.XmlEntities.FdtControls;
-using QuavoLix.Controls.DeviceBrowser;
 using QuavoLix.Controls.SeAccessControlList;
 using QuavoLix.Controls.SeBitEnumerated;
 using QuavoLix.Controls.SeComboBox;
 using QuavoLix.Controls.SeDeviceList;
-using QuavoLix.Controls.SeInfo;
 using QuavoLix.Controls.SeNumericUpDown;
 using QuavoLix.Controls.SeText;
 using QuavoLix.Controls.SeVariableEditor;
-using QuavoLix.Controls.SeTable;
 using QuavoLix.DtmIntegration;
 using QuavoLix.DtmIntegration.Mapping;
 using TORBEVEX.UtilityLib.XmlEntities.SeControls;

@@ -11,6 +11,14 @@ namespace QuavoLix.DtmIntegration
     internal class TextResources
     {
         /// <summary>
+        /// Text ids the window names; Inactive (no DTM info yet) shows "Stand by".
+        /// </summary>
+        public static class TextId
+        {
+            public const int Inactive = DefaultStrings.SB_TEXT_STANDBY;
+        }
+
+        /// <summary>
         ///     Creates a new instance of the <see cref="TextResources"/> class.
         /// </summary>
         /// <param name="dtm">

@@ -6,6 +6,14 @@ namespace QuavoLix.FdtActiveX
     internal class UpdateUiArgs
     {
         /// <summary>
+        /// Reason codes the window handles itself; the details of FdtDeviceInfoChanged are the DTM-info XML.
+        /// </summary>
+        public static class UpdateReason
+        {
+            public const int FdtDeviceInfoChanged = DtmIntegration.Constants.UpdateReason.DtmStatusChanged;
+        }
+
+        /// <summary>
         /// Constructor
         /// </summary>
         /// <param name="reason">Reason for the update</param>

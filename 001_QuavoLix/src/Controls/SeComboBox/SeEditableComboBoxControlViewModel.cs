@@ -172,6 +172,9 @@ namespace QuavoLix.Controls.SeComboBox
             public const string LabelWidth = "LabelWidth";
             public const string UnitWidth = "UnitWidth";
             public const string MaxLength = "MaxLength";
+            public const string Value = "Value";
+            public const string Enabled = "Enabled";
+            public const string ReadOnly = "ReadOnly";
         }
         #endregion
     }

@@ -141,6 +141,9 @@ namespace QuavoLix.Controls.SeNumericUpDown
             public const string Validator = "Validator";
             public const string LabelWidth = "LabelWidth";
             public const string UnitWidth = "UnitWidth";
+            public const string Value = "Value";
+            public const string Enabled = "Enabled";
+            public const string ReadOnly = "ReadOnly";
         }
         #endregion
     }

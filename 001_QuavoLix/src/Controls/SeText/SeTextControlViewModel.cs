@@ -259,6 +259,9 @@ namespace QuavoLix.Controls.SeText
             public const string Validator = "Validator";
             public const string LabelWidth = "LabelWidth";
             public const string UnitWidth = "UnitWidth";
+            public const string Value = "Value";
+            public const string Enabled = "Enabled";
+            public const string ReadOnly = "ReadOnly";
         }
     }
 }

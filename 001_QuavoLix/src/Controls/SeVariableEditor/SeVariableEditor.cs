@@ -8,7 +8,6 @@ using SydaRio.DtmManager.DtmUi.WinFormsControls;
 using TORBEVEX.VariableEditor.UI;
 using SydaRio.DtmManager.DtmUi.ViewModel.VariableEditor;
 using TORBEVEX.VariableEditor.DataModel;
-using TORBEVEX.VariableEditor.DataModel.VerifyResult;
 
 using System.Globalization;
 using System.Collections.Generic;

@@ -1,16 +1,12 @@
-using QuavoLix.Controls.DevicesList;
 using QuavoLix.Controls.SeAccessControlList;
 using QuavoLix.Controls.SeBitEnumerated;
 using QuavoLix.Controls.SeComboBox;
 using QuavoLix.Controls.SeDeviceList;
-using QuavoLix.Controls.SeInfo;
 using QuavoLix.Controls.SeNumericUpDown;
-using QuavoLix.Controls.SeTable;
 using QuavoLix.Controls.SeText;
 using QuavoLix.Controls.SeVariableEditor;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 using TORBEVEX.UtilityLib.XmlEntities.FdtControls;
-using QuavoLix.Controls.DeviceBrowser;
 
 namespace QuavoLix.DtmIntegration.Mapping
 {
