@@ -63,7 +63,7 @@ namespace Tests.Window
         public void VariableEditorRaisesAnEditWithThePage()
         {
             var input = new VariablePageInfo { PageType = VariablePageType.Input, TotalSize = 4 };
-            input.Variables.Add(new VariableInfo { Name = "Var1", Type = VarTypes.WORD, Offset = 2 });
+            input.Variables.Add(new VariableInfo { Id = "Variable1", Name = "Var1", Type = VarTypes.WORD, Offset = 2 });
             var viewModel = new SeVariableEditorViewModel { TotalSize = "Input:4,InputBit:1,Output:0,OutputBit:0", DataSource = new List<VariablePageInfo> { input } };
             var raised = new List<VariableDataChangedEventArgs>();
             viewModel.PropertyChanged += (sender, e) => raised.Add(viewModel.VariableDataChangedEventArg);
@@ -81,7 +81,7 @@ namespace Tests.Window
             Assert.Equal(ActionIds.Edit, edit.Action);
             Assert.Equal(VariablePageType.Input, edit.PageInfo.PageType);
             VariableInfo variable = edit.PageInfo.Variables.Single();
-            Assert.Equal(new object[] { "Speed", 2u }, new object[] { variable.Name, variable.Offset });
+            Assert.Equal(new[] { "Variable1", "Speed" }, new[] { variable.Id, variable.Name });
         }
 
         private static IEnumerable<T> Find<T>(Control parent)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using TORBEVEX.CipDatatypes;
 using TORBEVEX.VariableEditor.DataModel;
 using TORBEVEX.VariableEditor.UI.Delegates;
 
@@ -9,7 +10,7 @@ namespace TORBEVEX.VariableEditor.UI
 {
     /// <summary>
     /// The I/O variable editor of one slave: one tab per variable page, each a grid of its variables.
-    /// Add, Delete, name/comment edits and the default root name raise <see cref="DataChangedEvent"/> with a page info
+    /// Add, Delete, name/comment edits (variables by Id) and the page's default root name raise <see cref="DataChangedEvent"/> with a page info
     /// holding only the edited page and the affected variables; the owner reloads the page through <see cref="RefreshVariables"/>.
     /// </summary>
     public class VariableEditorTabControl : UserControl
@@ -17,6 +18,7 @@ namespace TORBEVEX.VariableEditor.UI
         private const string NameColumn = "Name";
         private const string CommentColumn = "Comment";
         private static readonly string[] Columns = { NameColumn, "Type", "Offset", "ArrayCount", CommentColumn };
+        private static readonly string[] PageNames = { "INPUT", "INPUTBIT", "OUTPUT", "OUTPUTBIT" };
 
         private readonly TabControl _tabs = new TabControl { Dock = DockStyle.Fill };
         private readonly Button _addButton = new Button { AutoSize = true };
@@ -34,7 +36,8 @@ namespace TORBEVEX.VariableEditor.UI
             toolbar.Controls.AddRange(new Control[] { _addButton, _deleteButton, _rootNameBox, _rootNameButton, _helpButton });
             _addButton.Click += (sender, e) => AddVariable();
             _deleteButton.Click += (sender, e) => DeleteSelectedVariables();
-            _rootNameButton.Click += (sender, e) => Raise(CurrentPage(), ActionIds.EditDefaultRootName, new VariableInfo { Name = _rootNameBox.Text });
+            _rootNameButton.Click += (sender, e) => EditDefaultRootName();
+            _tabs.SelectedIndexChanged += (sender, e) => _rootNameBox.Text = CurrentPage()?.DefaultRootName;
             _helpButton.Click += (sender, e) => RequestHelp();
             Controls.Add(_tabs);
             Controls.Add(toolbar);
@@ -114,9 +117,9 @@ namespace TORBEVEX.VariableEditor.UI
                     grid.Columns[column].ReadOnly = column != NameColumn && column != CommentColumn;
                 }
                 grid.CellValueChanged += HandleCellValueChanged;
-                var tab = new TabPage(Nls("VARIABLE_EDITOR_TABBAR_TITLE_" + page.PageType.ToString().ToUpperInvariant()))
+                var tab = new TabPage(Nls("VARIABLE_EDITOR_TABBAR_TITLE_" + PageNames[(int)page.PageType]))
                 {
-                    Tag = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, Variables = new List<VariableInfo>() }
+                    Tag = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, DefaultRootName = page.DefaultRootName }
                 };
                 tab.Controls.Add(grid);
                 _tabs.TabPages.Add(tab);
@@ -124,7 +127,7 @@ namespace TORBEVEX.VariableEditor.UI
         }
 
         /// <summary>
-        /// Replaces the variables of the tabs whose pages are given; other tabs stay as they are.
+        /// Replaces the variables and default root names of the tabs whose pages are given; other tabs stay as they are.
         /// </summary>
         public void RefreshVariables(List<VariablePageInfo> pages)
         {
@@ -136,6 +139,7 @@ namespace TORBEVEX.VariableEditor.UI
                     continue;
                 }
                 ((VariablePageInfo)tab.Tag).Variables = page.Variables ?? new List<VariableInfo>();
+                ((VariablePageInfo)tab.Tag).DefaultRootName = page.DefaultRootName;
                 DataGridView grid = Grid(tab);
                 _filling = true;
                 grid.Rows.Clear();
@@ -146,6 +150,7 @@ namespace TORBEVEX.VariableEditor.UI
                 }
                 _filling = false;
             }
+            _rootNameBox.Text = CurrentPage()?.DefaultRootName;
         }
 
         private static DataGridView Grid(TabPage tab)
@@ -199,7 +204,7 @@ namespace TORBEVEX.VariableEditor.UI
 
         /// <summary>
         /// Adds one variable at the first free place of the page: a BOOL bit on a bit page, else a BYTE,
-        /// named after the root name (or the page type) and its offset.
+        /// named after the page's default root name (or the page) and its byte or bit index.
         /// </summary>
         private void AddVariable()
         {
@@ -209,7 +214,7 @@ namespace TORBEVEX.VariableEditor.UI
                 return;
             }
             bool bits = IsBitPage(page.PageType);
-            var used = new HashSet<uint>(page.Variables.SelectMany(v => bits ? new[] { v.Offset * 8 + v.BitOffset % 8 } : Occupied(v)));
+            var used = new HashSet<uint>(page.Variables.SelectMany(v => bits ? new[] { v.Offset * 8 + ((v as BitVariableInfo)?.Position ?? 0) } : Occupied(v)));
             uint limit = bits ? page.TotalSize * 8 : page.TotalSize;
             uint free = 0;
             while (free < limit && used.Contains(free))
@@ -220,10 +225,10 @@ namespace TORBEVEX.VariableEditor.UI
             {
                 return;
             }
-            string root = _rootNameBox.Text.Length > 0 ? _rootNameBox.Text : page.PageType.ToString();
+            string root = string.IsNullOrEmpty(page.DefaultRootName) ? PageNames[(int)page.PageType] : page.DefaultRootName;
             VariableInfo variable = bits
-                ? new BitVariableInfo { Type = VarTypes.BOOL, Offset = free / 8, BitOffset = free % 8, Position = free % 8, BitSize = 1 }
-                : new VariableInfo { Type = VarTypes.BYTE, Offset = free, BitSize = 8 };
+                ? new BitVariableInfo { Type = VarTypes.BOOL, FdtCipDataType = FxmCipDatatype.Bool, Offset = free / 8, Position = free % 8, BitOffset = free, BitSize = 1 }
+                : new VariableInfo { Type = VarTypes.BYTE, FdtCipDataType = FxmCipDatatype.FXM_CIP_USINT, Offset = free, BitOffset = free * 8, BitSize = 8 };
             variable.Name = root + "_" + free;
             variable.Comment = string.Empty;
             Raise(page, ActionIds.Add, variable);
@@ -249,6 +254,16 @@ namespace TORBEVEX.VariableEditor.UI
                     return 4;
                 default:
                     return 1;
+            }
+        }
+
+        private void EditDefaultRootName()
+        {
+            VariablePageInfo page = CurrentPage();
+            if (page != null)
+            {
+                var changed = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, DefaultRootName = _rootNameBox.Text };
+                DataChangedEvent?.Invoke(this, new VariableDataChangedEventArgs(changed, ActionIds.EditDefaultRootName));
             }
         }
 
@@ -279,7 +294,7 @@ namespace TORBEVEX.VariableEditor.UI
             {
                 return;
             }
-            var changed = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, Variables = variables.ToList() };
+            var changed = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, DefaultRootName = page.DefaultRootName, Variables = variables.ToList() };
             DataChangedEvent?.Invoke(this, new VariableDataChangedEventArgs(changed, action));
         }
     }
