@@ -108,7 +108,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
       /// </summary>
       private static bool NotMastTask(ChoiceInfo taskChoice)
       {
-         if (string.Compare(taskChoice.Caption, PlcTaskType.MasterTask.ToString(), StringComparison.OrdinalIgnoreCase) != 0)
+         if (string.Compare(taskChoice.Caption, nameof(PlcTaskType.Mast), StringComparison.OrdinalIgnoreCase) != 0)
          {
             return true;
          }
