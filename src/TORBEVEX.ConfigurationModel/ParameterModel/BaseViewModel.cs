@@ -7,7 +7,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
 {
     /// <summary>
     /// Base of the configuration's sub-models: a parameter model (working copy, commit/undo, dirty and validity,
-    /// rules) with an id and helpers that add a parameter to the root with its value set to the given default.
+    /// rules) with an id and helpers that add a parameter to the root with the given default, which becomes its value on Initialize (or ApplyDefaultValue).
     /// </summary>
     public class BaseViewModel : SydaRio.DtmManager.Parameter.ParameterModel
     {
@@ -28,7 +28,6 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
             if (defaultEntry != null)
             {
                 parameter.DefaultValue = defaultEntry.Value;
-                parameter.Value = defaultEntry.Value;
             }
 
             return AddParameter(parameter);
@@ -36,17 +35,17 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel
 
         public StringOfflineParameter AddStringParameter(string id, ResourceToken label, string defaultValue, ResourceToken unit, bool isEditable)
         {
-            return AddParameter(Describe(new StringOfflineParameter(id) { DefaultValue = defaultValue, Value = defaultValue }, label, unit, isEditable));
+            return AddParameter(Describe(new StringOfflineParameter(id) { DefaultValue = defaultValue }, label, unit, isEditable));
         }
 
         public IntOfflineParameter AddIntParameter(string id, ResourceToken label, int defaultValue, ResourceToken unit, bool isEditable)
         {
-            return AddParameter(Describe(new IntOfflineParameter(id) { DefaultValue = defaultValue, Value = defaultValue }, label, unit, isEditable));
+            return AddParameter(Describe(new IntOfflineParameter(id) { DefaultValue = defaultValue }, label, unit, isEditable));
         }
 
         public UIntOfflineParameter AddUIntParameter(string id, ResourceToken label, uint defaultValue, ResourceToken unit)
         {
-            return AddParameter(Describe(new UIntOfflineParameter(id) { DefaultValue = defaultValue, Value = defaultValue }, label, unit, true));
+            return AddParameter(Describe(new UIntOfflineParameter(id) { DefaultValue = defaultValue }, label, unit, true));
         }
 
         /// <summary>The working group of the task selected in <paramref name="parameterTask"/>, or null.</summary>

@@ -14,12 +14,11 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel.GeneralSettings.IpDhcpSetti
         {
         }
 
-        /// <summary>Adds a CET control parameter to the root with its value set to the default.</summary>
+        /// <summary>Adds a CET control parameter to the root with the given default, its value from Initialize on.</summary>
         public CetControlOfflineParameter AddCetControlParameter(string id, ResourceToken label, string defaultValue, ResourceToken unit, bool lockedForChange)
         {
             var parameter = Describe(new CetControlOfflineParameter(id), label, unit, true);
             parameter.DefaultValue = defaultValue;
-            parameter.Value = defaultValue;
             parameter.LockedForChange = lockedForChange;
             return AddParameter(parameter);
         }
