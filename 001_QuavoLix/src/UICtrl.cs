@@ -259,7 +259,7 @@ namespace QuavoLix
             UnregisterDtm();
 
             // Dispose is called here, so the control cannot be used after this method returns.
-            Dispose(true);
+            Dispose();
         }
 
         #endregion Methods defined in FdtActiveXImpl

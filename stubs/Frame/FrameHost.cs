@@ -41,6 +41,12 @@ namespace Frame
 
         public string DeviceIdentity { get; private set; }
 
+        /// <summary>Answers message boxes (title, message, buttons, default button); null: the default button is pressed.</summary>
+        public Func<string, string, DialogButton, DefaultButton, ResultButton> Answer { get; set; }
+
+        /// <summary>Closes the window the DTM asks to close; null when no window is open.</summary>
+        public Action CloseWindow { get; set; }
+
         public void LogMessage(int level, string className, string methodName, string message, string details)
         {
             _output.WriteLine($"log {(LoggerLevel)level} {className}.{methodName}: {message} {details?.Split('\n')[0].Trim()}".TrimEnd());
@@ -57,10 +63,11 @@ namespace Frame
             });
         }
 
-        /// <summary>No user answers in a verb run: the dialog's default button is pressed.</summary>
+        /// <summary>Without <see cref="Answer"/> (a verb run) the dialog's default button is pressed.</summary>
         public int ShowDialog(int icon, string title, string message, int buttons, int defaultButton)
         {
-            var answer = (DialogButton)buttons == DialogButton.OK ? ResultButton.OK
+            var answer = Answer != null ? Answer(title, message, (DialogButton)buttons, (DefaultButton)defaultButton)
+                : (DialogButton)buttons == DialogButton.OK ? ResultButton.OK
                 : (DefaultButton)defaultButton == DefaultButton.Button1 ? ResultButton.Yes : ResultButton.No;
             _output.WriteLine($"dialog {(IconType)icon} \"{title}\": {message} -> {answer}");
             return (int)answer;
@@ -153,7 +160,8 @@ namespace Frame
         public bool CloseActiveXControlRequest(string invokeId)
         {
             _output.WriteLine("close request for window " + invokeId);
-            return true;
+            CloseWindow?.Invoke();
+            return CloseWindow != null;
         }
 
         public void ShowHelp(uint helpContextId)

@@ -1,10 +1,11 @@
 // Stand-in for the engineering frame that hosts the DTM: it creates the native services and the DTM object over the
-// settings file, loads the project's data set, runs one DTM call per verb, prints the answer and saves the data set
-// back when the DTM is dirty.
+// settings file, loads the project's data set, runs one DTM call per verb and prints the answer, or opens the DTM's
+// configuration window when there is no verb, and saves the data set back when the DTM is dirty.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using TORBEVEX.ConfigurationController;
 using TORBEVEXInterop;
 using Cet = TORBEVEX.ConfigurationController.Cet.CetControlInterfaceHandler;
@@ -13,7 +14,7 @@ namespace Frame
 {
     public static class Program
     {
-        private const string Usage = "usage: Frame.exe --settings FILE --project FILE [--role ROLE] [document OUT | export-io | " +
+        private const string Usage = "usage: Frame.exe --settings FILE --project FILE [--role ROLE] [(no verb: the window) | document OUT | export-io | " +
             "import-can FILE | tag TAG SYSTEMTAG | action-supported FILE | cet METHOD [FILE] | checksum]";
 
         [STAThread]
@@ -23,10 +24,60 @@ namespace Frame
         }
 
         /// <summary>Runs the frame with <paramref name="args"/>, printing to <paramref name="output"/>; gives the exit code.</summary>
-        public static unsafe int Run(string[] args, TextWriter output)
+        public static int Run(string[] args, TextWriter output)
+        {
+            var verb = new List<string>();
+            var (dtm, host, project, settings) = Start(args, output, verb);
+            if (dtm == null)
+            {
+                output.WriteLine(Usage);
+                return 2;
+            }
+
+            if (verb.Count == 0)
+            {
+                using (var window = new FrameWindow(dtm, host, () => Save(dtm, project, output)))
+                {
+                    if (!window.Opened)
+                    {
+                        output.WriteLine("The configuration window refused to open.");
+                        return 1;
+                    }
+                    host.Answer = FrameWindow.AskUser;
+                    Application.Run(window);
+                    return 0;
+                }
+            }
+
+            int exitCode;
+            try
+            {
+                exitCode = RunVerb(dtm.Controller, verb, settings, output);
+            }
+            catch (Exception e)
+            {
+                output.WriteLine($"{verb[0]} failed: {e.GetType().Name}: {e.Message}");
+                exitCode = 1;
+            }
+            Save(dtm, project, output);
+            return exitCode;
+        }
+
+        /// <summary>
+        /// Opens the configuration window as a run without a verb does, without running it (the caller shows it and drives
+        /// it); null when the options are missing.
+        /// </summary>
+        public static FrameWindow Open(string[] args, TextWriter output)
+        {
+            var (dtm, host, project, _) = Start(args, output, new List<string>());
+            return dtm == null ? null : new FrameWindow(dtm, host, () => Save(dtm, project, output));
+        }
+
+        /// <summary>Reads the options, creates the services and the DTM and loads the project; no DTM when options are missing.</summary>
+        private static unsafe (DeviceModel Dtm, FrameHost Host, string Project, string Settings) Start(string[] args, TextWriter output,
+            List<string> verb)
         {
             var options = new Dictionary<string, string> { ["--role"] = "PlanningEngineer" };
-            var verb = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i].StartsWith("--") && i + 1 < args.Length)
@@ -40,8 +91,7 @@ namespace Frame
             }
             if (!options.TryGetValue("--settings", out var settings) || !options.TryGetValue("--project", out var project))
             {
-                output.WriteLine(Usage);
-                return 2;
+                return default;
             }
             settings = Path.GetFullPath(settings);
             var host = new FrameHost(output, options["--role"]);
@@ -55,31 +105,18 @@ namespace Frame
                 dtm.Controller.LoadFromXml(File.ReadAllText(project));
                 output.WriteLine("loaded " + project);
             }
+            return (dtm, host, project, settings);
+        }
 
-            if (verb.Count == 0)
-            {
-                output.WriteLine("The configuration window (QuavoLix.UICtrl) is not in the build yet.");
-                return 1;
-            }
-
-            int exitCode;
-            try
-            {
-                exitCode = RunVerb(dtm.Controller, verb, settings, output);
-            }
-            catch (Exception e)
-            {
-                output.WriteLine($"{verb[0]} failed: {e.GetType().Name}: {e.Message}");
-                exitCode = 1;
-            }
-
+        /// <summary>Writes the DTM's data set to the project file when the DTM is dirty.</summary>
+        private static void Save(DeviceModel dtm, string project, TextWriter output)
+        {
             if (dtm.Controller.IsDirty())
             {
                 File.WriteAllText(project, dtm.Controller.WriteToXml());
                 dtm.Controller.ResetDirtyFlag();
                 output.WriteLine("saved " + project);
             }
-            return exitCode;
         }
 
         private static int RunVerb(ConfigurationController dtm, List<string> verb, string settings, TextWriter output)

@@ -3,7 +3,9 @@ using Interop.dtmMANAGERSatellite_01;
 using Jigfdt.Fdt100;
 using NativeHost;
 using TORBEVEX.ConfigurationController;
+using TORBEVEX.UtilityLib;
 using TORBEVEX.UtilityLib.AuditTrail;
+using TORBEVEX.UtilityLib.XmlEntities.FdtControls;
 using TORBEVEXInterfacesLib;
 
 namespace TORBEVEXInterop
@@ -106,7 +108,14 @@ namespace TORBEVEXInterop
             _frame.CloseActiveXControlRequest(invokeId);
         }
 
-        public string GetDTMInfo() => _dtmInfo.GetDtmInfo();
+        /// <summary>The frame's DTM info with the DTM's own identity: its tag as name, the product name as device description.</summary>
+        public string GetDTMInfo()
+        {
+            DtmInfo info = new XmlEntityDeserializer().ReadDtmStatusInfo(_dtmInfo.GetDtmInfo());
+            info.DtmName = Controller.DtmInformationHandler.GetDtmTag();
+            info.DeviceDescription = SettingFileAccess.SettingsReader.GetDeviceIdentityInfo().ProductName;
+            return FxmXmlSerializer.Serialize(info);
+        }
 
         /// <summary>The layout XML for "ConfigLayoutDescription"; null for other keys.</summary>
         public object GetItem(string key) => key == ItemKeyLayoutDescription ? GetLayoutDescription() : null;

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Frame;
+using QuavoLix;
+using SydaRio.DtmManager.DtmUi.ViewModel;
+using TORBEVEX.Interop.Interfaces;
+
+namespace Tests.Window
+{
+    /// <summary>
+    /// The configuration window as the frame stand-in opens it (real UICtrl over the real DTM object) on a project with
+    /// the two slave devices of the example CAN configuration; helpers act on it as a user does.
+    /// </summary>
+    public abstract class WindowTest : IDisposable
+    {
+        private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
+        private readonly string _work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
+        protected WindowTest()
+        {
+            Program.Run(Args("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml")), new StringWriter());
+            Program.Run(Args("tag", "EIP_1", "SYS_1"), new StringWriter());
+            Window = Program.Open(Args(), Output);
+            Window.Host.Answer = Ask;
+            Window.Show();
+            Application.DoEvents();
+        }
+
+        protected StringWriter Output { get; } = new StringWriter();
+
+        protected FrameWindow Window { get; }
+
+        protected UICtrl Control => (UICtrl)Window.Control;
+
+        protected DtmUiViewModel ViewModel => Control.ViewModel;
+
+        /// <summary>The answer the frame's message box gives; the questions asked.</summary>
+        protected ResultButton Answer { get; set; } = ResultButton.No;
+
+        protected List<string> Questions { get; } = new List<string>();
+
+        protected string ProjectFile => Path.Combine(_work, "project.xml");
+
+        /// <summary>The frame's message box: records the question, answers <see cref="Answer"/>.</summary>
+        protected ResultButton Ask(string title, string message, DialogButton buttons, DefaultButton defaultButton)
+        {
+            Questions.Add(message);
+            return Answer;
+        }
+
+        public void Dispose()
+        {
+            if (!Window.IsDisposed)
+            {
+                Window.Close();
+                Window.Dispose();
+            }
+            Directory.Delete(_work, true);
+        }
+
+        protected string[] Args(params string[] verb)
+        {
+            return new[] { "--settings", Path.Combine(Folder, "TORBEVEX.DtmSettings.ini"), "--project", ProjectFile }.Concat(verb).ToArray();
+        }
+
+        /// <summary>Selects the navigation node of the view, as a click on it does.</summary>
+        protected void Navigate(string viewId)
+        {
+            TreeView tree = All<TreeView>(Window).Single();
+            tree.SelectedNode = Nodes(tree.Nodes).Single(n => ((NavigationElementViewModel)n.Tag).ApplicationViewId == viewId);
+            Application.DoEvents();
+        }
+
+        /// <summary>The shown control rendering the view model with the tag.</summary>
+        protected T Rendered<T>(string tag) where T : Control
+        {
+            return All<T>(Window).Single(c => c.Visible && (c.GetType().GetProperty("ViewModelElement")?.GetValue(c) as ControlViewModel)?.Tag == tag);
+        }
+
+        /// <summary>The input field of type T of the shown control rendering the view model with the tag.</summary>
+        protected T Field<T>(string tag) where T : Control
+        {
+            return All<T>(Rendered<Control>(tag)).First();
+        }
+
+        protected T ViewModelOf<T>(string tag) where T : ControlViewModel
+        {
+            return ViewModel.ApplicationArea.FindControlsByTag(tag).OfType<T>().Single();
+        }
+
+        /// <summary>Types the text into the field (a text box, the IP address editor) and leaves it for the next control.</summary>
+        protected void Type(Control field, string text)
+        {
+            All<TextBox>(field).Concat(new[] { field as TextBox }).First(b => b != null).Focus();
+            field.Text = text;
+            if (field is TextBox box)
+            {
+                box.Modified = true;
+            }
+            field.FindForm().SelectNextControl(field, true, true, true, true);
+            Application.DoEvents();
+        }
+
+        /// <summary>The value of the parameter in the DTM's view data.</summary>
+        protected string DtmValue(string viewId, string tag)
+        {
+            return XElement.Parse(Window.Dtm.GetViewData(viewId)).Elements("ControlData").Single(e => (string)e.Attribute("tag") == tag)
+                .Attribute("value")?.Value;
+        }
+
+        protected void Press(StandardActionButtonId id)
+        {
+            All<Button>(Window).Single(b => (b.Tag as ActionAreaStandardButtonViewModel)?.ButtonId == id).PerformClick();
+            Application.DoEvents();
+        }
+
+        protected bool Enabled(StandardActionButtonId id)
+        {
+            return All<Button>(Window).Single(b => (b.Tag as ActionAreaStandardButtonViewModel)?.ButtonId == id).Enabled;
+        }
+
+        protected static IEnumerable<T> All<T>(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(child => (child is T found ? new[] { found } : new T[0]).Concat(All<T>(child)));
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+    }
+}
