@@ -18,11 +18,10 @@ namespace Tests.Frame
         [Fact]
         public void StartInitializesFromTheSettingsAndGivesTheIdentityToTheBusInformation()
         {
-            var (code, output) = Run();
+            var (code, output) = Run("checksum");
 
-            Assert.Equal(1, code);
+            Assert.Equal(0, code);
             Assert.Contains("bus device identity vendor 1 type 12 product 1 \"TORBEVEX EtherNet/IP module\" rev 2.5 ip 0.0.0.0", output);
-            Assert.Contains("The configuration window (QuavoLix.UICtrl) is not in the build yet.", output);
         }
 
         [Fact]

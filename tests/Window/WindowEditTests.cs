@@ -56,6 +56,8 @@ namespace Tests.Window
             string applied = Output.ToString().Substring(Output.ToString().IndexOf("modification validated"));
             Assert.Contains("channel InputChannel_1: input", applied);
             Assert.Contains("modification applied (dtmId \"\"): IoVariableTagRename EthernetParametersChange", applied);
+            Assert.Equal(new[] { "DeviceName: Mx80_02_BMECXM01 -> Applied_Name", "ParameterVariableNameViewDeviceIoSlave_2: Drive_1 -> Drive_A" },
+                Window.Host.AuditTrail);
             Assert.False(ViewModelOf<SeTextControlViewModel>("DeviceName").Modified);
             Navigate("ViewGeneral");
 

@@ -20,11 +20,12 @@ namespace Tests.Window
         private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
         private readonly string _work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
-        protected WindowTest()
+        /// <summary>Opens the window with the frame reporting the user level <paramref name="role"/>.</summary>
+        protected WindowTest(string role = "PlanningEngineer")
         {
             Program.Run(Args("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml")), new StringWriter());
             Program.Run(Args("tag", "EIP_1", "SYS_1"), new StringWriter());
-            Window = Program.Open(Args(), Output);
+            Window = Program.Open(Args("--role", role), Output);
             Window.Host.Answer = Ask;
             Window.Show();
             Application.DoEvents();
@@ -95,7 +96,7 @@ namespace Tests.Window
         /// <summary>Types the text into the field (a text box, the IP address editor) and leaves it for the next control.</summary>
         protected void Type(Control field, string text)
         {
-            All<TextBox>(field).Concat(new[] { field as TextBox }).First(b => b != null).Focus();
+            (All<TextBox>(field).FirstOrDefault() ?? field).Focus();
             field.Text = text;
             if (field is TextBox box)
             {
@@ -105,11 +106,18 @@ namespace Tests.Window
             Application.DoEvents();
         }
 
-        /// <summary>The value of the parameter in the DTM's view data.</summary>
-        protected string DtmValue(string viewId, string tag)
+        /// <summary>The value (or another attribute) of the parameter in the DTM's view data.</summary>
+        protected string DtmValue(string viewId, string tag, string attribute = "value")
         {
             return XElement.Parse(Window.Dtm.GetViewData(viewId)).Elements("ControlData").Single(e => (string)e.Attribute("tag") == tag)
-                .Attribute("value")?.Value;
+                .Attribute(attribute)?.Value;
+        }
+
+        /// <summary>Selects the tab of the shown tabbed page, as a click on it does.</summary>
+        protected void SelectTab(int index)
+        {
+            All<TabControl>(Window).First(t => t.Visible).SelectedIndex = index;
+            Application.DoEvents();
         }
 
         protected void Press(StandardActionButtonId id)

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using SydaRio.DtmManager.DtmUi.WinFormsControls;
+using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
+using Xunit;
+using ZallanexInterface;
+
+namespace Tests.Window
+{
+    /// <summary>What reaches the window from the frame and the DTM: help, pushed updates, the CET property and event calls.</summary>
+    public class WindowFrameCallTests : WindowTest, ICetEventable
+    {
+        private const int WmKeyDown = 0x100;
+        private readonly List<string> _events = new List<string>();
+
+        public int Event(string sourceId, string eventId, string value)
+        {
+            _events.Add($"{sourceId} {eventId} {value}");
+            return 0;
+        }
+
+        [Fact]
+        public void HelpButtonAndF1ReachTheFramesHelp()
+        {
+            All<Button>(Window).Single(b => b.Text == "Help").PerformClick();
+            Navigate("ViewDevices");
+            Message f1 = Message.Create(All<TreeView>(Window).Single().Handle, WmKeyDown, (IntPtr)Keys.F1, IntPtr.Zero);
+            All<TreeView>(Window).Single().PreProcessMessage(ref f1);
+
+            Assert.Contains("help topic 1\n", Output.ToString().Replace("\r", string.Empty));
+            Assert.Contains("help topic 6\n", Output.ToString().Replace("\r", string.Empty));
+        }
+
+        [Fact]
+        public void UpdatesPushedByTheDtmRefreshOrRebuildTheWindow()
+        {
+            string parameters = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Frame", "Data", "ControlParameters.xml"));
+            Assert.True(Window.Dtm.Controller.CetControlInterfaceHandler.SetControlParameters(parameters));
+            Application.DoEvents();
+            Assert.Equal("192.168.10.20", Field<IpAddressControl>("IPAddress").Text);
+
+            Navigate("ViewDevices");
+            XDocument oneSlave = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CanMasterSlaveConfiguration.xml"));
+            oneSlave.Descendants("Device").Last().Remove();
+            Assert.True(Window.Dtm.Controller.CanConfigurationImporter.ImportConfigurationXml(oneSlave.ToString()));
+            Application.DoEvents();
+
+            TreeView tree = All<TreeView>(Window).Single();
+            Assert.Equal(new[] { "2 \"D400\"" }, tree.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Same(tree.Nodes[0], tree.SelectedNode);
+            Assert.True(tree.Enabled);
+        }
+
+        [Fact]
+        public void CetPropertyAndEventCallsAnswerDirtyStateEnableAndAreaVisibility()
+        {
+            Assert.Equal(0, Control.GetProperty("IsDirty", out string dirty));
+            Assert.Equal("false", dirty);
+            Assert.Equal(0, Control.Subscribe("Frame", "Enabled", this));
+
+            Assert.Equal(0, Control.Event("Navigator", "Enabled", "false"));
+            Assert.Equal(0, Control.Event("Navigator", "ActionAreaVisible", "false"));
+            Assert.False(All<TreeView>(Window).Single().Enabled);
+            Assert.False(All<ActionArea>(Window).Single().Visible);
+            Assert.Equal(0, Control.GetProperty("Enabled", out string enabled));
+            Assert.Equal("false", enabled);
+            Assert.Equal(new[] { "QuavoLix.UICtrl Enabled false", "QuavoLix.UICtrl ActionAreaVisible false" }, _events);
+
+            Assert.Equal(0, Control.Unsubscribe("Frame", "Enabled"));
+            Assert.Equal(0, Control.Event("Navigator", "Enabled", "true"));
+            Assert.True(All<TreeView>(Window).Single().Enabled);
+            Assert.Equal(2, _events.Count);
+            Type(Field<TextBox>("DeviceName"), "Dirty_Name");
+            Control.GetProperty("IsDirty", out dirty);
+            Assert.Equal("true", dirty);
+        }
+    }
+}
