@@ -74,7 +74,7 @@ namespace Frame
         }
 
         /// <summary>Reads the options, creates the services and the DTM and loads the project; no DTM when options are missing.</summary>
-        private static unsafe (DeviceModel Dtm, FrameHost Host, string Project, string Settings) Start(string[] args, TextWriter output,
+        public static unsafe (DeviceModel Dtm, FrameHost Host, string Project, string Settings) Start(string[] args, TextWriter output,
             List<string> verb)
         {
             var options = new Dictionary<string, string> { ["--role"] = "PlanningEngineer" };

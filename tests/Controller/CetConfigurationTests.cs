@@ -34,7 +34,7 @@ namespace Tests.Controller
         [Fact]
         public void PrmImageStartsWithItsCrcAndGrowsWithTheSlavesIo()
         {
-            var controller = ControllerFixture.Start(new RecordingHost());
+            var controller = ControllerFixture.Start().Controller;
             var empty = PrmImage(controller);
 
             Assert.True(controller.CanConfigurationImporter.ImportConfigurationXml(ControllerFixture.CanXml));

@@ -10,7 +10,7 @@ namespace Tests.Controller
         [Fact]
         public void TwoSlavesGiveOnePairedInputAndOutputAssembly()
         {
-            var controller = ControllerFixture.Start(new RecordingHost());
+            var controller = ControllerFixture.Start().Controller;
             Assert.True(controller.CanConfigurationImporter.ImportConfigurationXml(ControllerFixture.CanXml));
 
             var assemblies = new CipAssemblyCreator(controller.ConfigurationModel).CreateAssemblies();
@@ -18,10 +18,10 @@ namespace Tests.Controller
 
             Assert.Equal(new ushort[] { 101, 102 }, assemblies.Select(assembly => assembly.InstanceId));
             Assert.Equal((101, 102), (connection.InputAssembly.InstanceId, connection.OutputAssembly.InstanceId));
-            Assert.Equal(new[] { "D1", "D2" }, connection.InputAssembly.DeviceIds);
-            Assert.Equal(new[] { "D1", "D2" }, connection.OutputAssembly.DeviceIds);
-            Assert.Contains(connection.InputAssembly.Members, member => member.Definition.Identifier == "Drive1.In.Speed");
-            Assert.Contains(connection.OutputAssembly.Members, member => member.Definition.Identifier == "Valve2.Out.Command");
+            Assert.Equal(new[] { "Slave_2", "Slave_3" }, connection.InputAssembly.DeviceIds);
+            Assert.Equal(new[] { "Slave_2", "Slave_3" }, connection.OutputAssembly.DeviceIds);
+            Assert.Contains(connection.InputAssembly.Members, member => member.Definition.Identifier == "Drive_1.In.StatusWord");
+            Assert.Contains(connection.OutputAssembly.Members, member => member.Definition.Identifier == "IoBlock_1.Out.Outputs");
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Tests.Model
 
         private static ConfigurationController WithFastTask()
         {
-            var controller = ControllerFixture.Start(new RecordingHost());
+            var controller = ControllerFixture.Start().Controller;
             Assert.True(controller.CetControlInterfaceHandler.SetControlParameters(TwoTasks));
             return controller;
         }
@@ -27,7 +27,7 @@ namespace Tests.Model
         [Fact]
         public void InitializeGivesTheDefaultCyclicPlcTask()
         {
-            var controller = ControllerFixture.Start(new RecordingHost());
+            var controller = ControllerFixture.Start().Controller;
             var taskHandler = controller.CetControlInterfaceHandler.GetSingleEntryPointHandler().GetTaskHandler();
 
             var task = taskHandler.GetCurrentTask();
@@ -54,7 +54,7 @@ namespace Tests.Model
         [Fact]
         public void EthernetIoEditIsDirtyUntilCommitOrUndo()
         {
-            var settings = ControllerFixture.Start(new RecordingHost()).ConfigurationModel.EipNetworkSettings;
+            var settings = ControllerFixture.Start().Controller.ConfigurationModel.EipNetworkSettings;
             var ethernetIo = settings.GetEthernetIoModel();
             var holdUpTime = (IntOfflineParameter)ethernetIo.GetActualParameter("ParameterHoldUpTime");
 
@@ -73,7 +73,7 @@ namespace Tests.Model
         [Fact]
         public void HoldUpTimeAboveItsMaximumIsInvalid()
         {
-            var settings = ControllerFixture.Start(new RecordingHost()).ConfigurationModel.EipNetworkSettings;
+            var settings = ControllerFixture.Start().Controller.ConfigurationModel.EipNetworkSettings;
 
             settings.SetParameterValue("ViewEthernetIo", "ParameterHoldUpTime", "6000");
 
@@ -90,12 +90,12 @@ namespace Tests.Model
             source.ConfigurationModel.EipNetworkSettings.Apply();
             var xml = source.ConfigurationModel.Save();
 
-            var loaded = ControllerFixture.Start(new RecordingHost()).ConfigurationModel;
+            var loaded = ControllerFixture.Start().Controller.ConfigurationModel;
             loaded.Load(xml);
 
             Assert.Equal(new[] { "PlcTask", "FAST" }, loaded.EipNetworkSettings.GetEthernetIoModel().GetGroup("GroupTask").GroupAccess.GetGroups().Select(group => group.Id));
             Assert.Equal(800, ((IntOfflineParameter)loaded.EipNetworkSettings.GetEthernetIoModel().GetActualParameter("ParameterHoldUpTime")).Value);
-            Assert.Equal(new[] { "Drive1", "Valve2" }, loaded.TopologyConfiguration.SlaveDevices.Select(slave => slave.DeviceInfo.DeviceName));
+            Assert.Equal(new[] { "Drive_1", "IoBlock_1" }, loaded.TopologyConfiguration.SlaveDevices.Select(slave => slave.DeviceInfo.DeviceName));
             Assert.Equal(xml, loaded.Save());
         }
 
