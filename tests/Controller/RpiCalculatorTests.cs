@@ -26,7 +26,7 @@ namespace Tests.Controller
             var raised = new RpiCalculator(cyclic, 1, new Rpi { Value = 63, IsT2O = true }, notification).CalculateT2ORpi(DtmProfileType.CIMR);
 
             Assert.Equal(2, raised.Value);
-            Assert.Equal("error: ##T2ORPI_MIN_VALUE_NOT_SATISFIED_DEFAULT_RULE_DIALOG_MESSAGE", Assert.Single(host.Notifications.Where(n => n.StartsWith("error: "))));
+            Assert.Equal("error: ##T2ORPI_MIN_VALUE_NOT_SATISFIED_DEFAULT_RULE_DIALOG_MESSAGE", Assert.Single(host.Notifications, n => n.StartsWith("error: ")));
         }
     }
 }

@@ -37,12 +37,14 @@ namespace Tests.Frame
         [Fact]
         public void DocumentationListsThePagesAndTheirValues()
         {
+            Assert.Equal(0, Run("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml")).Code);
             Assert.Equal(0, Run("document", Work("doc.xml")).Code);
 
             var pages = XDocument.Load(Work("doc.xml")).Descendants().Where(e => e.Name.LocalName == "DocumentVariables").ToList();
             var ip = pages.Single(p => p.Attributes().Any(a => a.Value == "##CONFIG_TITLE_IP"));
             Assert.Contains(ip.Elements(), v => v.Attributes().Select(a => a.Value).SequenceEqual(new[] { "##CONFIG_IP_ADDRESS", "192.168.0.12" }));
-            Assert.True(pages.Count > 5);
+            var inputs = pages.First(p => p.Attributes().Any(a => a.Value == "##VARIABLE_EDITOR_TABBAR_TITLE_INPUT"));
+            Assert.Contains(inputs.Elements(), v => v.Attributes().First().Value == "StatusWord");
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace TORBEVEX.VariableEditor.DataModel
 
         public string Name { get; set; }
 
-        public string Comment { get; set; }
+        public string Comment { get; set; } = string.Empty;
 
         public string Descriptor { get; set; }
 
