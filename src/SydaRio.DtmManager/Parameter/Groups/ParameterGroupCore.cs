@@ -103,9 +103,8 @@ namespace SydaRio.DtmManager.Parameter.Groups
 
         public IParameter GetParameter(string id)
         {
-            var all = CollectParameters();
-            return all.FirstOrDefault(parameter => parameter.Id == id)
-                ?? all.FirstOrDefault(parameter => parameter.Alias != null && parameter.Alias == id);
+            return EnumerateParameters().FirstOrDefault(parameter => parameter.Id == id)
+                ?? EnumerateParameters().FirstOrDefault(parameter => parameter.Alias != null && parameter.Alias == id);
         }
 
         public IParameterGroup GetGroup(string id)
@@ -153,9 +152,7 @@ namespace SydaRio.DtmManager.Parameter.Groups
 
         internal List<ParameterCore> CollectParameters()
         {
-            var all = new List<ParameterCore>();
-            CollectParameters(all);
-            return all;
+            return EnumerateParameters().Distinct().ToList();
         }
 
         /// <summary>Makes the committed twin of this working group equal to it, creating the twin the first time.</summary>
@@ -181,10 +178,10 @@ namespace SydaRio.DtmManager.Parameter.Groups
             return Twin;
         }
 
-        private void CollectParameters(List<ParameterCore> all)
+        /// <summary>The group's own parameters, then those of its child groups, depth first; a parameter in several groups comes again.</summary>
+        private IEnumerable<ParameterCore> EnumerateParameters()
         {
-            all.AddRange(_parameters.Where(parameter => !all.Contains(parameter)));
-            _groups.ForEach(group => group.CollectParameters(all));
+            return _parameters.Concat(_groups.SelectMany(group => group.EnumerateParameters()));
         }
 
         private ParameterGroupCore FindGroup(string id)
