@@ -23,7 +23,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             OnControlPropertyChanged(ViewModelElement, propertyName);
             _button.Text = ViewModelElement.Label;
             _button.Enabled = !ViewModelElement.ReadOnly;
-            Size textSize = TextRenderer.MeasureText(_button.Text ?? string.Empty, _button.Font);
+            Size textSize = Utility.MeasureButtonBaseString(_button, _button.Text);
             Size = new Size(Math.Max(100, textSize.Width + 24), 26);
         }
     }
