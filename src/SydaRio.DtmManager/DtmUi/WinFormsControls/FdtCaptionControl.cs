@@ -21,10 +21,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         {
             OnControlPropertyChanged(ViewModelElement, propertyName);
             _label.Text = ViewModelElement.Label;
-            Size preferred = _label.PreferredSize;
-            Size = new Size(
-                ViewModelElement.ControlWidth > 0 ? ViewModelElement.ControlWidth : preferred.Width,
-                ViewModelElement.ControlHeight > 0 ? ViewModelElement.ControlHeight : preferred.Height);
+            SizeTo(ViewModelElement.ControlWidth, ViewModelElement.ControlHeight, _label.PreferredSize);
         }
     }
 }

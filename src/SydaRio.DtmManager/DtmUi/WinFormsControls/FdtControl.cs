@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 
@@ -51,6 +52,14 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
                 _toolTip = _toolTip ?? new ToolTip();
                 _toolTip.SetToolTip(target, caption ?? string.Empty);
             }
+        }
+
+        /// <summary>
+        /// Sizes the control to the width and height given; 0 or less takes that side of the natural size.
+        /// </summary>
+        private protected void SizeTo(int width, int height, Size naturalSize)
+        {
+            Size = new Size(width > 0 ? width : naturalSize.Width, height > 0 ? height : naturalSize.Height);
         }
 
         protected override void Dispose(bool disposing)

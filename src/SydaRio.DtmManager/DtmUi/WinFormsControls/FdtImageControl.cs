@@ -46,9 +46,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
                 ? viewModel.ImagePath
                 : Path.Combine(ApplicationView?.UiManager?.AssemblyDirectory ?? string.Empty, viewModel.ImagePath);
             _pictureBox.Image = File.Exists(path) ? Image.FromFile(path) : Utility.PlaceholderImage;
-            Size = new Size(
-                viewModel.Width > 0 ? viewModel.Width : _pictureBox.Image.Width,
-                viewModel.Height > 0 ? viewModel.Height : _pictureBox.Image.Height);
+            SizeTo(viewModel.Width, viewModel.Height, _pictureBox.Image.Size);
         }
     }
 }
