@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Windows.Forms;
 
 namespace SydaRio.DtmManager.DtmUi.WinFormsControls
@@ -15,17 +14,6 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         internal void SetTooltip(Control target, string caption)
         {
             _toolTip.SetToolTip(target, caption ?? string.Empty);
-        }
-
-        /// <summary>
-        /// Disposes the child controls, which releases their view models.
-        /// </summary>
-        private protected void DisposeChildControls(Control parent)
-        {
-            foreach (Control child in parent.Controls.Cast<Control>().ToList())
-            {
-                child.Dispose();
-            }
         }
 
         protected override void Dispose(bool disposing)

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 
@@ -37,11 +36,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             _updating = true;
             if (all || propertyName == "Choices")
             {
-                foreach (Control old in _options.Controls.Cast<Control>().ToList())
-                {
-                    old.Dispose();
-                }
-
+                Utility.DisposeChildControls(_options);
                 foreach (ChoiceViewModel choice in viewModel.Choices)
                 {
                     RadioButton option = new RadioButton { Text = choice.Caption, Tag = choice, Top = _options.Controls.Count * OptionHeight, Height = OptionHeight };

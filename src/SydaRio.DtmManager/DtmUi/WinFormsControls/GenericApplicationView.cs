@@ -39,7 +39,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             if (ViewModelElement != null)
             {
                 ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                DisposeChildControls(this);
+                Utility.DisposeChildControls(this);
                 ViewModelElement = null;
             }
         }
@@ -48,7 +48,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         {
             if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == "Controls" || e.PropertyName == "LayoutManager")
             {
-                DisposeChildControls(this);
+                Utility.DisposeChildControls(this);
                 BuildControls();
             }
         }

@@ -39,7 +39,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
             if (ViewModelElement != null)
             {
                 ViewModelElement.PropertyChanged -= HandleViewModelPropertyChanged;
-                DisposeChildControls(_tabControl);
+                Utility.DisposeChildControls(_tabControl);
                 ViewModelElement = null;
             }
         }
@@ -79,7 +79,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         {
             if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == "ApplicationViews")
             {
-                DisposeChildControls(_tabControl);
+                Utility.DisposeChildControls(_tabControl);
                 BuildTabs();
             }
             else if (e.PropertyName == "ActiveViewId")
