@@ -102,13 +102,15 @@ namespace SydaRio.DtmManager.Parameter
         /// </summary>
         public void AddParameterReferenceRule(string sourceId, ushort sourcePropertyId, string targetId, ushort targetPropertyId, ParameterReferenceRuleHandler handler, object state = null)
         {
-            _rules.Add(new ParameterReferenceRule(sourceId, sourcePropertyId, targetId, targetPropertyId, handler, state));
+            _rules.Add(new ParameterReferenceRule(sourceId, sourcePropertyId, targetId, EnableRulesFlags.ReferenceRules,
+                (info, referencingParameters, target) => handler(info, referencingParameters, target, targetPropertyId, state)));
         }
 
         /// <summary>Like a reference rule, but runs after the reference rules of the same change.</summary>
         public void AddParameterPostValidation(string sourceId, ushort sourcePropertyId, string targetId, ParameterPostValidationHandler handler, object state)
         {
-            _rules.Add(new ParameterReferenceRule(sourceId, sourcePropertyId, targetId, handler, state));
+            _rules.Add(new ParameterReferenceRule(sourceId, sourcePropertyId, targetId, EnableRulesFlags.ValidationRules,
+                (info, referencingParameters, target) => handler(info, referencingParameters, target, state)));
         }
 
         public void RemoveReferenceRulesByTargetParameter(string targetId)

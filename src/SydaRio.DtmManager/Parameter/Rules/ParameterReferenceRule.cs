@@ -1,36 +1,26 @@
+using System;
 using System.Collections.Generic;
 using SydaRio.DtmManager.Parameter.Types;
 
 namespace SydaRio.DtmManager.Parameter.Rules
 {
     /// <summary>
-    /// A rule from a source parameter's property to a target parameter: a reference rule (with a target property)
-    /// or a post-validation, which runs after the reference rules of the same change.
+    /// A rule from a source parameter's property to a target parameter, in its category: a reference rule
+    /// (<see cref="EnableRulesFlags.ReferenceRules"/>) or a post-validation (<see cref="EnableRulesFlags.ValidationRules"/>),
+    /// which runs after the reference rules of the same change.
     /// </summary>
     internal class ParameterReferenceRule
     {
-        private readonly ParameterReferenceRuleHandler _handler;
-        private readonly ParameterPostValidationHandler _postValidation;
+        private readonly Action<PropertyChangedInfo, IList<IParameter>, IParameter> _run;
 
-        public ParameterReferenceRule(string sourceId, ushort sourcePropertyId, string targetId, ushort targetPropertyId, ParameterReferenceRuleHandler handler, object state)
-            : this(sourceId, sourcePropertyId, targetId, state)
-        {
-            TargetPropertyId = targetPropertyId;
-            _handler = handler;
-        }
-
-        public ParameterReferenceRule(string sourceId, ushort sourcePropertyId, string targetId, ParameterPostValidationHandler postValidation, object state)
-            : this(sourceId, sourcePropertyId, targetId, state)
-        {
-            _postValidation = postValidation;
-        }
-
-        private ParameterReferenceRule(string sourceId, ushort sourcePropertyId, string targetId, object state)
+        /// <param name="run">Calls the caller's handler with the change, the referencing parameters and the target.</param>
+        public ParameterReferenceRule(string sourceId, ushort sourcePropertyId, string targetId, EnableRulesFlags category, Action<PropertyChangedInfo, IList<IParameter>, IParameter> run)
         {
             SourceId = sourceId;
             SourcePropertyId = sourcePropertyId;
             TargetId = targetId;
-            State = state;
+            Category = category;
+            _run = run;
         }
 
         public string SourceId { get; }
@@ -39,22 +29,11 @@ namespace SydaRio.DtmManager.Parameter.Rules
 
         public string TargetId { get; }
 
-        public ushort TargetPropertyId { get; }
-
-        public object State { get; }
-
-        public EnableRulesFlags Category => _handler != null ? EnableRulesFlags.ReferenceRules : EnableRulesFlags.ValidationRules;
+        public EnableRulesFlags Category { get; }
 
         public void Run(PropertyChangedInfo info, IList<IParameter> referencingParameters, IParameter target)
         {
-            if (_handler != null)
-            {
-                _handler(info, referencingParameters, target, TargetPropertyId, State);
-            }
-            else
-            {
-                _postValidation(info, referencingParameters, target, State);
-            }
+            _run(info, referencingParameters, target);
         }
     }
 }
