@@ -1,4 +1,3 @@
-using System;
 using SydaRio.DtmManager.DtmUi.ViewModel;
 using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
 
@@ -13,16 +12,8 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
 
         public FdtIpAddressControl()
         {
-            _ipAddressControl.Leave += HandleIpAddressControlLeave;
+            _ipAddressControl.Leave += (sender, e) => ApplyEditedText(_ipAddressControl.Text);
             Controls.Add(_ipAddressControl);
-        }
-
-        private void HandleIpAddressControlLeave(object sender, EventArgs e)
-        {
-            if (ViewModelElement != null && _ipAddressControl.Text != (ViewModelElement.Value ?? string.Empty))
-            {
-                ViewModelElement.ApplyValueFromString(_ipAddressControl.Text);
-            }
         }
 
         protected override void UpdateProperty(string propertyName)

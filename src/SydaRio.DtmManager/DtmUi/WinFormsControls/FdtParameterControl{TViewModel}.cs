@@ -42,6 +42,17 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         /// </summary>
         protected abstract void UpdateProperty(string propertyName);
 
+        /// <summary>
+        /// Hands the edited text to the attached element unless it is the element's value already.
+        /// </summary>
+        private protected void ApplyEditedText(string text)
+        {
+            if (ViewModelElement != null && text != (ViewModelElement.ConvertValueToString() ?? string.Empty))
+            {
+                ViewModelElement.ApplyValueFromString(text);
+            }
+        }
+
         private void HandleViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             UpdateProperty(e.PropertyName);

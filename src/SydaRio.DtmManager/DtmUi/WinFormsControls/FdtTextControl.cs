@@ -11,26 +11,18 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
     {
         public FdtTextControl()
         {
-            TextBoxControl.Leave += (sender, e) => DispatchValue();
+            TextBoxControl.Leave += (sender, e) => ApplyEditedText(TextBoxControl.Text);
             TextBoxControl.KeyPress += HandleTextBoxKeyPress;
             Controls.Add(TextBoxControl);
         }
 
         protected FdtTextBox TextBoxControl { get; } = new FdtTextBox { AutoSize = false };
 
-        private void DispatchValue()
-        {
-            if (ViewModelElement != null && TextBoxControl.Text != (ViewModelElement.Value ?? string.Empty))
-            {
-                ViewModelElement.ApplyValueFromString(TextBoxControl.Text);
-            }
-        }
-
         private void HandleTextBoxKeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
             {
-                DispatchValue();
+                ApplyEditedText(TextBoxControl.Text);
                 e.Handled = true;
             }
         }
