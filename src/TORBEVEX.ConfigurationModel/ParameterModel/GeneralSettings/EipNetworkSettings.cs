@@ -75,10 +75,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel.GeneralSettings
                     return;
             }
 
-            if (parameter != null)
-            {
-                ParameterProvider.Instance.SetValue(ref parameter, value);
-            }
+            ParameterProvider.Instance.SetValue(ref parameter, value);
         }
 
         public void Apply()

@@ -51,10 +51,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice
         public void SetEngineeringValue(string parameterId, string value)
         {
             var parameter = GetParameter(parameterId);
-            if (parameter != null)
-            {
-                ParameterProvider.Instance.SetValue(ref parameter, value);
-            }
+            ParameterProvider.Instance.SetValue(ref parameter, value);
         }
 
         /// <summary>Gives the default name, the variable name and the structure name the device's new default name.</summary>
