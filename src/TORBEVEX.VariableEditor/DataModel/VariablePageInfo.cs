@@ -16,5 +16,11 @@ namespace TORBEVEX.VariableEditor.DataModel
         public string DefaultRootName { get; set; }
 
         public List<VariableInfo> Variables { get; set; } = new List<VariableInfo>();
+
+        /// <summary>True for the pages of single bits (InputBit, OutputBit).</summary>
+        internal static bool IsBitPage(VariablePageType pageType)
+        {
+            return pageType == VariablePageType.InputBit || pageType == VariablePageType.OutputBit;
+        }
     }
 }

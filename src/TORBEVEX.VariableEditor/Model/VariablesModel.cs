@@ -42,8 +42,6 @@ namespace TORBEVEX.VariableEditor.Model
             set => ((StringOfflineParameter)GetParameter(DefaultRootNameId)).SetValue(value ?? string.Empty);
         }
 
-        private bool IsBitPage => PageType == VariablePageType.InputBit || PageType == VariablePageType.OutputBit;
-
         private IEnumerable<ConfigVariableOfflineParameter> Variables =>
             VariableGroupWorkingCopy.ParameterAccess.AllParameters.OfType<ConfigVariableOfflineParameter>();
 
@@ -111,7 +109,7 @@ namespace TORBEVEX.VariableEditor.Model
 
         private VariableInfo ToVariableInfo(ConfigVariableOfflineParameter parameter)
         {
-            var variable = IsBitPage ? new BitVariableInfo { Position = parameter.VarPosition } : new VariableInfo();
+            var variable = VariablePageInfo.IsBitPage(PageType) ? new BitVariableInfo { Position = parameter.VarPosition } : new VariableInfo();
             variable.Id = parameter.Id;
             variable.Name = parameter.VarName;
             variable.Comment = parameter.VarComment;

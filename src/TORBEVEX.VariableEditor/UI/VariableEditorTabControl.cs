@@ -158,11 +158,6 @@ namespace TORBEVEX.VariableEditor.UI
             return (DataGridView)tab.Controls[0];
         }
 
-        private static bool IsBitPage(VariablePageType pageType)
-        {
-            return pageType == VariablePageType.InputBit || pageType == VariablePageType.OutputBit;
-        }
-
         private string Nls(string key)
         {
             return _nlsProvider == null ? key : _nlsProvider.GetNlsString(key);
@@ -213,7 +208,7 @@ namespace TORBEVEX.VariableEditor.UI
             {
                 return;
             }
-            bool bits = IsBitPage(page.PageType);
+            bool bits = VariablePageInfo.IsBitPage(page.PageType);
             var used = new HashSet<uint>(page.Variables.SelectMany(v => bits ? new[] { v.Offset * 8 + ((v as BitVariableInfo)?.Position ?? 0) } : Occupied(v)));
             uint limit = bits ? page.TotalSize * 8 : page.TotalSize;
             uint free = 0;
@@ -284,7 +279,7 @@ namespace TORBEVEX.VariableEditor.UI
         private void RequestHelp()
         {
             VariablePageInfo page = CurrentPage();
-            string helpContextId = page != null && IsBitPage(page.PageType) ? BitVariableHelpContextId : VariableHelpContextId;
+            string helpContextId = page != null && VariablePageInfo.IsBitPage(page.PageType) ? BitVariableHelpContextId : VariableHelpContextId;
             HelpRequestEvent?.Invoke(this, new VariableHelpRequestEventArgs(helpContextId));
         }
 
