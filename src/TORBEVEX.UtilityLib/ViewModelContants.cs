@@ -1,3 +1,5 @@
+using SydaRio.DtmManager.Parameter.Types;
+
 namespace TORBEVEX.UtilityLib
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace TORBEVEX.UtilityLib
             /// <summary>
             /// The property id of a parameter's edited value.
             /// </summary>
-            public const ushort EditValue = 14;
+            public const ushort EditValue = (ushort)ParameterPropertyId.Value;
         }
     }
 }
