@@ -23,6 +23,7 @@ namespace TORBEVEX.UtilityLib
             foreach (string rawLine in File.ReadAllLines(dtmConfigFilePath))
             {
                 string line = rawLine.Trim();
+                int separator = line.IndexOf('=');
                 if (line.Length == 0 || line.StartsWith(";", StringComparison.Ordinal))
                 {
                     continue;
@@ -37,9 +38,8 @@ namespace TORBEVEX.UtilityLib
                         _sections.Add(name, section);
                     }
                 }
-                else if (section != null && line.IndexOf('=') > 0)
+                else if (section != null && separator > 0)
                 {
-                    int separator = line.IndexOf('=');
                     section[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim();
                 }
             }
