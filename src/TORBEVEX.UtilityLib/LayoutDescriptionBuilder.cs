@@ -16,7 +16,6 @@ namespace TORBEVEX.UtilityLib
         private const int StartPosition = 10;
         private const int RowPitch = 30;
         private readonly UiLayoutDescriptionInfo _layout = new UiLayoutDescriptionInfo();
-        private readonly Dictionary<GenericViewInfo, int> _lastRowY = new Dictionary<GenericViewInfo, int>();
 
         /// <summary>
         /// Opens the navigation area; it starts empty unless keepEntries is set and one is open already.
@@ -146,10 +145,10 @@ namespace TORBEVEX.UtilityLib
             bool newRow = yAxis == AutoPosition;
             if (newRow)
             {
-                yAxis = _lastRowY.TryGetValue(view, out int lastY) ? lastY + RowPitch : StartPosition;
+                int count = view.FdtControls.Count;
+                yAxis = count == 0 ? StartPosition : view.FdtControls[count - 1].Location.LocationY + RowPitch;
             }
 
-            _lastRowY[view] = yAxis;
             control.Label = label;
             control.Tag = tag;
             control.Enabled = true;
