@@ -138,12 +138,13 @@ namespace TORBEVEX.VariableEditor.UI
                 {
                     continue;
                 }
-                ((VariablePageInfo)tab.Tag).Variables = page.Variables ?? new List<VariableInfo>();
-                ((VariablePageInfo)tab.Tag).DefaultRootName = page.DefaultRootName;
+                var shown = (VariablePageInfo)tab.Tag;
+                shown.Variables = page.Variables ?? new List<VariableInfo>();
+                shown.DefaultRootName = page.DefaultRootName;
                 DataGridView grid = Grid(tab);
                 _filling = true;
                 grid.Rows.Clear();
-                foreach (VariableInfo variable in ((VariablePageInfo)tab.Tag).Variables)
+                foreach (VariableInfo variable in shown.Variables)
                 {
                     int index = grid.Rows.Add(variable.Name, variable.Type, variable.Offset, variable.ArrayCount, variable.Comment);
                     grid.Rows[index].Tag = variable;
