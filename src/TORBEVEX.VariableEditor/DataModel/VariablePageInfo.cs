@@ -7,6 +7,9 @@ namespace TORBEVEX.VariableEditor.DataModel
     /// </summary>
     public class VariablePageInfo
     {
+        /// <summary>The pages' upper-case names by page type (NLS keys, new variables' names); ToString of the aliased enum is not stable.</summary>
+        internal static readonly string[] PageNames = { "INPUT", "INPUTBIT", "OUTPUT", "OUTPUTBIT" };
+
         public VariablePageType PageType { get; set; }
 
         /// <summary>The size of the device's IO data the page covers, in bytes.</summary>

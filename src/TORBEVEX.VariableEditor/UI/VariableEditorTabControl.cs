@@ -18,7 +18,6 @@ namespace TORBEVEX.VariableEditor.UI
         private const string NameColumn = "Name";
         private const string CommentColumn = "Comment";
         private static readonly string[] Columns = { NameColumn, "Type", "Offset", "ArrayCount", CommentColumn };
-        private static readonly string[] PageNames = { "INPUT", "INPUTBIT", "OUTPUT", "OUTPUTBIT" };
 
         private readonly TabControl _tabs = new TabControl { Dock = DockStyle.Fill };
         private readonly Button _addButton = new Button { AutoSize = true };
@@ -117,7 +116,7 @@ namespace TORBEVEX.VariableEditor.UI
                     grid.Columns[column].ReadOnly = column != NameColumn && column != CommentColumn;
                 }
                 grid.CellValueChanged += HandleCellValueChanged;
-                var tab = new TabPage(Nls("VARIABLE_EDITOR_TABBAR_TITLE_" + PageNames[(int)page.PageType]))
+                var tab = new TabPage(Nls("VARIABLE_EDITOR_TABBAR_TITLE_" + VariablePageInfo.PageNames[(int)page.PageType]))
                 {
                     Tag = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, DefaultRootName = page.DefaultRootName }
                 };
@@ -221,7 +220,7 @@ namespace TORBEVEX.VariableEditor.UI
             {
                 return;
             }
-            string root = string.IsNullOrEmpty(page.DefaultRootName) ? PageNames[(int)page.PageType] : page.DefaultRootName;
+            string root = string.IsNullOrEmpty(page.DefaultRootName) ? VariablePageInfo.PageNames[(int)page.PageType] : page.DefaultRootName;
             VariableInfo variable = bits
                 ? new BitVariableInfo { Type = VarTypes.BOOL, FdtCipDataType = FxmCipDatatype.Bool, Offset = free / 8, Position = free % 8, BitOffset = free, BitSize = 1 }
                 : new VariableInfo { Type = VarTypes.BYTE, FdtCipDataType = FxmCipDatatype.FXM_CIP_USINT, Offset = free, BitOffset = free * 8, BitSize = 8 };

@@ -43,7 +43,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
             {
                 // create nls resource id
                 variableEditorPageTitleResourceId = VariableEditorNlsPrefix +
-                    new[] { "INPUT", "INPUTBIT", "OUTPUT", "OUTPUTBIT" }[(int)pageInfo.PageType];
+                    VariablePageInfo.PageNames[(int)pageInfo.PageType];
 
                 // create page title by using variable type e.g. Inputs, Outputs or Memory
                 variableEditorPageTitle = LanguageProxy.LanguageSupport.GetNlsString(variableEditorPageTitleResourceId);
