@@ -18,7 +18,6 @@ namespace TORBEVEX.VariableEditor.UI
         private const string NameColumn = "Name";
         private const string CommentColumn = "Comment";
         private static readonly string[] Columns = { NameColumn, "Type", "Offset", "ArrayCount", CommentColumn };
-        private static readonly string[] PageNames = { "INPUT", "INPUTBIT", "OUTPUT", "OUTPUTBIT" };
 
         private readonly TabControl _tabs = new TabControl { Dock = DockStyle.Fill };
         private readonly Button _addButton = new Button { AutoSize = true };
@@ -117,7 +116,7 @@ namespace TORBEVEX.VariableEditor.UI
                     grid.Columns[column].ReadOnly = column != NameColumn && column != CommentColumn;
                 }
                 grid.CellValueChanged += HandleCellValueChanged;
-                var tab = new TabPage(Nls("VARIABLE_EDITOR_TABBAR_TITLE_" + PageNames[(int)page.PageType]))
+                var tab = new TabPage(Nls("VARIABLE_EDITOR_TABBAR_TITLE_" + VariablePageInfo.PageNames[(int)page.PageType]))
                 {
                     Tag = new VariablePageInfo { PageType = page.PageType, TotalSize = page.TotalSize, DefaultRootName = page.DefaultRootName }
                 };
@@ -138,12 +137,13 @@ namespace TORBEVEX.VariableEditor.UI
                 {
                     continue;
                 }
-                ((VariablePageInfo)tab.Tag).Variables = page.Variables ?? new List<VariableInfo>();
-                ((VariablePageInfo)tab.Tag).DefaultRootName = page.DefaultRootName;
+                var shown = (VariablePageInfo)tab.Tag;
+                shown.Variables = page.Variables ?? new List<VariableInfo>();
+                shown.DefaultRootName = page.DefaultRootName;
                 DataGridView grid = Grid(tab);
                 _filling = true;
                 grid.Rows.Clear();
-                foreach (VariableInfo variable in ((VariablePageInfo)tab.Tag).Variables)
+                foreach (VariableInfo variable in shown.Variables)
                 {
                     int index = grid.Rows.Add(variable.Name, variable.Type, variable.Offset, variable.ArrayCount, variable.Comment);
                     grid.Rows[index].Tag = variable;
@@ -156,11 +156,6 @@ namespace TORBEVEX.VariableEditor.UI
         private static DataGridView Grid(TabPage tab)
         {
             return (DataGridView)tab.Controls[0];
-        }
-
-        private static bool IsBitPage(VariablePageType pageType)
-        {
-            return pageType == VariablePageType.InputBit || pageType == VariablePageType.OutputBit;
         }
 
         private string Nls(string key)
@@ -213,7 +208,7 @@ namespace TORBEVEX.VariableEditor.UI
             {
                 return;
             }
-            bool bits = IsBitPage(page.PageType);
+            bool bits = VariablePageInfo.IsBitPage(page.PageType);
             var used = new HashSet<uint>(page.Variables.SelectMany(v => bits ? new[] { v.Offset * 8 + ((v as BitVariableInfo)?.Position ?? 0) } : Occupied(v)));
             uint limit = bits ? page.TotalSize * 8 : page.TotalSize;
             uint free = 0;
@@ -225,7 +220,7 @@ namespace TORBEVEX.VariableEditor.UI
             {
                 return;
             }
-            string root = string.IsNullOrEmpty(page.DefaultRootName) ? PageNames[(int)page.PageType] : page.DefaultRootName;
+            string root = string.IsNullOrEmpty(page.DefaultRootName) ? VariablePageInfo.PageNames[(int)page.PageType] : page.DefaultRootName;
             VariableInfo variable = bits
                 ? new BitVariableInfo { Type = VarTypes.BOOL, FdtCipDataType = FxmCipDatatype.Bool, Offset = free / 8, Position = free % 8, BitOffset = free, BitSize = 1 }
                 : new VariableInfo { Type = VarTypes.BYTE, FdtCipDataType = FxmCipDatatype.FXM_CIP_USINT, Offset = free, BitOffset = free * 8, BitSize = 8 };
@@ -284,7 +279,7 @@ namespace TORBEVEX.VariableEditor.UI
         private void RequestHelp()
         {
             VariablePageInfo page = CurrentPage();
-            string helpContextId = page != null && IsBitPage(page.PageType) ? BitVariableHelpContextId : VariableHelpContextId;
+            string helpContextId = page != null && VariablePageInfo.IsBitPage(page.PageType) ? BitVariableHelpContextId : VariableHelpContextId;
             HelpRequestEvent?.Invoke(this, new VariableHelpRequestEventArgs(helpContextId));
         }
 
