@@ -4,13 +4,13 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
+using static Tests.Controller.ControllerFixture;
 
 namespace Tests.Frame
 {
     /// <summary>The DTM's jobs, each run as the frame stand-in runs it (Frame.exe's own code) on a project file of its own.</summary>
     public class FrameJobTests : IDisposable
     {
-        private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
         private readonly string _work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
         public void Dispose() => Directory.Delete(_work, true);
@@ -37,7 +37,7 @@ namespace Tests.Frame
         [Fact]
         public void DocumentationListsThePagesAndTheirValues()
         {
-            Assert.Equal(0, Run("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml")).Code);
+            Assert.Equal(0, Run("import-can", CanFile).Code);
             Assert.Equal(0, Run("document", Work("doc.xml")).Code);
 
             var pages = XDocument.Load(Work("doc.xml")).Descendants().Where(e => e.Name.LocalName == "DocumentVariables").ToList();
@@ -50,7 +50,7 @@ namespace Tests.Frame
         [Fact]
         public void CanImportBuildsTopologyChannelsAndConnectionsAndRefusesAFileWithAnError()
         {
-            var (code, output) = Run("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml"));
+            var (code, output) = Run("import-can", CanFile);
             Assert.Equal(0, code);
             Assert.Contains("modification validated (dtmId \"\"): IoVariableLayoutChange ProcessImagesizeChange ConfigurationParameterChange", output);
 
@@ -129,13 +129,10 @@ namespace Tests.Frame
         private (int Code, string Output) Run(params string[] verb)
         {
             var output = new StringWriter();
-            var args = new[] { "--settings", Path.Combine(Folder, "TORBEVEX.DtmSettings.ini"), "--project", Work("project.xml") };
-            return (global::Frame.Program.Run(args.Concat(verb).ToArray(), output), output.ToString());
+            return (global::Frame.Program.Run(Args(Work("project.xml"), verb), output), output.ToString());
         }
 
         private string Work(string name) => Path.Combine(_work, name);
-
-        private static string Data(string name) => Path.Combine(Folder, "Frame", "Data", name);
 
         private static XElement VersionInformation(string documentation) =>
             XDocument.Load(documentation).Root.Elements().First(e => e.Name.LocalName == "VersionInformation");

@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using System.IO;
+using Tests.Controller;
 using TORBEVEX.UtilityLib;
 using Xunit;
 
@@ -8,8 +8,7 @@ namespace Tests.UtilityLib
 {
     public class DtmSettingsReaderTests
     {
-        private readonly DtmSettingsReader _reader =
-            new DtmSettingsReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TORBEVEX.DtmSettings.ini"));
+        private readonly DtmSettingsReader _reader = new DtmSettingsReader(ControllerFixture.SettingsFile);
 
         [Fact]
         public void ShippedFileGivesKeysWithDebugFlagsOff()

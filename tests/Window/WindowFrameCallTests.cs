@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using SydaRio.DtmManager.DtmUi.WinFormsControls;
 using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
+using Tests.Controller;
 using Xunit;
 using ZallanexInterface;
 
@@ -38,13 +39,13 @@ namespace Tests.Window
         [Fact]
         public void UpdatesPushedByTheDtmRefreshOrRebuildTheWindow()
         {
-            string parameters = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Frame", "Data", "ControlParameters.xml"));
+            string parameters = File.ReadAllText(ControllerFixture.Data("ControlParameters.xml"));
             Assert.True(Window.Dtm.Controller.CetControlInterfaceHandler.SetControlParameters(parameters));
             Application.DoEvents();
             Assert.Equal("192.168.10.20", Field<IpAddressControl>("IPAddress").Text);
 
             Navigate("ViewDevices");
-            XDocument oneSlave = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CanMasterSlaveConfiguration.xml"));
+            XDocument oneSlave = XDocument.Load(ControllerFixture.CanFile);
             oneSlave.Descendants("Device").Last().Remove();
             Assert.True(Window.Dtm.Controller.CanConfigurationImporter.ImportConfigurationXml(oneSlave.ToString()));
             Application.DoEvents();

@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using Frame;
 using QuavoLix;
 using SydaRio.DtmManager.DtmUi.ViewModel;
+using Tests.Controller;
 using TORBEVEX.Interop.Interfaces;
 
 namespace Tests.Window
@@ -17,13 +18,12 @@ namespace Tests.Window
     /// </summary>
     public abstract class WindowTest : IDisposable
     {
-        private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
         private readonly string _work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
         /// <summary>Opens the window with the frame reporting the user level <paramref name="role"/>.</summary>
         protected WindowTest(string role = "PlanningEngineer")
         {
-            Program.Run(Args("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml")), new StringWriter());
+            Program.Run(Args("import-can", ControllerFixture.CanFile), new StringWriter());
             Program.Run(Args("tag", "EIP_1", "SYS_1"), new StringWriter());
             Window = Program.Open(Args("--role", role), Output);
             Window.Host.Answer = Ask;
@@ -65,7 +65,7 @@ namespace Tests.Window
 
         protected string[] Args(params string[] verb)
         {
-            return new[] { "--settings", Path.Combine(Folder, "TORBEVEX.DtmSettings.ini"), "--project", ProjectFile }.Concat(verb).ToArray();
+            return ControllerFixture.Args(ProjectFile, verb);
         }
 
         /// <summary>Selects the navigation node of the view, as a click on it does.</summary>
