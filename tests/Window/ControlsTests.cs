@@ -44,8 +44,8 @@ namespace Tests.Window
             _view.Controls.Add(control);
             control.AttachViewModelElement(viewModel);
             _form.Show();
-            DataGridView grid = Find<DataGridView>(control).Single();
-            Button[] buttons = Find<Button>(control).ToArray();
+            DataGridView grid = WindowTest.All<DataGridView>(control).Single();
+            Button[] buttons = WindowTest.All<Button>(control).ToArray();
 
             buttons[0].PerformClick();
             grid.Rows[0].Cells[(int)ColumnIndex.Ftp].Value = true;
@@ -71,8 +71,8 @@ namespace Tests.Window
             _view.Controls.Add(editor);
             editor.AttachViewModelElement(viewModel);
             _form.Show();
-            TabControl tabs = Find<TabControl>(editor).Single();
-            DataGridView grid = Find<DataGridView>(tabs.TabPages[0]).Single();
+            TabControl tabs = WindowTest.All<TabControl>(editor).Single();
+            DataGridView grid = WindowTest.All<DataGridView>(tabs.TabPages[0]).Single();
 
             grid.Rows[0].Cells["Name"].Value = "Speed";
 
@@ -82,11 +82,6 @@ namespace Tests.Window
             Assert.Equal(VariablePageType.Input, edit.PageInfo.PageType);
             VariableInfo variable = edit.PageInfo.Variables.Single();
             Assert.Equal(new[] { "Variable1", "Speed" }, new[] { variable.Id, variable.Name });
-        }
-
-        private static IEnumerable<T> Find<T>(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(child => (child is T found ? new[] { found } : new T[0]).Concat(Find<T>(child)));
         }
 
         /// <summary>

@@ -131,7 +131,8 @@ namespace Tests.Window
             return All<Button>(Window).Single(b => (b.Tag as ActionAreaStandardButtonViewModel)?.ButtonId == id).Enabled;
         }
 
-        protected static IEnumerable<T> All<T>(Control parent)
+        /// <summary>The controls of type T inside <paramref name="parent"/>, at any depth.</summary>
+        internal static IEnumerable<T> All<T>(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(child => (child is T found ? new[] { found } : new T[0]).Concat(All<T>(child)));
         }
