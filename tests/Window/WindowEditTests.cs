@@ -24,20 +24,16 @@ namespace Tests.Window
             Assert.Equal(new[] { "Mx80_02_EIP", "192.168.0.20" }, new[] { DtmValue("ViewIpDhcp", "DeviceName"), DtmValue("ViewIpDhcp", "IPAddress") });
             Assert.True(ViewModelOf<SeTextControlViewModel>("DeviceName").Modified && ViewModelOf<IpAddressControlViewModel>("IPAddress").Modified);
 
-            TabControl general = All<TabControl>(Window).Single(t => t.Visible);
-            general.SelectedIndex = 1;
-            Application.DoEvents();
+            SelectTab(1);
             Field<ComboBox>("FallbackStrategy").SelectedIndex = 1;
             Type(Field<TextBox>("ParameterHoldUpTime"), "500");
-            general.SelectedIndex = 3;
-            Application.DoEvents();
+            SelectTab(3);
             Field<CheckBox>("EnableSnmpManager").Checked = true;
             Assert.Equal(new[] { "1", "500", "1" }, new[] { DtmValue("ViewEthernetIo", "FallbackStrategy"),
                 DtmValue("ViewEthernetIo", "ParameterHoldUpTime"), DtmValue("ViewSnmp", "EnableSnmpManager") });
             Assert.True(Enabled(StandardActionButtonId.Apply) && Enabled(StandardActionButtonId.Ok));
 
-            general.SelectedIndex = 1;
-            Application.DoEvents();
+            SelectTab(1);
             Type(Field<TextBox>("ParameterHoldUpTime"), "2000");
 
             Assert.False(ViewModelOf<SeNumericUpDownControlViewModel>("ParameterHoldUpTime").Valid);

@@ -116,7 +116,7 @@ namespace Tests.Window
         /// <summary>Selects the tab of the shown tabbed page, as a click on it does.</summary>
         protected void SelectTab(int index)
         {
-            All<TabControl>(Window).First(t => t.Visible).SelectedIndex = index;
+            All<TabControl>(Window).Single(t => t.Visible).SelectedIndex = index;
             Application.DoEvents();
         }
 
