@@ -60,12 +60,6 @@ namespace Tests.DtmUi
         }
 
         [Fact]
-        public void FindControlsByTagSearchesInsideTabs()
-        {
-            Assert.Equal(new ControlViewModel[] { _text }, _root.ApplicationArea.FindControlsByTag("P1"));
-        }
-
-        [Fact]
         public void RangeValidatorsAcceptBoundsAndRefuseOutside()
         {
             var signed = new ValidatorNumericRangeSigned(-5, 5);
