@@ -43,15 +43,7 @@ public unsafe string CreateValidSubFieldName(string name)
 {
     using (_bstr_t bstrName = new _bstr_t(name))
     {
-        _bstr_t validName = m_ioNamingHandler->CreateValidSubFieldName(bstrName);
-        try
-        {
-            return InteropConverter.FromBstrToSystemString(&validName);
-        }
-        finally
-        {
-            validName.Dispose();
-        }
+        return InteropConverter.FromOwnedBstrToSystemString(m_ioNamingHandler->CreateValidSubFieldName(bstrName));
     }
 }
 

@@ -22,15 +22,7 @@ private void ReleaseResources()
 //------------------------------------------------
 public unsafe string GetDtmInfo()
 {
-    _bstr_t dtmInfo = m_dtmInfoService->GetDtmInfo();
-    try
-    {
-        return InteropConverter.FromBstrToSystemString(&dtmInfo);
-    }
-    finally
-    {
-        dtmInfo.Dispose();
-    }
+    return InteropConverter.FromOwnedBstrToSystemString(m_dtmInfoService->GetDtmInfo());
 }
 
 protected virtual void Dispose(bool disposing)

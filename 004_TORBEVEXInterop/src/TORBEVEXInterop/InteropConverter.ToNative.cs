@@ -12,6 +12,19 @@ namespace TORBEVEXInterop
     /// </summary>
     public partial class InteropConverter
     {
+        /// <summary>The text of a string a native call returned (the caller owns it); releases the string.</summary>
+        internal static unsafe string FromOwnedBstrToSystemString(_bstr_t ownedBstr)
+        {
+            try
+            {
+                return FromBstrToSystemString(&ownedBstr);
+            }
+            finally
+            {
+                ownedBstr.Dispose();
+            }
+        }
+
         /// <summary>
         /// BinHex text: two hex digits (either case) a byte, the high digit first.
         /// </summary>

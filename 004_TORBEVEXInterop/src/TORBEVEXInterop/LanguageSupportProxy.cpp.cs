@@ -25,15 +25,7 @@ public unsafe string GetNlsString(string nlsKey)
 {
     using (_bstr_t bstrNlsKey = new _bstr_t(nlsKey))
     {
-        _bstr_t text = m_pLanguageSupport->GetNlsString(bstrNlsKey);
-        try
-        {
-            return InteropConverter.FromBstrToSystemString(&text);
-        }
-        finally
-        {
-            text.Dispose();
-        }
+        return InteropConverter.FromOwnedBstrToSystemString(m_pLanguageSupport->GetNlsString(bstrNlsKey));
     }
 }
 
