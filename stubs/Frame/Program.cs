@@ -98,7 +98,7 @@ namespace Frame
             var dtm = new DeviceModel(settings, CLanguageSupport.Create(host), CLogger.Create(host),
                 IDtmInfoService.Create(host), IUserDialogStub.Create(host), IDtmNotificationStub.Create(host),
                 IAuditTrailStub.Create(host), IEtherNetIPBusInformationStub.Create(host), IChannelAdministrationStub.Create(host),
-                NativeHost.NativeObject.Alloc<IUnityProEventLogger>(), ICetControlFrameIONamingHandler.Create(host),
+                NativeHost.NativeObject.Alloc(new IUnityProEventLogger()), ICetControlFrameIONamingHandler.Create(host),
                 IFrameModification.Create(host), host);
             if (File.Exists(project))
             {

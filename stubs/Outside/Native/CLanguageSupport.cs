@@ -7,12 +7,8 @@ public unsafe struct CLanguageSupport
 {
     private IntPtr _host;
 
-    public static CLanguageSupport* Create(ILanguageSupportHost host)
-    {
-        CLanguageSupport* languageSupport = NativeObject.Alloc<CLanguageSupport>();
-        languageSupport->_host = NativeObject.Handle(host);
-        return languageSupport;
-    }
+    public static CLanguageSupport* Create(ILanguageSupportHost host) =>
+        NativeObject.Alloc(new CLanguageSupport { _host = NativeObject.Handle(host) });
 
     /// <summary>
     /// The caller owns the returned string.

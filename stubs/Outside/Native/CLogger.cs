@@ -7,12 +7,8 @@ public unsafe struct CLogger
 {
     private IntPtr _host;
 
-    public static CLogger* Create(ILoggerHost host)
-    {
-        CLogger* logger = NativeObject.Alloc<CLogger>();
-        logger->_host = NativeObject.Handle(host);
-        return logger;
-    }
+    public static CLogger* Create(ILoggerHost host) =>
+        NativeObject.Alloc(new CLogger { _host = NativeObject.Handle(host) });
 
     public void LogMessage(int level, _bstr_t className, _bstr_t methodName, _bstr_t message, _bstr_t details)
     {

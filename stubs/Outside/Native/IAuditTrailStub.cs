@@ -7,12 +7,8 @@ public unsafe struct IAuditTrailStub
 {
     private IntPtr _host;
 
-    public static IAuditTrailStub* Create(IAuditTrailHost host)
-    {
-        IAuditTrailStub* stub = NativeObject.Alloc<IAuditTrailStub>();
-        stub->_host = NativeObject.Handle(host);
-        return stub;
-    }
+    public static IAuditTrailStub* Create(IAuditTrailHost host) =>
+        NativeObject.Alloc(new IAuditTrailStub { _host = NativeObject.Handle(host) });
 
     public void RecordVariableChange(_bstr_t name, _bstr_t oldValue, _bstr_t newValue)
     {

@@ -7,12 +7,8 @@ public unsafe struct ICetControlFrameIONamingHandler
 {
     private IntPtr _host;
 
-    public static ICetControlFrameIONamingHandler* Create(IIoNamingHost host)
-    {
-        ICetControlFrameIONamingHandler* handler = NativeObject.Alloc<ICetControlFrameIONamingHandler>();
-        handler->_host = NativeObject.Handle(host);
-        return handler;
-    }
+    public static ICetControlFrameIONamingHandler* Create(IIoNamingHost host) =>
+        NativeObject.Alloc(new ICetControlFrameIONamingHandler { _host = NativeObject.Handle(host) });
 
     public bool IsValidVariableName(_bstr_t name)
     {

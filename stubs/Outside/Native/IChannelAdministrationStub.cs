@@ -7,12 +7,8 @@ public unsafe struct IChannelAdministrationStub
 {
     private IntPtr _host;
 
-    public static IChannelAdministrationStub* Create(IChannelAdministrationHost host)
-    {
-        IChannelAdministrationStub* stub = NativeObject.Alloc<IChannelAdministrationStub>();
-        stub->_host = NativeObject.Handle(host);
-        return stub;
-    }
+    public static IChannelAdministrationStub* Create(IChannelAdministrationHost host) =>
+        NativeObject.Alloc(new IChannelAdministrationStub { _host = NativeObject.Handle(host) });
 
     public void RemoveAllProcessChannels()
     {

@@ -7,12 +7,8 @@ public unsafe struct IDtmInfoService
 {
     private IntPtr _host;
 
-    public static IDtmInfoService* Create(IDtmInfoHost host)
-    {
-        IDtmInfoService* service = NativeObject.Alloc<IDtmInfoService>();
-        service->_host = NativeObject.Handle(host);
-        return service;
-    }
+    public static IDtmInfoService* Create(IDtmInfoHost host) =>
+        NativeObject.Alloc(new IDtmInfoService { _host = NativeObject.Handle(host) });
 
     /// <summary>
     /// The caller owns the returned string.

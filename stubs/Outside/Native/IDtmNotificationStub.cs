@@ -7,12 +7,8 @@ public unsafe struct IDtmNotificationStub
 {
     private IntPtr _host;
 
-    public static IDtmNotificationStub* Create(IDtmNotificationHost host)
-    {
-        IDtmNotificationStub* stub = NativeObject.Alloc<IDtmNotificationStub>();
-        stub->_host = NativeObject.Handle(host);
-        return stub;
-    }
+    public static IDtmNotificationStub* Create(IDtmNotificationHost host) =>
+        NativeObject.Alloc(new IDtmNotificationStub { _host = NativeObject.Handle(host) });
 
     public void SignalError(_bstr_t message)
     {

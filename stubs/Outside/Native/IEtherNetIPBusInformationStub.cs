@@ -10,12 +10,8 @@ public unsafe struct IEtherNetIPBusInformationStub
 {
     private IntPtr _host;
 
-    public static IEtherNetIPBusInformationStub* Create(IEipBusInformationHost host)
-    {
-        IEtherNetIPBusInformationStub* stub = NativeObject.Alloc<IEtherNetIPBusInformationStub>();
-        stub->_host = NativeObject.Handle(host);
-        return stub;
-    }
+    public static IEtherNetIPBusInformationStub* Create(IEipBusInformationHost host) =>
+        NativeObject.Alloc(new IEtherNetIPBusInformationStub { _host = NativeObject.Handle(host) });
 
     public void ClearConnections()
     {

@@ -7,12 +7,8 @@ public unsafe struct IFrameModification
 {
     private IntPtr _host;
 
-    public static IFrameModification* Create(IFrameModificationHost host)
-    {
-        IFrameModification* modification = NativeObject.Alloc<IFrameModification>();
-        modification->_host = NativeObject.Handle(host);
-        return modification;
-    }
+    public static IFrameModification* Create(IFrameModificationHost host) =>
+        NativeObject.Alloc(new IFrameModification { _host = NativeObject.Handle(host) });
 
     public bool ValidateModification(_bstr_t modificationNotificationXml)
     {

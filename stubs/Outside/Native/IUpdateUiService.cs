@@ -7,12 +7,8 @@ public unsafe struct IUpdateUiService
 {
     private IntPtr _host;
 
-    public static IUpdateUiService* Create(IUpdateUiHost host)
-    {
-        IUpdateUiService* service = NativeObject.Alloc<IUpdateUiService>();
-        service->_host = NativeObject.Handle(host);
-        return service;
-    }
+    public static IUpdateUiService* Create(IUpdateUiHost host) =>
+        NativeObject.Alloc(new IUpdateUiService { _host = NativeObject.Handle(host) });
 
     public void OnUpdateUi(int reason, _bstr_t details)
     {

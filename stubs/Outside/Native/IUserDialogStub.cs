@@ -7,12 +7,8 @@ public unsafe struct IUserDialogStub
 {
     private IntPtr _host;
 
-    public static IUserDialogStub* Create(IUserDialogHost host)
-    {
-        IUserDialogStub* stub = NativeObject.Alloc<IUserDialogStub>();
-        stub->_host = NativeObject.Handle(host);
-        return stub;
-    }
+    public static IUserDialogStub* Create(IUserDialogHost host) =>
+        NativeObject.Alloc(new IUserDialogStub { _host = NativeObject.Handle(host) });
 
     public int ShowDialog(int icon, _bstr_t title, _bstr_t message, int buttons, int defaultButton)
     {

@@ -8,11 +8,13 @@ namespace NativeHost
     public static unsafe class NativeObject
     {
         /// <summary>
-        /// Allocates a native service object in unmanaged memory; it lives as long as the process.
+        /// Copies a native service object to unmanaged memory; it lives as long as the process.
         /// </summary>
-        public static T* Alloc<T>() where T : unmanaged
+        public static T* Alloc<T>(T value) where T : unmanaged
         {
-            return (T*)Marshal.AllocHGlobal(sizeof(T));
+            T* native = (T*)Marshal.AllocHGlobal(sizeof(T));
+            *native = value;
+            return native;
         }
 
         public static IntPtr Handle(object host)
