@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using Frame;
 using QuavoLix;
 using SydaRio.DtmManager.DtmUi.ViewModel;
+using Tests.Controller;
 using TORBEVEX.Interop.Interfaces;
 
 namespace Tests.Window
@@ -17,13 +18,12 @@ namespace Tests.Window
     /// </summary>
     public abstract class WindowTest : IDisposable
     {
-        private static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
         private readonly string _work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
         /// <summary>Opens the window with the frame reporting the user level <paramref name="role"/>.</summary>
         protected WindowTest(string role = "PlanningEngineer")
         {
-            Program.Run(Args("import-can", Path.Combine(Folder, "CanMasterSlaveConfiguration.xml")), new StringWriter());
+            Program.Run(Args("import-can", ControllerFixture.CanFile), new StringWriter());
             Program.Run(Args("tag", "EIP_1", "SYS_1"), new StringWriter());
             Window = Program.Open(Args("--role", role), Output);
             Window.Host.Answer = Ask;
@@ -65,7 +65,7 @@ namespace Tests.Window
 
         protected string[] Args(params string[] verb)
         {
-            return new[] { "--settings", Path.Combine(Folder, "TORBEVEX.DtmSettings.ini"), "--project", ProjectFile }.Concat(verb).ToArray();
+            return ControllerFixture.Args(ProjectFile, verb);
         }
 
         /// <summary>Selects the navigation node of the view, as a click on it does.</summary>
@@ -116,7 +116,7 @@ namespace Tests.Window
         /// <summary>Selects the tab of the shown tabbed page, as a click on it does.</summary>
         protected void SelectTab(int index)
         {
-            All<TabControl>(Window).First(t => t.Visible).SelectedIndex = index;
+            All<TabControl>(Window).Single(t => t.Visible).SelectedIndex = index;
             Application.DoEvents();
         }
 
@@ -131,7 +131,8 @@ namespace Tests.Window
             return All<Button>(Window).Single(b => (b.Tag as ActionAreaStandardButtonViewModel)?.ButtonId == id).Enabled;
         }
 
-        protected static IEnumerable<T> All<T>(Control parent)
+        /// <summary>The controls of type T inside <paramref name="parent"/>, at any depth.</summary>
+        internal static IEnumerable<T> All<T>(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(child => (child is T found ? new[] { found } : new T[0]).Concat(All<T>(child)));
         }
