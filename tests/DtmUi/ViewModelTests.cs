@@ -60,6 +60,12 @@ namespace Tests.DtmUi
         }
 
         [Fact]
+        public void FindControlsByTagSearchesInsideTabs()
+        {
+            Assert.Equal(new ControlViewModel[] { _text }, _root.ApplicationArea.FindControlsByTag("P1"));
+        }
+
+        [Fact]
         public void RangeValidatorsAcceptBoundsAndRefuseOutside()
         {
             var signed = new ValidatorNumericRangeSigned(-5, 5);

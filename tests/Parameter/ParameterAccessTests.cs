@@ -8,6 +8,15 @@ namespace Tests.Parameter
     public class ParameterAccessTests
     {
         [Fact]
+        public void FactoryBuildsTheNamedType()
+        {
+            var parameter = new ParameterModel().GetWorkingCopy().ParameterAccess.AddParameter("Mode", typeof(EnumerationOfflineParameter).Name);
+
+            Assert.IsType<EnumerationOfflineParameter>(parameter);
+            Assert.Equal("Mode", parameter.Id);
+        }
+
+        [Fact]
         public void NestedGroupAndItsParameterAreFoundFromTheRoot()
         {
             var model = new ParameterModel();
