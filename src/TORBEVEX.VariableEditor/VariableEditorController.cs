@@ -72,10 +72,10 @@ namespace TORBEVEX.VariableEditor
             }
         }
 
-        /// <summary>True when a variable of any page of the device has this name (case is ignored).</summary>
-        public bool VariableNameExisted(string name)
+        /// <summary>True when a variable of any page of the device, other than the one with the given id, has this name (case is ignored).</summary>
+        public bool VariableNameExisted(string name, string exceptVariableId)
         {
-            return VariablesModel.VariablesModels.Values.Any(model => model.HasVariableName(name));
+            return VariablesModel.VariablesModels.Values.Any(model => model.HasVariableName(name, exceptVariableId));
         }
 
         private VariablesModel Page(VariablePageType pageType)

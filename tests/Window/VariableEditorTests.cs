@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -22,28 +23,31 @@ namespace Tests.Window
             All<TabControl>(editor).Single().SelectedIndex = 1;
 
             buttons[0].PerformClick();
-            Rows(editor)[0].Cells[0].Value = "Speed_Ref";
-            Assert.Equal(new[] { "Speed_Ref" }, Names(editor));
-            Rows(editor)[0].Cells[0].Value = "9 bad-name";
-            Rows(editor)[0].Cells[0].Value = "%%";
-            Application.DoEvents();
-            Assert.Equal(new[] { "_9_bad_name" }, Names(editor));
-            Assert.Equal(new[] { "##NOTIFICATION_MESSAGE_IOSIGNAL_NAME_CHANGED\n_9_bad_name", "##NOTIFICATION_MESSAGE_IOSIGNAL_CANTBEADDED\n%%" },
-                Questions.Select(q => q.Replace("\r", string.Empty)));
+            buttons[0].PerformClick();
+            DataGridView grid = All<DataGridView>(editor).Single(g => g.Visible);
+            EditCell(grid, 1, 4, "Pump on");
+            EditCell(grid, 0, 0, "INPUTBIT_1");
+            EditCell(grid, 0, 0, "9 bad-name");
+            EditCell(grid, 1, 0, "%%");
+            Assert.Equal(new[] { "_9_bad_name", "INPUTBIT_1" }, Names(editor));
+            Assert.Equal(new[] { "##NOTIFICATION_MESSAGE_IOSIGNAL_ALREADYEXISTS\nINPUTBIT_1", "##NOTIFICATION_MESSAGE_IOSIGNAL_NAME_CHANGED\n_9_bad_name",
+                "##NOTIFICATION_MESSAGE_IOSIGNAL_CANTBEADDED\n%%" }, Questions.Select(q => q.Replace("\r", string.Empty)));
 
             All<TextBox>(editor).Single().Text = "Pump";
             buttons[2].PerformClick();
-            buttons[0].PerformClick();
             Rows(editor)[0].Selected = true;
             buttons[1].PerformClick();
-            Assert.Equal(new[] { "Pump_1" }, Names(editor));
-            string page = Window.Dtm.GetVariablesInfoByPage("ViewVariableEditorSlave_2", 1);
-            Assert.Contains("Pump_1", page);
-            Assert.DoesNotContain("_9_bad_name", page);
-
+            buttons[0].PerformClick();
+            Assert.Equal(new[] { "INPUTBIT_1", "Pump_0" }, Names(editor));
             Press(StandardActionButtonId.Apply);
             Assert.Contains("notification save request: True", Output.ToString());
             Assert.False(Window.Dtm.Controller.UiConnectorProxy.IsModified);
+            Press(StandardActionButtonId.Cancel);
+
+            string project = File.ReadAllText(ProjectFile);
+            Assert.Contains("Pump_0", project);
+            Assert.Contains("Pump on", project);
+            Assert.DoesNotContain("_9_bad_name", project);
         }
 
         private static DataGridViewRow[] Rows(VariableEditorTabControl editor)

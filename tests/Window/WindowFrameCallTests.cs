@@ -15,7 +15,6 @@ namespace Tests.Window
     /// <summary>What reaches the window from the frame and the DTM: help, pushed updates, the CET property and event calls.</summary>
     public class WindowFrameCallTests : WindowTest, ICetEventable
     {
-        private const int WmKeyDown = 0x100;
         private readonly List<string> _events = new List<string>();
 
         public int Event(string sourceId, string eventId, string value)

@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Windows.Forms;
+using Frame;
+using QuavoLix.Controls.SeAccessControlList;
 using QuavoLix.Controls.SeComboBox;
+using SydaRio.DtmManager.DtmUi.ViewModel;
 using Xunit;
 
 namespace Tests.Window
@@ -17,17 +20,32 @@ namespace Tests.Window
             Assert.Equal(new[] { "0", "1" }, new[] { DtmValue("ViewSecurity", "Ftp"), DtmValue("ViewSecurity", "AccessControl") });
             Assert.Equal(new[] { "0", "1" }, new[] { ViewModelOf<SeComboBoxControlViewModel>("Ftp").Value, ViewModelOf<SeComboBoxControlViewModel>("AccessControl").Value });
 
-            Button[] buttons = All<Button>(Rendered<Control>("AuthedAddressList")).ToArray();
-            DataGridView grid = Field<DataGridView>("AuthedAddressList");
-            buttons[0].PerformClick();
-            grid.Rows[0].Cells[1].Value = "10.0.0.5";
-            Assert.Contains("10.0.0.5", DtmValue("ViewSecurity", "AuthedAddressList", "dataSource"));
-            Assert.Equal("10.0.0.5", grid.Rows.Cast<DataGridViewRow>().Single().Cells[1].Value);
-            grid.Rows[0].Selected = true;
-            buttons[1].PerformClick();
+            Field<ComboBox>("Ftp").SelectedIndex = 1;
 
+            DataGridView grid = Field<DataGridView>("AuthedAddressList");
+            All<Button>(Rendered<Control>("AuthedAddressList")).First().PerformClick();
+            EditCell(grid, 0, 1, "10.0.0.5");
+            EditCell(grid, 0, 2, SubnetChoice.GetSubnetChoices()[0].Name);
+            EditCell(grid, 0, 3, "255.255.0.0");
+            grid.CurrentCell = grid.Rows[0].Cells[4];
+            grid.BeginEdit(false);
+            ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = true;
+            grid.CurrentCell = grid.Rows[0].Cells[1];
+            Press(StandardActionButtonId.Apply);
+            Press(StandardActionButtonId.Cancel);
+
+            var window = Program.Open(Args(), Output);
+            window.Show();
+            All<TabControl>(window).Single(t => t.Visible).SelectedIndex = 2;
+            Application.DoEvents();
+            grid = All<DataGridView>(window).Single(g => g.Visible);
+            Assert.Equal($"10.0.0.5|{SubnetChoice.GetSubnetChoices()[0].Name}|255.255.0.0|True", string.Join("|",
+                grid.Rows.Cast<DataGridViewRow>().Single().Cells.Cast<DataGridViewCell>().Skip(1).Take(4).Select(c => c.FormattedValue)));
+            grid.Rows[0].Selected = true;
+            All<Button>(grid.Parent).ElementAt(1).PerformClick();
             Assert.Empty(grid.Rows);
-            Assert.DoesNotContain("10.0.0.5", DtmValue("ViewSecurity", "AuthedAddressList", "dataSource"));
+            Assert.DoesNotContain("10.0.0.5", window.Dtm.GetViewData("ViewSecurity"));
+            window.Close();
         }
 
         [Fact]

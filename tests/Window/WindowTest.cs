@@ -18,6 +18,8 @@ namespace Tests.Window
     /// </summary>
     public abstract class WindowTest : IDisposable
     {
+        protected const int WmKeyDown = 0x100;
+
         private readonly string _work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
 
         /// <summary>Opens the window with the frame reporting the user level <paramref name="role"/>.</summary>
@@ -103,6 +105,17 @@ namespace Tests.Window
                 box.Modified = true;
             }
             field.FindForm().SelectNextControl(field, true, true, true, true);
+            Application.DoEvents();
+        }
+
+        /// <summary>Edits the grid's cell as a user does: begins the edit, types into the editing control, presses Enter.</summary>
+        protected static void EditCell(DataGridView grid, int row, int column, string text)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[column];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            Message enter = Message.Create(grid.EditingControl.Handle, WmKeyDown, (IntPtr)Keys.Enter, IntPtr.Zero);
+            grid.EditingControl.PreProcessMessage(ref enter);
             Application.DoEvents();
         }
 

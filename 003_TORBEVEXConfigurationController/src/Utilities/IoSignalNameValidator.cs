@@ -54,8 +54,8 @@ namespace TORBEVEX.ConfigurationController.Utilities
             {
                 var variableInfo = pVariableInfo;
                 
-                // Names that already exist are dropped before any correction is tried.
-                if (slaveDeviceModel.VariableEditorController.VariableNameExisted(variableInfo.Name))
+                // Names that another variable already has are dropped before any correction is tried.
+                if (slaveDeviceModel.VariableEditorController.VariableNameExisted(variableInfo.Name, variableInfo.Id))
                 {
                     existedNames += variableInfo.Name + ",";
                     continue;

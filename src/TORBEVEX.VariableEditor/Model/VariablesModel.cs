@@ -86,10 +86,10 @@ namespace TORBEVEX.VariableEditor.Model
             VariableGroupWorkingCopy.RemoveParameter(variable.Id);
         }
 
-        /// <summary>True when a variable of the page has this name (IEC names: case is ignored).</summary>
-        internal bool HasVariableName(string name)
+        /// <summary>True when a variable of the page, other than the one with the given id, has this name (IEC names: case is ignored).</summary>
+        internal bool HasVariableName(string name, string exceptVariableId)
         {
-            return Variables.Any(variable => string.Equals(variable.VarName, name, StringComparison.OrdinalIgnoreCase));
+            return Variables.Any(variable => variable.Id != exceptVariableId && string.Equals(variable.VarName, name, StringComparison.OrdinalIgnoreCase));
         }
 
         private static void Assign(ConfigVariableOfflineParameter parameter, VariableInfo variable)

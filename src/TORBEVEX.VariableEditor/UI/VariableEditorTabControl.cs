@@ -127,9 +127,15 @@ namespace TORBEVEX.VariableEditor.UI
 
         /// <summary>
         /// Replaces the variables and default root names of the tabs whose pages are given; other tabs stay as they are.
+        /// During a cell edit (the owner answers a committed edit at once) this waits until the grid has ended it.
         /// </summary>
         public void RefreshVariables(List<VariablePageInfo> pages)
         {
+            if (_tabs.TabPages.Cast<TabPage>().Any(tab => Grid(tab).IsCurrentCellInEditMode))
+            {
+                BeginInvoke(new Action(() => RefreshVariables(pages)));
+                return;
+            }
             foreach (VariablePageInfo page in pages ?? new List<VariablePageInfo>())
             {
                 TabPage tab = _tabs.TabPages.Cast<TabPage>().FirstOrDefault(t => ((VariablePageInfo)t.Tag).PageType == page.PageType);
@@ -177,7 +183,12 @@ namespace TORBEVEX.VariableEditor.UI
             DataGridViewRow row = ((DataGridView)sender).Rows[e.RowIndex];
             var variable = (VariableInfo)row.Tag;
             string value = Convert.ToString(row.Cells[e.ColumnIndex].Value) ?? string.Empty;
-            if (row.Cells[e.ColumnIndex].OwningColumn.Name == CommentColumn)
+            bool comment = row.Cells[e.ColumnIndex].OwningColumn.Name == CommentColumn;
+            if (value == (comment ? variable.Comment : variable.Name))
+            {
+                return;
+            }
+            if (comment)
             {
                 variable.Comment = value;
             }

@@ -41,6 +41,7 @@ namespace QuavoLix.Controls.SeAccessControlList
                 new DataGridViewIpControlColumn { DataPropertyName = nameof(AuthedAddress.IpAddress) },
                 new DataGridViewComboBoxColumn
                 {
+                    CellTemplate = new SubnetComboBoxCell(),
                     DataPropertyName = nameof(AuthedAddress.EnableSubnet),
                     DataSource = SubnetChoice.GetSubnetChoices(),
                     DisplayMember = nameof(SubnetChoice.Name),
@@ -110,9 +111,15 @@ namespace QuavoLix.Controls.SeAccessControlList
 
         /// <summary>
         /// Applies the service flags, ReadOnly and ErrorMessage; the rows are rebound only when UpdateAuthedAddressList is set.
+        /// During a cell edit (the DTM answers a committed edit at once) this waits until the grid has ended it.
         /// </summary>
         public void UpdateBindingData(AuthedAddressesInfo data)
         {
+            if (_grid.IsCurrentCellInEditMode)
+            {
+                BeginInvoke(new Action(() => UpdateBindingData(data)));
+                return;
+            }
             if (data.UpdateAuthedAddressList)
             {
                 _binding = true;
