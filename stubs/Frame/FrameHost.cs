@@ -1,5 +1,6 @@
-// Part of the stand-in for the engineering frame: the frame's services behind the native service stand-ins. Each one
-// prints what it receives; notifications, audit-trail records, channels and bus information are also kept.
+// Part of the stand-in for the engineering frame: the frame's services behind the native service stand-ins, and the CET
+// frame the DTM's window registers with. Each one prints what it receives; notifications, audit-trail records, channels,
+// bus information and the registered window are also kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,12 +13,18 @@ using TORBEVEX.Interop.Interfaces;
 using TORBEVEX.UtilityLib;
 using TORBEVEX.UtilityLib.XmlEntities.FdtControls;
 using TORBEVEXInterop;
+using ZallanexElectric.Cet.FrameDtm;
+using ZallanexInterface;
 
 namespace Frame
 {
     public unsafe class FrameHost : ILoggerHost, ILanguageSupportHost, IDtmInfoHost, IUserDialogHost, IDtmNotificationHost,
-        IAuditTrailHost, IChannelAdministrationHost, IEipBusInformationHost, IIoNamingHost, IFrameModificationHost, IFdtContainer
+        IAuditTrailHost, IChannelAdministrationHost, IEipBusInformationHost, IIoNamingHost, IFrameModificationHost, IFdtContainer,
+        ICetFrame
     {
+        /// <summary>The id the frame sends its CET events under.</summary>
+        private const string CetSourceId = "Frame";
+
         private static readonly Regex Identifier = new Regex("^[A-Za-z_][A-Za-z0-9_]*$");
         private readonly TextWriter _output;
         private readonly string _userLevel;
@@ -46,6 +53,12 @@ namespace Frame
 
         /// <summary>Closes the window the DTM asks to close; null when no window is open.</summary>
         public Action CloseWindow { get; set; }
+
+        /// <summary>The CET events ("ID=VALUE") the frame sends the registered window once it is shown.</summary>
+        public List<string> CetEvents { get; } = new List<string>();
+
+        /// <summary>The DTM window registered with the CET frame; null until one registers.</summary>
+        public ICetDtmActiveX CetWindow { get; private set; }
 
         public void LogMessage(int level, string className, string methodName, string message, string details)
         {
@@ -167,6 +180,33 @@ namespace Frame
         public void ShowHelp(uint helpContextId)
         {
             _output.WriteLine("help topic " + helpContextId);
+        }
+
+        /// <summary>Keeps the window as the CET window; the frame uses the window's own ProgId and has no presenter.</summary>
+        public void GetActiveXPresenter(string dtmId, string kind, object activeX, out string correctedProgId,
+            out ICetFrameActiveXPresenter presenter)
+        {
+            CetWindow = activeX as ICetDtmActiveX;
+            correctedProgId = FrameWindow.ControlProgId;
+            presenter = null;
+            _output.WriteLine($"CET window registered for DTM \"{dtmId}\" (kind {kind})");
+        }
+
+        /// <summary>Sends the registered window each of <see cref="CetEvents"/> and prints its answer (0 = handled).</summary>
+        public void SendCetEvents()
+        {
+            foreach (string cetEvent in CetEvents)
+            {
+                string[] idAndValue = cetEvent.Split(new[] { '=' }, 2);
+                _output.WriteLine($"CET event {cetEvent}: {CetWindow.Event(CetSourceId, idAndValue[0], idAndValue.Length > 1 ? idAndValue[1] : null)}");
+            }
+        }
+
+        /// <summary>Reads and prints the registered window's IsDirty property.</summary>
+        public void ReadCetDirtyState()
+        {
+            CetWindow.GetProperty("IsDirty", out string dirty);
+            _output.WriteLine("CET property IsDirty: " + dirty);
         }
 
         private void Notify(string notification)

@@ -1,6 +1,6 @@
 // Part of the stand-in for the engineering frame: the frame's window around the DTM's configuration window. It creates
-// the control by its ProgId, initialises it with an FDT function call, releases it when the window closes and saves
-// the project when the DTM is dirty.
+// the control by its ProgId, initialises it with an FDT function call, sends the registered CET window its events once
+// shown, reads its dirty state and releases it when the window closes, and saves the project when the DTM is dirty.
 using System;
 using System.Drawing;
 using System.Linq;
@@ -67,10 +67,17 @@ namespace Frame
             return answer == DialogResult.Yes ? ResultButton.Yes : ResultButton.No;
         }
 
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            Host.SendCetEvents();
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             if (!_released)
             {
+                Host.ReadCetDirtyState();
                 _released = ((IDtmActiveXControl)Control).PrepareToRelease();
                 e.Cancel = !_released;
             }

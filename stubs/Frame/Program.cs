@@ -14,7 +14,8 @@ namespace Frame
 {
     public static class Program
     {
-        private const string Usage = "usage: Frame.exe --settings FILE --project FILE [--role ROLE] [(no verb: the window) | document OUT | export-io | " +
+        private const string Usage = "usage: Frame.exe --settings FILE --project FILE [--role ROLE] [--cet-event ID=VALUE ...] " +
+            "[(no verb: the window) | document OUT | export-io | " +
             "import-can FILE | tag TAG SYSTEMTAG | action-supported FILE | cet METHOD [FILE] | checksum]";
 
         [STAThread]
@@ -78,9 +79,14 @@ namespace Frame
             List<string> verb)
         {
             var options = new Dictionary<string, string> { ["--role"] = "PlanningEngineer" };
+            var cetEvents = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
-                if (args[i].StartsWith("--") && i + 1 < args.Length)
+                if (args[i] == "--cet-event" && i + 1 < args.Length)
+                {
+                    cetEvents.Add(args[++i]);
+                }
+                else if (args[i].StartsWith("--") && i + 1 < args.Length)
                 {
                     options[args[i]] = args[++i];
                 }
@@ -95,6 +101,7 @@ namespace Frame
             }
             settings = Path.GetFullPath(settings);
             var host = new FrameHost(output, options["--role"]);
+            host.CetEvents.AddRange(cetEvents);
             var dtm = new DeviceModel(settings, CLanguageSupport.Create(host), CLogger.Create(host),
                 IDtmInfoService.Create(host), IUserDialogStub.Create(host), IDtmNotificationStub.Create(host),
                 IAuditTrailStub.Create(host), IEtherNetIPBusInformationStub.Create(host), IChannelAdministrationStub.Create(host),

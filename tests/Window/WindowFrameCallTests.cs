@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using SydaRio.DtmManager.DtmUi.WinFormsControls;
 using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
+using Frame;
 using Tests.Controller;
 using Xunit;
 using ZallanexInterface;
@@ -56,27 +57,28 @@ namespace Tests.Window
         }
 
         [Fact]
-        public void CetPropertyAndEventCallsAnswerDirtyStateEnableAndAreaVisibility()
+        public void TheFramesCetEventsReachTheRegisteredWindowWhichAnswersItsPropertiesAndDirtyState()
         {
-            Assert.Equal(0, Control.GetProperty("IsDirty", out string dirty));
-            Assert.Equal("false", dirty);
-            Assert.Equal(0, Control.Subscribe("Frame", "Enabled", this));
-
-            Assert.Equal(0, Control.Event("Navigator", "Enabled", "false"));
-            Assert.Equal(0, Control.Event("Navigator", "ActionAreaVisible", "false"));
-            Assert.False(All<TreeView>(Window).Single().Enabled);
-            Assert.False(All<ActionArea>(Window).Single().Visible);
-            Assert.Equal(0, Control.GetProperty("Enabled", out string enabled));
+            var window = Program.Open(Args("--cet-event", "Enabled=false", "--cet-event", "ActionAreaVisible=false"), Output);
+            window.Show();
+            Application.DoEvents();
+            ICetDtmActiveX cet = window.Host.CetWindow;
+            Assert.Same(window.Control, cet);
+            Assert.Contains("CET window registered for DTM \"SYS_1\" (kind 2)", Output.ToString());
+            Assert.Contains("CET event Enabled=false: 0", Output.ToString());
+            Assert.False(All<TreeView>(window).Single().Enabled);
+            Assert.False(All<ActionArea>(window).Single().Visible);
+            Assert.Equal(0, cet.GetProperty("Enabled", out string enabled));
             Assert.Equal("false", enabled);
-            Assert.Equal(new[] { "QuavoLix.UICtrl Enabled false", "QuavoLix.UICtrl ActionAreaVisible false" }, _events);
 
-            Assert.Equal(0, Control.Unsubscribe("Frame", "Enabled"));
-            Assert.Equal(0, Control.Event("Navigator", "Enabled", "true"));
-            Assert.True(All<TreeView>(Window).Single().Enabled);
-            Assert.Equal(2, _events.Count);
-            Type(Field<TextBox>("DeviceName"), "Dirty_Name");
-            Control.GetProperty("IsDirty", out dirty);
-            Assert.Equal("true", dirty);
+            Assert.Equal(0, cet.Subscribe("Frame", "Enabled", this));
+            Assert.Equal(0, cet.Event("Navigator", "Enabled", "true"));
+            Assert.True(All<TreeView>(window).Single().Enabled);
+            Assert.Equal(new[] { "QuavoLix.UICtrl Enabled true" }, _events);
+            Assert.Equal(0, cet.Unsubscribe("Frame", "Enabled"));
+            Type(Field<TextBox>("DeviceName", window), "Dirty_Name");
+            window.Close();
+            Assert.Contains("CET property IsDirty: true", Output.ToString());
         }
     }
 }

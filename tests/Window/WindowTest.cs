@@ -78,16 +78,16 @@ namespace Tests.Window
             Application.DoEvents();
         }
 
-        /// <summary>The shown control rendering the view model with the tag.</summary>
-        protected T Rendered<T>(string tag) where T : Control
+        /// <summary>The shown control rendering the view model with the tag, in <paramref name="window"/> (default: <see cref="Window"/>).</summary>
+        protected T Rendered<T>(string tag, Form window = null) where T : Control
         {
-            return All<T>(Window).Single(c => c.Visible && (c.GetType().GetProperty("ViewModelElement")?.GetValue(c) as ControlViewModel)?.Tag == tag);
+            return All<T>(window ?? Window).Single(c => c.Visible && (c.GetType().GetProperty("ViewModelElement")?.GetValue(c) as ControlViewModel)?.Tag == tag);
         }
 
         /// <summary>The input field of type T of the shown control rendering the view model with the tag.</summary>
-        protected T Field<T>(string tag) where T : Control
+        protected T Field<T>(string tag, Form window = null) where T : Control
         {
-            return All<T>(Rendered<Control>(tag)).First();
+            return All<T>(Rendered<Control>(tag, window)).First();
         }
 
         protected T ViewModelOf<T>(string tag) where T : ControlViewModel

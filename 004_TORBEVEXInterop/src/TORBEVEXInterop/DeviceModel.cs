@@ -7,15 +7,16 @@ using TORBEVEX.UtilityLib;
 using TORBEVEX.UtilityLib.AuditTrail;
 using TORBEVEX.UtilityLib.XmlEntities.FdtControls;
 using TORBEVEXInterfacesLib;
+using ZallanexElectric.Cet.FrameDtm;
 
 namespace TORBEVEXInterop
 {
     /// <summary>
     /// The DTM object: wraps the frame's native services in their proxies, sets up the configuration controller over
     /// the settings file and offers the window its interfaces. It hosts the UI update service itself, passing each
-    /// update to the registered window.
+    /// update to the registered window, and locks its data set for the window that asks first.
     /// </summary>
-    public class DeviceModel : IDtm, IFXMConfigDataAccess, IDTMBaseServices, IOnlineHelp, IUpdateUiHost
+    public class DeviceModel : IDtm, IFXMConfigDataAccess, IDTMBaseServices, IOnlineHelp, IUpdateUiHost, ICetDtmCore
     {
         private const string ItemKeyLayoutDescription = "ConfigLayoutDescription";
 
@@ -23,6 +24,7 @@ namespace TORBEVEXInterop
         private readonly DtmInfoProxy _dtmInfo;
         private readonly IFdtContainer _frame;
         private IUpdateUI _window;
+        private string _dataSetLockedBy;
 
         public unsafe DeviceModel(string settingsPath, CLanguageSupport* languageSupport, CLogger* logger, IDtmInfoService* dtmInfo,
             IUserDialogStub* userDialog, IDtmNotificationStub* notification, IAuditTrailStub* auditTrail,
@@ -91,16 +93,28 @@ namespace TORBEVEXInterop
 
         public string GetNLSString(string id) => _languageSupport.GetNlsString(id);
 
-        /// <summary>Keeps the window for the UI updates; the data set is never locked for it (false).</summary>
+        /// <summary>
+        /// Keeps the window for the UI updates; locks the data set for it when asked and no other window holds it, and
+        /// answers whether it did.
+        /// </summary>
         public bool RegisterActiveXControl(string progId, string invokeId, object control, bool lockDataSet)
         {
             _window = control as IUpdateUI;
+            if (lockDataSet && _dataSetLockedBy == null)
+            {
+                _dataSetLockedBy = invokeId;
+                return true;
+            }
             return false;
         }
 
         public void UnregisterActiveXControl(string invokeId, bool releaseDataSet)
         {
             _window = null;
+            if (releaseDataSet && _dataSetLockedBy == invokeId)
+            {
+                _dataSetLockedBy = null;
+            }
         }
 
         public void CloseRequest(string invokeId)
@@ -130,5 +144,11 @@ namespace TORBEVEXInterop
         {
             _frame.ShowHelp(helpContextId);
         }
+
+        /// <summary>The frame the DTM was given, when it is a CET frame; null otherwise.</summary>
+        public ICetFrame GetCetFrame() => _frame as ICetFrame;
+
+        /// <summary>The DTM's system tag.</summary>
+        public string GetDtmID() => Controller.DtmInformationHandler.GetDtmInfo().Id;
     }
 }
