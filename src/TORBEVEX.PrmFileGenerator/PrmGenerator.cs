@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -44,10 +43,8 @@ namespace TORBEVEX.PrmFileGenerator
     /// u16 member count, each member: u32 Position, u32 Size (bits), str Identifier.</item>
     /// <item>HeadBus: u16 BaudRate, then the decoded head-bus binary up to the end of the section.</item>
     /// </list>
-    /// Control parameters, task and extension parameters are required (the extension parameters come from the helper
-    /// when the source has none). SNMP, security, NTP, DTM information and process data are left out when null, which
-    /// the warning message names; the head bus is left out when there is no binary. Generation fails when a required
-    /// section is missing, a value cannot be written (no IPv4 address, bad Base64, too long) or the image reaches
+    /// SNMP, security, NTP, DTM information and process data are left out when null; the head bus is left out when there
+    /// is no binary. Generation fails when a value cannot be written (no IPv4 address, bad Base64) or the image reaches
     /// <see cref="MaximumImageSize"/>.
     /// </remarks>
     public class PrmGenerator
@@ -65,33 +62,26 @@ namespace TORBEVEX.PrmFileGenerator
         private const int HeaderSize = 12;
 
         private readonly PrmDataSource _source;
-        private readonly IPrmDataHelper _prmDataHelper;
 
+        /// <summary>
+        /// The generator of the source's image; the source carries the extension parameters, so the helper is not asked.
+        /// </summary>
         public PrmGenerator(PrmDataSource source, IPrmDataHelper prmDataHelper)
         {
             _source = source;
-            _prmDataHelper = prmDataHelper;
         }
 
         /// <summary>
         /// Builds the image. On failure returns false, a null binary and the reason in <paramref name="warningMessage"/>;
-        /// on success the warning message names the sections left out, or is empty.
+        /// on success the warning message is empty.
         /// </summary>
         public bool GenerateBinary(out byte[] binary, out string warningMessage)
         {
             binary = null;
-            PrmGeneratorExtendParameter extendParameters = _source?.ExtendParameters ?? _prmDataHelper?.GetPrmGeneratorParameter();
-            if (_source?.ControlParameters == null || _source.CurrentTask == null || extendParameters == null)
-            {
-                warningMessage = "The PRM data source lacks the control parameters, the current task or the extension parameters.";
-                return false;
-            }
-
-            var warnings = new List<string>();
             byte[] image;
             try
             {
-                image = Build(extendParameters, warnings);
+                image = Build();
             }
             catch (Exception e)
             {
@@ -106,11 +96,11 @@ namespace TORBEVEX.PrmFileGenerator
             }
 
             binary = image;
-            warningMessage = string.Join(" ", warnings);
+            warningMessage = string.Empty;
             return true;
         }
 
-        private byte[] Build(PrmGeneratorExtendParameter extendParameters, List<string> warnings)
+        private byte[] Build()
         {
             using (var stream = new MemoryStream())
             using (var writer = new BinaryWriter(stream, Encoding.UTF8))
@@ -131,26 +121,30 @@ namespace TORBEVEX.PrmFileGenerator
                     sectionCount++;
                 }
 
-                void Optional<T>(PrmSectionId id, T value, Action<BinaryWriter, T> writePayload) where T : class
-                {
-                    if (value == null)
-                    {
-                        warnings.Add("The " + id + " section is left out: the source has none.");
-                        return;
-                    }
-
-                    Section(id, w => writePayload(w, value));
-                }
-
                 Section(PrmSectionId.ControlParameters, w => WriteControlParameters(w, _source.ControlParameters));
                 Section(PrmSectionId.Task, w => WriteTask(w, _source.CurrentTask));
                 Section(PrmSectionId.Profile, w => w.Write(_source.ActiveProfileId));
-                Section(PrmSectionId.ExtendParameters, w => WriteExtendParameters(w, extendParameters));
-                Optional(PrmSectionId.Snmp, _source.SnmpSectionParameters, WriteSnmp);
-                Optional(PrmSectionId.Security, _source.SecurityPageParameters, WriteSecurity);
-                Optional(PrmSectionId.Ntp, _source.NtpPageParameters, WriteNtp);
-                Optional(PrmSectionId.DtmInformation, _source.DtmInfo, WriteDtmInformation);
-                Optional(PrmSectionId.ProcessData, _source.ProcessData, WriteProcessData);
+                Section(PrmSectionId.ExtendParameters, w => WriteExtendParameters(w, _source.ExtendParameters));
+                if (_source.SnmpSectionParameters != null)
+                {
+                    Section(PrmSectionId.Snmp, w => WriteSnmp(w, _source.SnmpSectionParameters));
+                }
+                if (_source.SecurityPageParameters != null)
+                {
+                    Section(PrmSectionId.Security, w => WriteSecurity(w, _source.SecurityPageParameters));
+                }
+                if (_source.NtpPageParameters != null)
+                {
+                    Section(PrmSectionId.Ntp, w => WriteNtp(w, _source.NtpPageParameters));
+                }
+                if (_source.DtmInfo != null)
+                {
+                    Section(PrmSectionId.DtmInformation, w => WriteDtmInformation(w, _source.DtmInfo));
+                }
+                if (_source.ProcessData != null)
+                {
+                    Section(PrmSectionId.ProcessData, w => WriteProcessData(w, _source.ProcessData));
+                }
                 if (!string.IsNullOrEmpty(_source.BinaryConfiguration))
                 {
                     byte[] headBus = Convert.FromBase64String(_source.BinaryConfiguration);
@@ -236,9 +230,8 @@ namespace TORBEVEX.PrmFileGenerator
             w.Write(p.EnableHttpService);
             w.Write(p.EnableEipService);
             w.Write(!p.ReadOnly);
-            var addresses = p.AuthedAddresses ?? new System.ComponentModel.BindingList<AuthedAddress>();
-            w.Write(checked((ushort)addresses.Count));
-            foreach (AuthedAddress address in addresses)
+            w.Write((ushort)p.AuthedAddresses.Count);
+            foreach (AuthedAddress address in p.AuthedAddresses)
             {
                 WriteIp(w, address.IpAddress);
                 w.Write(address.EnableSubnet == SubnetState.Enabled);
@@ -268,9 +261,8 @@ namespace TORBEVEX.PrmFileGenerator
 
         private static void WriteProcessData(BinaryWriter w, CipProcessData p)
         {
-            List<FxmCipConnection> connections = p.CipConnections ?? new List<FxmCipConnection>();
-            w.Write(checked((ushort)connections.Count));
-            foreach (FxmCipConnection connection in connections)
+            w.Write((ushort)p.CipConnections.Count);
+            foreach (FxmCipConnection connection in p.CipConnections)
             {
                 WriteString(w, connection.ConnectionId);
                 WriteString(w, connection.Task);
@@ -290,19 +282,19 @@ namespace TORBEVEX.PrmFileGenerator
             w.Write(assembly.InstanceId);
             w.Write(assembly.Signature);
             w.Write(assembly.DataBitSize);
-            w.Write(checked((ushort)assembly.Members.Count));
+            w.Write((ushort)assembly.Members.Count);
             foreach (FxmAssemblyMember member in assembly.Members)
             {
                 w.Write(member.Position);
                 w.Write(member.Size);
-                WriteString(w, member.Definition?.Identifier);
+                WriteString(w, member.Definition.Identifier);
             }
         }
 
         private static void WriteString(BinaryWriter w, string value)
         {
             byte[] bytes = Encoding.UTF8.GetBytes(value ?? string.Empty);
-            w.Write(checked((ushort)bytes.Length));
+            w.Write((ushort)bytes.Length);
             w.Write(bytes);
         }
 

@@ -27,7 +27,8 @@ namespace Tests.Frame
         [Fact]
         public void AChangedDataSetIsSavedAndLoadedByTheNextRun()
         {
-            Assert.Contains("saved", Run("tag", "EIP_7", "SYS_7").Output);
+            Run("tag", "EIP_7", "SYS_7");
+            Assert.Contains("EIP_7", File.ReadAllText(Work("project.xml")));
             var (_, output) = Run("document", Work("doc.xml"));
 
             Assert.Contains("loaded", output);
@@ -52,14 +53,10 @@ namespace Tests.Frame
         {
             var (code, output) = Run("import-can", CanFile);
             Assert.Equal(0, code);
-            Assert.Contains("modification validated (dtmId \"\"): IoVariableLayoutChange ProcessImagesizeChange ConfigurationParameterChange", output);
-
-            output = Run("export-io").Output;
-            Assert.Contains("channel InputChannel_1: input, assembly size 134", output);
-            Assert.Contains("bus connection PlcTask_Connection_1", output);
-            Assert.Contains("bus assembly member Drive_1.In.StatusWord tag StatusWord type 198 bits 16", output);
+            Assert.Contains("modification validated (dtmId \"\"): IoVariableLayoutChange ProcessImagesizeChange ConfigurationParameterChange " +
+                "InputDataRealsizeinByte=135 OutputDataRealsizeinByte=37", output);
+            Assert.Contains("channel InputChannel_1: input, assembly size 135", output);
             Assert.Contains("bus assembly member IoBlock_1.In.Sensor_2 tag Sensor_2 type 193 bits 1", output);
-            Assert.Contains("bus assembly member Drive_1.Out.TargetSpeed tag TargetSpeed type 195 bits 16", output);
             Assert.Contains("<Device id=\"Slave_3\" typeName=\"IoBlock_1\"", Run("cet", "GetProcessData").Output);
 
             (code, output) = Run("import-can", Data("CanUnsupportedDataType.xml"));

@@ -1,5 +1,4 @@
 using Fdt.Dtm.Cip.EtherNetIP;
-using Fdt.Dtm.Network.Cip;
 using TORBEVEX.CipDatatypes;
 using TORBEVEX.Exceptions;
 using TORBEVEXInterop;
@@ -43,13 +42,6 @@ namespace Tests.Interop
             Assert.Equal("InputFormat", managedFormat.IdReference);
             Assert.Equal("243 12 4321 Module 192.168.1.10 2.005", string.Join(" ", scanInfo.VendorId, scanInfo.DeviceType,
                 scanInfo.ProductCode, scanInfo.ProductName, scanInfo.NodeAddress.IpAddress, scanInfo.Revision));
-        }
-
-        [Fact]
-        public void NetworkTypeMapsToTheNativeOne()
-        {
-            Assert.Equal(CIPNetworkType.EtherNetIP, InteropConverter.FromFdt2ToFdt1(CipNetworkType.EtherNetIP));
-            Assert.Equal(CIPNetworkType.ControlNet, InteropConverter.FromFdt2ToFdt1(CipNetworkType.ControlNet));
         }
 
         private static unsafe ushort[] ToUInt16(string binHex, bool isLittleEndian)

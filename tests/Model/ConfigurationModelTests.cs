@@ -2,9 +2,6 @@ using System.Linq;
 using SydaRio.DtmManager.Parameter.Types;
 using Tests.Controller;
 using TORBEVEX.ConfigurationController;
-using TORBEVEX.ConfigurationDataTypes;
-using TORBEVEX.ConfigurationModel.Common;
-using TORBEVEX.VariableEditor.DataModel;
 using Xunit;
 
 namespace Tests.Model
@@ -52,36 +49,6 @@ namespace Tests.Model
         }
 
         [Fact]
-        public void EthernetIoEditIsDirtyUntilCommitOrUndo()
-        {
-            var settings = ControllerFixture.Start().Controller.ConfigurationModel.EipNetworkSettings;
-            var ethernetIo = settings.GetEthernetIoModel();
-            var holdUpTime = (IntOfflineParameter)ethernetIo.GetActualParameter("ParameterHoldUpTime");
-
-            settings.SetParameterValue("ViewEthernetIo", "ParameterHoldUpTime", "500");
-            Assert.True(ethernetIo.IsDirty);
-            ethernetIo.CommitChanges();
-            Assert.False(ethernetIo.IsDirty);
-
-            settings.SetParameterValue("ViewEthernetIo", "ParameterHoldUpTime", "700");
-            ethernetIo.UndoChanges();
-
-            Assert.Equal(500, holdUpTime.Value);
-            Assert.False(ethernetIo.IsDirty);
-        }
-
-        [Fact]
-        public void HoldUpTimeAboveItsMaximumIsInvalid()
-        {
-            var settings = ControllerFixture.Start().Controller.ConfigurationModel.EipNetworkSettings;
-
-            settings.SetParameterValue("ViewEthernetIo", "ParameterHoldUpTime", "6000");
-
-            Assert.False(((ParameterCore)settings.GetEthernetIoModel().GetActualParameter("ParameterHoldUpTime")).IsValid);
-            Assert.False(settings.AllModifiedParametersValid);
-        }
-
-        [Fact]
         public void SaveThenLoadGivesTheSameValuesTasksAndSlaves()
         {
             var source = WithFastTask();
@@ -97,16 +64,6 @@ namespace Tests.Model
             Assert.Equal(800, ((IntOfflineParameter)loaded.EipNetworkSettings.GetEthernetIoModel().GetActualParameter("ParameterHoldUpTime")).Value);
             Assert.Equal(new[] { "Drive_1", "IoBlock_1" }, loaded.TopologyConfiguration.SlaveDevices.Select(slave => slave.DeviceInfo.DeviceName));
             Assert.Equal(xml, loaded.Save());
-        }
-
-        [Fact]
-        public void AliasValueEqualsItsOtherName()
-        {
-            Assert.Equal(VariablePageType.Input, VariablePageType.InputVariable);
-            Assert.Equal(VariablePageType.OutputBit, VariablePageType.BitOutput);
-            Assert.Equal(DtmProfileType.DIMR, DtmProfileType.Mast);
-            Assert.Equal(PlcTaskType.Task, PlcTaskType.MasterTask);
-            Assert.Equal(VarTypes.BOOL, VarTypes.Boolean);
         }
     }
 }

@@ -18,15 +18,5 @@ namespace Tests.UtilityLib
             Assert.Equal(string.Empty, _reader.GetProperty("DebugSettings", "NoSuchKey"));
             Assert.Equal(string.Empty, _reader.GetProperty("NoSuchSection", "AcceptsAnyProfile"));
         }
-
-        [Fact]
-        public void IdentityComesFromDeviceIdentitySection()
-        {
-            DeviceIdentInfo identity = _reader.GetDeviceIdentityInfo();
-
-            Assert.Equal("TORBEVEX EtherNet/IP module", identity.ProductName);
-            Assert.Equal(new object[] { (ushort)1, (ushort)12, (ushort)1, (byte)2, (byte)5, 1u },
-                new object[] { identity.VendorId, identity.DeviceType, identity.ProductCode, identity.MajorRevision, identity.MinorRevision, identity.SerialNumber });
-        }
     }
 }

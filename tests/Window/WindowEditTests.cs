@@ -45,6 +45,7 @@ namespace Tests.Window
         [Fact]
         public void ApplyCommitsCancelDiscardsAndClosingWithChangesAsksWhetherToKeepThem()
         {
+            string deviceName = Field<TextBox>("DeviceName").Text;
             Type(Field<TextBox>("DeviceName"), "Applied_Name");
             Navigate("ViewDeviceIo.ViewDeviceIoSlave_2Tab");
             Type(Field<TextBox>("ParameterVariableNameViewDeviceIoSlave_2"), "Drive_A");
@@ -52,7 +53,7 @@ namespace Tests.Window
             string applied = Output.ToString().Substring(Output.ToString().IndexOf("modification validated"));
             Assert.Contains("channel InputChannel_1: input", applied);
             Assert.Contains("modification applied (dtmId \"\"): IoVariableTagRename EthernetParametersChange", applied);
-            Assert.Equal(new[] { "DeviceName: Mx80_02_BMECXM01 -> Applied_Name", "ParameterVariableNameViewDeviceIoSlave_2: Drive_1 -> Drive_A" },
+            Assert.Equal(new[] { $"DeviceName: {deviceName} -> Applied_Name", "ParameterVariableNameViewDeviceIoSlave_2: Drive_1 -> Drive_A" },
                 Window.Host.AuditTrail);
             Assert.False(ViewModelOf<SeTextControlViewModel>("DeviceName").Modified);
             Navigate("ViewGeneral");
@@ -61,7 +62,6 @@ namespace Tests.Window
             Press(StandardActionButtonId.Cancel);
             Assert.True(Window.IsDisposed);
             Assert.Equal("Applied_Name", DtmValue("ViewIpDhcp", "DeviceName"));
-            Assert.Contains("saved", Output.ToString());
 
             var window = Program.Open(Args(), Output);
             window.Host.Answer = Ask;

@@ -49,7 +49,8 @@ namespace TORBEVEXInterop
         }
 
         /// <summary>
-        /// The revision text ("2.005") gives the major and minor revision; an invalid one throws FxmException.
+        /// The revision text ("2.005") gives the major and minor revision. A text without a dot throws FxmException; parts that
+        /// are no byte numbers throw byte.Parse's FormatException ("1.2.3") or OverflowException ("256.1").
         /// </summary>
         public static unsafe void FromFdt2ToFdt1(EtherNetIPDeviceScanInfo deviceScanInfo, CIPDeviceIdentity* deviceIdentity)
         {

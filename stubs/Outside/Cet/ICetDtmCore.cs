@@ -1,4 +1,4 @@
-// Stand-in for the Unity frame's ICetDtmCore (ZallanexElectric.Cet.FrameDtm), which can't be had here: the DTM
+// Stand-in for the CET frame's ICetDtmCore (ZallanexElectric.Cet.FrameDtm), which can't be had here: the DTM
 // object implements it when a CET frame hosts it.
 namespace ZallanexElectric.Cet.FrameDtm
 {

@@ -1,4 +1,4 @@
-// Stand-in for the CET (Unity frame) interface library's ICetEventable, which can't be had here.
+// Stand-in for the CET frame's interface library's ICetEventable, which can't be had here.
 namespace ZallanexInterface
 {
     /// <summary>Something that receives CET events (a window, or a subscriber to a property server).</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity frame's ICetFrame (ZallanexElectric.Cet.FrameDtm), which can't be had here.
+// Stand-in for the CET frame's ICetFrame (ZallanexElectric.Cet.FrameDtm), which can't be had here.
 namespace ZallanexElectric.Cet.FrameDtm
 {
     /// <summary>The CET frame as a DTM reaches it.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the CET (Unity frame) interface library's ICetPropertyServer, which can't be had here.
+// Stand-in for the CET frame's interface library's ICetPropertyServer, which can't be had here.
 namespace ZallanexInterface
 {
     /// <summary>Serves properties to others and tells subscribers when they change.</summary>

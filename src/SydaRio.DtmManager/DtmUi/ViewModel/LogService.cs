@@ -9,7 +9,6 @@ namespace SydaRio.DtmManager.DtmUi.ViewModel
     /// </summary>
     public class LogService : ILogService
     {
-        private readonly object _sync = new object();
         private LogLevel _level = LogLevel.Debug;
         private string _path;
 
@@ -27,12 +26,9 @@ namespace SydaRio.DtmManager.DtmUi.ViewModel
             }
 
             string line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {level,-5} {source}: {message}";
-            lock (_sync)
+            if (_path == null || !TryAppend(line))
             {
-                if (_path == null || !TryAppend(line))
-                {
-                    Console.Error.WriteLine(line);
-                }
+                Console.Error.WriteLine(line);
             }
         }
 

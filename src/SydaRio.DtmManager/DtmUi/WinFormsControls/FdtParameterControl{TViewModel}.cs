@@ -47,7 +47,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         /// </summary>
         private protected void ApplyEditedText(string text)
         {
-            if (ViewModelElement != null && text != (ViewModelElement.ConvertValueToString() ?? string.Empty))
+            if (text != (ViewModelElement.ConvertValueToString() ?? string.Empty))
             {
                 ViewModelElement.ApplyValueFromString(text);
             }

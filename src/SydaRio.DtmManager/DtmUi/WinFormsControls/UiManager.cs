@@ -22,14 +22,11 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
 
         public UiManager(Control host, OnlineHelpProvider helpProvider, ILogService logService, string assemblyDirectory)
         {
-            _host = host ?? throw new ArgumentNullException(nameof(host));
+            _host = host;
             _logService = logService;
             HelpProvider = helpProvider;
             AssemblyDirectory = assemblyDirectory;
-            lock (Managers)
-            {
-                Managers[host] = this;
-            }
+            Managers[host] = this;
         }
 
         internal OnlineHelpProvider HelpProvider { get; }
@@ -61,10 +58,7 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
 
         public void Dispose()
         {
-            lock (Managers)
-            {
-                Managers.Remove(_host);
-            }
+            Managers.Remove(_host);
 
             _controlTemplates.Clear();
             _viewTemplates.Clear();
@@ -75,14 +69,11 @@ namespace SydaRio.DtmManager.DtmUi.WinFormsControls
         /// </summary>
         internal static UiManager FindFor(Control control)
         {
-            lock (Managers)
+            for (Control current = control; current != null; current = current.Parent)
             {
-                for (Control current = control; current != null; current = current.Parent)
+                if (Managers.TryGetValue(current, out UiManager manager))
                 {
-                    if (Managers.TryGetValue(current, out UiManager manager))
-                    {
-                        return manager;
-                    }
+                    return manager;
                 }
             }
 
