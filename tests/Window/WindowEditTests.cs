@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Frame;
 using QuavoLix.Controls.SeBitEnumerated;
 using QuavoLix.Controls.SeComboBox;
 using QuavoLix.Controls.SeNumericUpDown;
@@ -63,10 +62,8 @@ namespace Tests.Window
             Assert.True(Window.IsDisposed);
             Assert.Equal("Applied_Name", DtmValue("ViewIpDhcp", "DeviceName"));
 
-            var window = Program.Open(Args(), Output);
-            window.Host.Answer = Ask;
             Answer = ResultButton.Yes;
-            window.Show();
+            var window = Open();
             Type(All<TextBox>(window).Single(b => b.Text == "Applied_Name"), "Kept_Name");
             window.Close();
             Assert.Contains("Kept_Name", File.ReadAllText(ProjectFile));

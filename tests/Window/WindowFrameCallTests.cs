@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using SydaRio.DtmManager.DtmUi.WinFormsControls;
 using SydaRio.DtmManager.DtmUi.WinFormsControls.IpControl;
-using Frame;
 using Tests.Controller;
 using Xunit;
 using ZallanexInterface;
@@ -59,9 +58,7 @@ namespace Tests.Window
         [Fact]
         public void TheFramesCetEventsReachTheRegisteredWindowWhichAnswersItsPropertiesAndDirtyState()
         {
-            var window = Program.Open(Args("--cet-event", "Enabled=false", "--cet-event", "ActionAreaVisible=false"), Output);
-            window.Show();
-            Application.DoEvents();
+            var window = Open("--cet-event", "Enabled=false", "--cet-event", "ActionAreaVisible=false");
             ICetDtmActiveX cet = window.Host.CetWindow;
             Assert.Same(window.Control, cet);
             Assert.Contains("CET window registered for DTM \"SYS_1\" (kind 2)", Output.ToString());

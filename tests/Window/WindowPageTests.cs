@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Forms;
-using Frame;
 using QuavoLix.Controls.SeAccessControlList;
 using QuavoLix.Controls.SeComboBox;
 using SydaRio.DtmManager.DtmUi.ViewModel;
@@ -34,11 +33,9 @@ namespace Tests.Window
             Press(StandardActionButtonId.Apply);
             Press(StandardActionButtonId.Cancel);
 
-            var window = Program.Open(Args(), Output);
-            window.Show();
-            All<TabControl>(window).Single(t => t.Visible).SelectedIndex = 2;
-            Application.DoEvents();
-            grid = All<DataGridView>(window).Single(g => g.Visible);
+            var window = Open();
+            SelectTab(2, window);
+            grid = Field<DataGridView>("AuthedAddressList", window);
             Assert.Equal($"10.0.0.5|{SubnetChoice.GetSubnetChoices()[0].Name}|255.255.0.0|True", string.Join("|",
                 grid.Rows.Cast<DataGridViewRow>().Single().Cells.Cast<DataGridViewCell>().Skip(1).Take(4).Select(c => c.FormattedValue)));
             grid.Rows[0].Selected = true;

@@ -27,10 +27,7 @@ namespace Tests.Window
         {
             Program.Run(Args("import-can", ControllerFixture.CanFile), new StringWriter());
             Program.Run(Args("tag", "EIP_1", "SYS_1"), new StringWriter());
-            Window = Program.Open(Args("--role", role), Output);
-            Window.Host.Answer = Ask;
-            Window.Show();
-            Application.DoEvents();
+            Window = Open("--role", role);
         }
 
         protected StringWriter Output { get; } = new StringWriter();
@@ -47,6 +44,16 @@ namespace Tests.Window
         protected List<string> Questions { get; } = new List<string>();
 
         protected string ProjectFile => Path.Combine(_work, "project.xml");
+
+        /// <summary>Opens and shows a window as a frame run with <paramref name="options"/> does; its message boxes are <see cref="Ask"/>.</summary>
+        protected FrameWindow Open(params string[] options)
+        {
+            FrameWindow window = Program.Open(Args(options), Output);
+            window.Host.Answer = Ask;
+            window.Show();
+            Application.DoEvents();
+            return window;
+        }
 
         /// <summary>The frame's message box: records the question, answers <see cref="Answer"/>.</summary>
         protected ResultButton Ask(string title, string message, DialogButton buttons, DefaultButton defaultButton)
@@ -126,10 +133,10 @@ namespace Tests.Window
                 .Attribute(attribute)?.Value;
         }
 
-        /// <summary>Selects the tab of the shown tabbed page, as a click on it does.</summary>
-        protected void SelectTab(int index)
+        /// <summary>Selects the tab of the shown tabbed page in <paramref name="window"/> (default: <see cref="Window"/>), as a click on it does.</summary>
+        protected void SelectTab(int index, Form window = null)
         {
-            All<TabControl>(Window).Single(t => t.Visible).SelectedIndex = index;
+            All<TabControl>(window ?? Window).Single(t => t.Visible).SelectedIndex = index;
             Application.DoEvents();
         }
 
