@@ -292,7 +292,7 @@ namespace SydaRio.DtmManager.Globalization
     {
       using (var memoryStream = new MemoryStream(binaryData))
       {
-        var binaryFormatter = new BinaryFormatter();
+        var binaryFormatter = new BinaryFormatter { Binder = new ArgumentBinder() };
         var argCount = (int)binaryFormatter.Deserialize(memoryStream);
         var args = new object[argCount];
         for (int i = 0; i < argCount; i++)
@@ -309,12 +309,34 @@ namespace SydaRio.DtmManager.Globalization
       if (args.Length < 1)
         return;
 
-      // Ensure all arguments are serializable
+      // Ensure all arguments are serializable; a null argument is formatted as an empty string
       for (int i = 0; i < args.Length; i++)
       {
+        if (args[i] == null)
+          continue;
+
         Type type = args[i].GetType();
         if (!type.IsSerializable)
           throw new ArgumentException("Each element in args argument should be serializable.", "args");
+      }
+    }
+
+    #endregion
+
+    #region Private Classes
+
+    /// <summary>
+    /// Lets the binary formatter create only the plain values a format argument is made of (primitives, enums,
+    /// decimal, DateTime, TimeSpan and Guid; strings need no binding), so token data cannot name any other type.
+    /// </summary>
+    private sealed class ArgumentBinder : SerializationBinder
+    {
+      public override Type BindToType(string assemblyName, string typeName)
+      {
+        Type type = Type.GetType(typeName + ", " + assemblyName, false);
+        if (type == null || !(type.IsPrimitive || type.IsEnum || type == typeof(decimal) || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)))
+          throw new SerializationException("A resource token argument may not be of type " + typeName + ".");
+        return type;
       }
     }
 

@@ -1,5 +1,7 @@
+using System;
 using System.Globalization;
 using System.IO;
+using System.Runtime.Serialization;
 using SydaRio.DtmManager.Globalization;
 using Xunit;
 
@@ -31,6 +33,7 @@ namespace Tests.Globalization
       provider.RegisterTranslator(new ResXResourceTranslator("Texts", typeof(TestTexts), CultureInfo.InvariantCulture));
 
       Assert.Equal("Hello DTM, slot 3", provider.TranslateToken(new ResourceToken("Texts", "Greeting", "DTM", 3)));
+      Assert.Equal("Hello , slot 3", provider.TranslateToken(new ResourceToken("Texts", "Greeting", null, 3)));
     }
 
     [Fact]
@@ -60,6 +63,11 @@ namespace Tests.Globalization
 
       Assert.Equal(new ResourceToken("Texts", "Greeting"), read);
       Assert.Equal(new object[] { "DTM", 3 }, read.Args);
+
+      stream.SetLength(0);
+      new ResourceToken("Texts", "Greeting", "DTM", new Version(1, 2)).Serialize(new BinaryWriter(stream));
+      stream.Position = 0;
+      Assert.Throws<SerializationException>(() => ResourceToken.Deserialize(new BinaryReader(stream)));
     }
   }
 }
