@@ -248,8 +248,11 @@ namespace QuavoLix
                 ViewModel.StatusArea.PropertyChanged -= new PropertyChangedEventHandler(HandleStatusAreaPropertyChanged);
                 ViewModel.ActionControlClicked -= new EventHandler<ActionControlClickedEventArgs>(HandleViewModelActionControlClicked);
 
-                _uiManager.Dispose();
-                _uiManager = null;
+                if (_uiManager != null)
+                {
+                    _uiManager.Dispose();
+                    _uiManager = null;
+                }
                 _dtmController = null;
                 ViewModel.HelpProvider.HelpRequest -= new EventHandler<OnlineHelpRequestedEventArgs>(HandleHelpRequest);
                 ViewModel = null;

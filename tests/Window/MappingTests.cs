@@ -84,5 +84,32 @@ namespace Tests.Window
             Assert.Equal("10.0.0.1", list.DataSource.AuthedAddresses.Single().IpAddress);
             Assert.Throws<InvalidControlDataXmlException>(() => controller.UpdateViewData("<ViewData><ControlData"));
         }
+
+        [Fact]
+        public void StatusInfoShowsTheDataSetStateItNames()
+        {
+            _root.StatusArea = new StatusAreaViewModel();
+
+            _mapper.MapDtmStatusInfo(new DtmInfo { DataSetState = "InvalidModified" });
+            Assert.Equal(InstanceDataSetState.Modified, _root.StatusArea.InstanceDataSetState);
+            _mapper.MapDtmStatusInfo(new DtmInfo { DataSetState = "AllDataLoaded" });
+            Assert.Equal(InstanceDataSetState.None, _root.StatusArea.InstanceDataSetState);
+        }
+
+        [Fact]
+        public void ComboBoxKeepsAValueThatIsNoneOfItsChoices()
+        {
+            var mode = (SeComboBoxControlViewModel)_root.ApplicationArea.FindControlsByTag("Mode").Single();
+            mode.SetChoices(new[] { new ChoiceViewModel { Tag = "0", Caption = "Off" }, new ChoiceViewModel { Tag = "1", Caption = "On" } });
+            using (var control = new SeComboBoxControl())
+            {
+                control.AttachViewModelElement(mode);
+                mode.Value = "1";
+
+                mode.Value = "7";
+
+                Assert.Equal("7", mode.Value);
+            }
+        }
     }
 }

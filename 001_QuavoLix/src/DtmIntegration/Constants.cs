@@ -27,7 +27,8 @@ namespace QuavoLix.DtmIntegration
         }
 
         /// <summary>
-        /// Members are only used for parsing; a successful parse marks the data set as modified.
+        /// Parsed ignoring case from the data-set state string; the two modified states mark the
+        /// data set as modified.
         /// </summary>
         public enum DataSetState
         {

@@ -23,7 +23,7 @@ namespace QuavoLix.Controls.SeAccessControlList
 
       public override string ToString()
       {
-         return "DataGridViewIpControlCell { ColumnIndex=, RowIndex= }";
+         return "DataGridViewIpControlCell { ColumnIndex=" + ColumnIndex + ", RowIndex=" + RowIndex + " }";
       }
 
       public override object Clone()

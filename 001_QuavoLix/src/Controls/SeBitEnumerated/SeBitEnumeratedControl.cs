@@ -108,11 +108,12 @@ namespace QuavoLix.Controls.SeBitEnumerated
             {
                 foreach(var control in _bitEnumeratedCheckBoxes)
                 {
-                    // Each checkbox is removed from Controls and unhooked, so it stops raising
-                    // EnabledChanged into this control.
+                    // Each checkbox is removed from Controls, unhooked, so it stops raising
+                    // EnabledChanged into this control, and disposed.
                     Controls.Remove(control);
                     control.EnabledChanged -= HandleBitEnumeratedCheckBoxEnabledChanged;
                     control.ReleaseViewModelElement();
+                    control.Dispose();
                 }
 
                 _bitEnumeratedCheckBoxes = null;

@@ -156,7 +156,12 @@ namespace QuavoLix.Controls.SeComboBox
 
         private void HandleComboBoxSelectedIndexChanged(object sender, EventArgs e)
         {
-            DispatchValue();
+            // A user always selects an item; a selection cleared by SetChoices or SetValue (a value
+            // that is none of the choices) is not sent back to the view model as an empty value.
+            if (_comboBox.SelectedItem != null)
+            {
+                DispatchValue();
+            }
         }
 
         private void HandleViewModelElementPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -118,8 +118,10 @@ namespace QuavoLix.Controls.SeDeviceList
             if ((updateAll) || propertyName == "DataSource")
             {
                 deviceListControl.SlaveDevices = _viewModel.DataSource;
-                // The read-only state is only refreshed together with DataSource, so a change to
-                // Enabled alone does not reach the grid.
+            }
+
+            if ((updateAll) || propertyName == "DataSource" || propertyName == "Enabled")
+            {
                 deviceListControl.ReadOnly = !_viewModel.Enabled;
             }
         }
@@ -130,6 +132,10 @@ namespace QuavoLix.Controls.SeDeviceList
             // Parent.Parent is set.
             SetSize(Parent.Parent);
             Parent.Parent.SizeChanged += Parent_SizeChanged;
+            // Unhooked when this control is disposed, so the grandparent, which can outlive it, does
+            // not keep it alive or resize it afterwards.
+            Control grandParent = Parent.Parent;
+            Disposed += (disposedSender, disposedArgs) => grandParent.SizeChanged -= Parent_SizeChanged;
         }
 
         private void Parent_SizeChanged(object sender, EventArgs e)

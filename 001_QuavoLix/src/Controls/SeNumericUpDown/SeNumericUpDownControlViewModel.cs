@@ -44,12 +44,12 @@ namespace QuavoLix.Controls.SeNumericUpDown
             get { return _stringLength; }
             set
             {
-                // A cap of zero or less means no cap. A longer value is cut down at once, so with
-                // a cap of 4, "12345" becomes "1234".
+                // A cap of zero or less means no cap. A longer value is cut down at once and checked
+                // again, so with a cap of 4, "12345" becomes "1234".
                 SetProperty(ref _stringLength, value, PropertyNames.StringLength);
                 if (!string.IsNullOrEmpty(Value) && _stringLength > 0 && Value.Length > _stringLength)
                 {
-                    Value = Value.Substring(0, _stringLength);
+                    ApplyValueFromString(Value.Substring(0, _stringLength));
                 }
             }
         }

@@ -150,6 +150,10 @@ namespace QuavoLix.Controls.SeVariableEditor
         {
             SetSize(Parent.Parent);
             Parent.Parent.SizeChanged += Parent_SizeChanged;
+            // Unhooked when this control is disposed, so the grandparent, which can outlive it, does
+            // not keep it alive or resize it afterwards.
+            Control grandParent = Parent.Parent;
+            Disposed += (disposedSender, disposedArgs) => grandParent.SizeChanged -= Parent_SizeChanged;
         }
 
         private void VariableEditorTabControlHelpRequestEvent(object sender, VariableHelpRequestEventArgs eventArgs)

@@ -182,10 +182,11 @@ namespace QuavoLix.DtmIntegration.Mapping
 
             if (!string.IsNullOrEmpty(dtmInfo.DataSetState))
             {
-                // The parsed value is not used; any recognised data-set state marks the instance
-                // data set as Modified.
+                // A valid or invalid modified data set shows as Modified; Default and AllDataLoaded
+                // show as None.
                 Constants.DataSetState dataSetState = (Constants.DataSetState)Enum.Parse(typeof(Constants.DataSetState), dtmInfo.DataSetState, true);
-                ViewModel.StatusArea.InstanceDataSetState = InstanceDataSetState.Modified;
+                ViewModel.StatusArea.InstanceDataSetState = dataSetState == Constants.DataSetState.ValidModified || dataSetState == Constants.DataSetState.InvalidModified
+                    ? InstanceDataSetState.Modified : InstanceDataSetState.None;
             }
 
             if (!string.IsNullOrEmpty(dtmInfo.UserLevel) && ViewModel.StatusArea != null)
