@@ -194,8 +194,7 @@ namespace TORBEVEX.ConfigurationController
                 connector.AddValidations(ConfigurationModel.TopologyConfiguration);
 
                 // Default is restored before the rules and task are refreshed, so those steps do
-                // not run in the LoadPersistence state; if the load throws, the state stays
-                // LoadPersistence.
+                // not run in the LoadPersistence state; if the load throws, the catch restores it.
                 _actionState.SetActionState(ActionStates.Default);
 
                 // The persisted task rules and the task selection are restored after the model has
@@ -211,6 +210,7 @@ namespace TORBEVEX.ConfigurationController
             }
             catch (Exception e)
             {
+                _actionState.SetActionState(ActionStates.Default);
                 var fe = new FxmException("Failed to load persistent data of configuration model", e);
                 FxmExceptionHandler.LogException(fe);
             }
@@ -231,7 +231,9 @@ namespace TORBEVEX.ConfigurationController
         {
             // The system tag is passed to the ModificationManager and the dialog service gets the
             // tag before validation; the information handler stores the system tag only if the tag
-            // is accepted.
+            // is accepted, and a rejected tag gives both back the stored ones.
+            string previousDtmTag = DtmInformationHandler.GetDtmTag();
+            string previousDtmSystemTag = DtmInformationHandler.GetDtmInfo().Id;
             ModificationManager.SetDtmSystemTag(dtmSystemTag);
             UserDialogService.SetDtmTag(dtmTag);
 
@@ -240,6 +242,11 @@ namespace TORBEVEX.ConfigurationController
             if (setOk)
             {
                 DtmInformationHandler.SetSystemTag(dtmSystemTag);
+            }
+            else
+            {
+                ModificationManager.SetDtmSystemTag(previousDtmSystemTag);
+                UserDialogService.SetDtmTag(previousDtmTag);
             }
 
             return setOk;

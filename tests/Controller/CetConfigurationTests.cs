@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using TORBEVEX.ConfigurationController.Cet;
 using TORBEVEX.GeneratedDataModel.CetControlConfiguration;
 using TORBEVEX.UtilityLib;
 using Xunit;
@@ -44,6 +46,30 @@ namespace Tests.Controller
             Assert.Equal(Crc32(withSlaves), BitConverter.ToUInt32(withSlaves, 0));
             Assert.True(withSlaves.Length > empty.Length);
             Assert.Equal(BitConverter.ToUInt32(withSlaves, 0), controller.CetControlInterfaceHandler.GetConfigurationHandler().GetPrmChecksum());
+        }
+
+        [Fact]
+        public void AnImageOfMoreThan32KBytesGivesItsSize()
+        {
+            var controller = ControllerFixture.Start().Controller;
+            string signals = string.Concat(Enumerable.Range(0, 700).Select(i => $"<Signal tag='S{i}' position='{i}' dataType='Unsigned8'/>"));
+            Assert.True(controller.CanConfigurationImporter.ImportConfigurationXml(CipAssemblyAndConnectionTests.CanConfiguration((signals, signals))));
+
+            Assert.True(controller.CetControlInterfaceHandler.GetConfiguration("", out var xml));
+            var dataset = ((CetControlConfiguration)FxmXmlSerializer.Deserialize(typeof(CetControlConfiguration), xml)).Dataset;
+
+            Assert.True(dataset.dataSize > short.MaxValue);
+            Assert.Equal(Convert.FromBase64String(dataset.Stream.dataStream).Length, dataset.dataSize);
+        }
+
+        [Fact]
+        public void TheFallbackStrategySetThroughThePrmHelperIsTheOneItGivesTheGenerator()
+        {
+            var helper = new PrmDataHelper(ControllerFixture.Start().Controller.ConfigurationModel);
+
+            helper.SetFallbackStrategy(2);
+
+            Assert.Equal(2, helper.GetPrmGeneratorParameter().FallbackStrategy);
         }
     }
 }

@@ -27,7 +27,11 @@ namespace Tests.Controller
             var page = new VariablePageInfo
             {
                 PageType = VariablePageType.Input,
-                Variables = new List<VariableInfo> { new VariableInfo { Name = "2nd speed" }, new VariableInfo { Name = "StatusWord" } }
+                Variables = new List<VariableInfo>
+                {
+                    new VariableInfo { Name = "2nd speed" }, new VariableInfo { Name = "StatusWord" }, new VariableInfo { Name = "StatusWord!" },
+                    new VariableInfo { Name = "2nd-speed" }
+                }
             };
 
             var valid = validator.ValidateIoSignalNames(page, controller.ConfigurationModel.TopologyConfiguration.SlaveDevices.First());

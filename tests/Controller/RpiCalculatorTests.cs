@@ -27,6 +27,10 @@ namespace Tests.Controller
 
             Assert.Equal(2, raised.Value);
             Assert.Equal("error: ##T2ORPI_MIN_VALUE_NOT_SATISFIED_DEFAULT_RULE_DIALOG_MESSAGE", Assert.Single(host.Notifications, n => n.StartsWith("error: ")));
+
+            // O2T at 1 ms with three connections exceeds 2000 packets per second whatever the T2O RPI is.
+            var saturated = new PlcTask { Name = "MAST", IsCyclic = true, WatchDog = 4, RpiO2T = new Rpi { Value = 1 } };
+            Assert.Equal(2, new RpiCalculator(saturated, 3, new Rpi { Value = 2, IsT2O = true }, notification).CalculateT2ORpi(DtmProfileType.CIMR).Value);
         }
     }
 }

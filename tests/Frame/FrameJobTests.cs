@@ -59,6 +59,10 @@ namespace Tests.Frame
             Assert.Contains("bus assembly member IoBlock_1.In.Sensor_2 tag Sensor_2 type 193 bits 1", output);
             Assert.Contains("<Device id=\"Slave_3\" typeName=\"IoBlock_1\"", Run("cet", "GetProcessData").Output);
 
+            File.WriteAllText(Work("renamed.xml"), Regex.Replace(CanXml.Replace("tag=\"Drive_1\"", "tag=\"Drive_9\""), "<Device tag=\"IoBlock_1\".*?</Device>", "", RegexOptions.Singleline));
+            Assert.Contains("modification validated (dtmId \"\"): IoVariableTagRename IoVariableLayoutChange ProcessImagesizeChange ConfigurationParameterChange",
+                Run("import-can", Work("renamed.xml")).Output);
+
             (code, output) = Run("import-can", Data("CanUnsupportedDataType.xml"));
             Assert.Equal(1, code);
             Assert.Contains("import-can failed: FxmException: Not supported signal data type: Float99!", output);

@@ -49,6 +49,28 @@ namespace Tests.Model
         }
 
         [Fact]
+        public void ATaskListWithoutTheSelectedTaskSelectsItsFirstTask()
+        {
+            var controller = ControllerFixture.Start().Controller;
+
+            Assert.True(controller.CetControlInterfaceHandler.SetControlParameters(TwoTasks.Replace("value='PlcTask'", "value='SLOW'")));
+
+            Assert.Equal("SLOW", controller.CetControlInterfaceHandler.GetSingleEntryPointHandler().GetTaskHandler().GetCurrentTask().Name);
+        }
+
+        [Fact]
+        public void AnInvalidIoVariableNameIsMarkedAlsoAfterAFailedLoad()
+        {
+            var controller = ControllerFixture.Start().Controller;
+            Assert.True(controller.CanConfigurationImporter.ImportConfigurationXml(ControllerFixture.CanXml));
+            controller.LoadFromXml("<ConfigurationModel");
+
+            controller.UiConnectorProxy.SetEngineeringValue("ViewDeviceIoSlave_2", "ParameterVariableNameViewDeviceIoSlave_2", "1 bad");
+
+            Assert.Contains("##ERROR_CONFIG_IO_VARIABLE_NAME_INVALID", controller.UiConnectorProxy.GetViewData("ViewDeviceIoSlave_2"));
+        }
+
+        [Fact]
         public void SaveThenLoadGivesTheSameValuesTasksAndSlaves()
         {
             var source = WithFastTask();

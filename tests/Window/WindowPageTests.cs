@@ -31,6 +31,9 @@ namespace Tests.Window
             ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = true;
             grid.CurrentCell = grid.Rows[0].Cells[1];
             Press(StandardActionButtonId.Apply);
+            Field<ComboBox>("Http").SelectedIndex = 1;
+            Press(StandardActionButtonId.Apply);
+            Assert.Single(Window.Host.AuditTrail, record => record.Contains("10.0.0.5"));
             Press(StandardActionButtonId.Cancel);
 
             var window = Open();

@@ -145,14 +145,12 @@ namespace TORBEVEX.ConfigurationController.Cet
             // the two.
             string elementId = _configurationController.DtmInformationHandler.GetDtmInfo().Id;            
 
-            // The dataSize cast to short only fits because of the size check above; an image of
-            // 32768 bytes or more would wrap to a negative value.
             CetControlConfiguration configuration = new CetControlConfiguration()
             {
                 Dataset = new Dataset()
                 {
                     mimeType = "application/base64",
-                    dataSize = (short)outConfigurationBytes.Length,
+                    dataSize = outConfigurationBytes.Length,
                     systemTag = elementId,
                     Stream = new Stream()
                     {
@@ -297,9 +295,8 @@ namespace TORBEVEX.ConfigurationController.Cet
                 }
 
                 string logOutputDirectory = SettingFileAccess.SettingsReader.GetLogOutputFolder();
-                // The hh format is a 12-hour clock, so two builds twelve hours apart in the same
-                // second give the same name and the later file overwrites the earlier.
-                string fileName = "Configuration_" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".bin";
+                // The HH format is a 24-hour clock, so only builds in the same second share a name.
+                string fileName = "Configuration_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bin";
                 string debugFilePath = Path.Combine(logOutputDirectory, fileName);
 
                 File.WriteAllBytes(debugFilePath, configurationFile);

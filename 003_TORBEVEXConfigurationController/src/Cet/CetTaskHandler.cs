@@ -481,9 +481,9 @@ namespace TORBEVEX.ConfigurationController.Cet
 			else
 			{
 				taskParameter.Entries = entries;
-				// When entries exist, selectedTaskName must equal one of the group ids, because
-				// the matched entry is dereferenced directly.
-				taskParameter.Value = entries.Count > 0 ? entries.FirstOrDefault(entry => (string)entry.Tag == selectedTaskName).Value : 0;
+				// When no group id equals selectedTaskName, the first task is selected, as on first
+				// creation.
+				taskParameter.Value = entries.Count > 0 ? (entries.FirstOrDefault(entry => (string)entry.Tag == selectedTaskName) ?? entries[0]).Value : 0;
 			}
 		}
 

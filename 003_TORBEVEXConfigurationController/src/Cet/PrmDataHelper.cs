@@ -91,10 +91,9 @@ namespace TORBEVEX.ConfigurationController.Cet
 
         public void SetFallbackStrategy(byte fallbackStrategy)
         {
-            // This reads FallbackStrategy from the PRM extension model, not from the Ethernet IO
-            // model where InitializePrmParameters adds it, and it uses the model itself rather
-            // than its working copy.
-            var ethernetIpFallbackStrategy = _prmExtendParameterModel.ParameterAccess.GetParameter("FallbackStrategy") as EnumerationOfflineParameter;
+            // FallbackStrategy is in the Ethernet IO model, where InitializePrmParameters adds it;
+            // it is set in the working copy, which GetPrmGeneratorParameter reads.
+            var ethernetIpFallbackStrategy = _ethernetIoModel.GetWorkingCopy().ParameterAccess.GetParameter("FallbackStrategy") as EnumerationOfflineParameter;
 
             if (ethernetIpFallbackStrategy != null)
             {

@@ -584,16 +584,16 @@ namespace TORBEVEX.ConfigurationController.Cet
             // argument is null.
             if (rackId.StartsWith("C", true, null))
             {
-                // Ids of length 2 to 4 keep everything after the C. Ids longer than 5 keep 3
-                // characters, so "CRA0123" gives "RA0". A bare "C" or a 5-character id sets
-                // nothing and keeps the previous number.
+                // Ids of length 2 to 4 keep everything after the C. Ids of 5 or more keep 3
+                // characters, so "CRA0123" gives "RA0". A bare "C" sets nothing and keeps the
+                // previous number.
                 if (rackId.Length > 1 && rackId.Length < 5)
                 {
                     // in case of C followed by up to three characters (e.g. CRA1)
                     targetParameter.SetProperty((ushort)PropertyId.ActualStringValueId, rackId.Substring(1, rackId.Length - 1));
                     return;
                 }
-                else if(rackId.Length > 5)
+                else if(rackId.Length >= 5)
                 {
                     targetParameter.SetProperty((ushort)PropertyId.ActualStringValueId, rackId.Substring(1, 3));
                     return;

@@ -75,6 +75,13 @@ namespace TORBEVEX.ConfigurationController.Utilities
                     {
                         notAddedString += (variableInfo.Name + ",");
                     }
+                    // A corrected name is dropped like an original one when another variable, or
+                    // a signal taken before it, already has it.
+                    else if (slaveDeviceModel.VariableEditorController.VariableNameExisted(correctedName, variableInfo.Id) ||
+                             newVariableInfos.Exists(newVariableInfo => newVariableInfo.Name == correctedName))
+                    {
+                        existedNames += correctedName + ",";
+                    }
                     else
                     {
                         // The variable is changed in place, and the report lists the corrected

@@ -11,7 +11,7 @@ namespace TORBEVEX.GeneratedDataModel.CetControlConfiguration
         public string mimeType { get; set; }
 
         [XmlAttribute]
-        public short dataSize { get; set; }
+        public int dataSize { get; set; }
 
         [XmlAttribute]
         public string systemTag { get; set; }

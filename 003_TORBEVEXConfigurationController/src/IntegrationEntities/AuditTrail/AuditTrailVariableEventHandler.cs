@@ -126,7 +126,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
             var parameterIds = securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.AllParameters.Where(parameter => parameter.IsDirty).Select(parameter => parameter.Id).ToList();
 
             // Every id in the source list is visited, even if unchanged, plus dirty ids from the
-            // working copy, so added entries are covered. Each visited id produces an event.
+            // working copy, so added entries are covered. Each visited id whose entry changed
+            // produces an event.
             var unionIds = authedAddressIds.Union(parameterIds).ToList();
 
             foreach (var id in unionIds)
@@ -153,6 +154,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
             if (copiedAuthedAddress != null)
             {
                 to = GenerateAccessControlString(copiedAuthedAddress);
+            }
+            // An entry left as it was is no change.
+            if (from == to)
+            {
+                return;
             }
             _variableEventInformation.Add(new VariableEventInformation
             {

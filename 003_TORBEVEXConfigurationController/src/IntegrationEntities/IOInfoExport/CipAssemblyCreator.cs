@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using TORBEVEX.CipDatatypes;
+using TORBEVEX.Exceptions;
 using TORBEVEX.ConfigurationModel.ParameterModel;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel;
 using TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice;
@@ -87,10 +88,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             // Assembly index 1 is the only one that gets the status block, and the index becomes
             // part of every header member's name.
             var assemblyIndex = (uint)1;
-            // Bit size of the device data placed in the previous assembly. It is subtracted from
+            // Bit size of the device data placed in the previous assemblies. It is subtracted from
             // device variable offsets so the data of the next assembly starts again near its own
             // data area. Example: if assembly 1 took 800 data bits, a variable at bit 1000 is
-            // placed 200 bits into assembly 2's data area.
+            // placed 200 bits into assembly 2's data area; if assembly 2 took 900 more, a variable
+            // at bit 1700 starts assembly 3's data area.
             uint offsetFromPreviousAssembly = 0;
 
             // A do-while loop always creates at least one assembly, so a module without devices
@@ -146,6 +148,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                     ++_createdDeviceHealthCount;
                 }
 
+                // A device that does not fit into an empty assembly without the status block never
+                // fits.
+                if (assemblyIndex > 1 && !assignedDeviceModels.Any())
+                {
+                    throw new FxmException($"The input data of device {remainingDevices.First().DeviceInfo.DeviceName} does not fit into one assembly.");
+                }
+
                 // Only assemblies that received at least one device get a
                 // DataCrossingFirstDeviceId. It is 1-based and advances by the number of devices
                 // placed. Example: 3 devices in assembly 1 give assembly 2 the value 4. The
@@ -164,7 +173,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 // measures only the device data added to this assembly.
                 var bitOffsetFromPreviousAssembly = inputAssembly.DataBitSize;
                 AddBlock3DeviceData(inputAssembly, block3DeviceDataList);
-                offsetFromPreviousAssembly = inputAssembly.DataBitSize - bitOffsetFromPreviousAssembly;
+                offsetFromPreviousAssembly += inputAssembly.DataBitSize - bitOffsetFromPreviousAssembly;
 
                 // Devices are removed only after the loop over remainingDevices has ended, because
                 // removing them while enumerating would throw.
@@ -845,10 +854,10 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 SortBitVariablesByBitPosition(containedBitVariables);
                 foreach (var containedBitVariable in containedBitVariables)
                 {
-                    // Bit member positions are made relative to the containing word. Example: word
-                    // at bit 16, bit variable at bit 19, nothing processed before: relative
+                    // Bit member positions are made relative to the containing word, whatever was
+                    // processed before. Example: word at bit 16, bit variable at bit 19: relative
                     // position 3.
-                    var bitOffset = containedBitVariable.BitOffset - variable.BitOffset - bitOffsetAlreaddyProcessed;
+                    var bitOffset = containedBitVariable.BitOffset - variable.BitOffset;
                     deviceDataList.Add(CreateDeviceDataAssemblyMember(
                         containedBitVariable,
                         device.DeviceInfo,
@@ -865,9 +874,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
 
         /// <summary>
         /// True when adding one more device (its health byte plus its data) would push the assembly
-        /// past MaxAssemblySize. Data size is measured as the span between the smallest and largest
-        /// member position among accepted and candidate devices, and the minimum search starts at
-        /// 0.
+        /// past MaxAssemblySize. Data size is measured as the span between the smallest member
+        /// position and the largest member end among accepted and candidate devices, and the minimum
+        /// search starts at 0.
         /// </summary>
         private bool NeedToCreateNewInputAssembly(
             FxmAssembly inputAssembly,
@@ -906,18 +915,18 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 if (deviceDataAssembly.Count > 0)
                 {
                     var lastMember = deviceDataAssembly.First();
-                    maxPosition = maxPosition > lastMember.Position ? maxPosition : lastMember.Position;
+                    maxPosition = maxPosition > lastMember.Position + lastMember.Size ? maxPosition : lastMember.Position + lastMember.Size;
 
-                    maxPosition = deviceDataAssembly.Aggregate(maxPosition, (current, assemblyMember) => current > assemblyMember.Position ? current : assemblyMember.Position);
+                    maxPosition = deviceDataAssembly.Aggregate(maxPosition, (current, assemblyMember) => current > assemblyMember.Position + assemblyMember.Size ? current : assemblyMember.Position + assemblyMember.Size);
                 }
             }
 
             if (newDeviceData.Count() > 0)
             {
                 var lastMember = newDeviceData.First();
-                maxPosition = maxPosition > lastMember.Position ? maxPosition : lastMember.Position;
+                maxPosition = maxPosition > lastMember.Position + lastMember.Size ? maxPosition : lastMember.Position + lastMember.Size;
 
-                maxPosition = newDeviceData.Aggregate(maxPosition, (current, assemblyMember) => current > assemblyMember.Position ? current : assemblyMember.Position);
+                maxPosition = newDeviceData.Aggregate(maxPosition, (current, assemblyMember) => current > assemblyMember.Position + assemblyMember.Size ? current : assemblyMember.Position + assemblyMember.Size);
             }
 
             var totalDataSize = maxPosition - offsetFromPreviousAssembly;
@@ -1018,11 +1027,16 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 }
 
                 // Taken after the headers, so the difference below is only the device data of this
-                // assembly. It is passed to the next assembly as the amount to subtract from
-                // variable offsets.
+                // assembly. It is added to the amount the next assembly subtracts from variable
+                // offsets.
                 var bitOffsetFromPreviousAssembly = outputAssembly.DataBitSize;
                 var assignedDeviceModels = AddBlock5DeviceData(outputAssembly, remainingDevices, offsetFromPreviousAssembly);
-                offsetFromPreviousAssembly = outputAssembly.DataBitSize - bitOffsetFromPreviousAssembly;
+                // A device that does not fit into an empty assembly never fits.
+                if (!assignedDeviceModels.Any())
+                {
+                    throw new FxmException($"The output data of device {remainingDevices.First().DeviceInfo.DeviceName} does not fit into one assembly.");
+                }
+                offsetFromPreviousAssembly += outputAssembly.DataBitSize - bitOffsetFromPreviousAssembly;
                                 // Removal is deferred until after AddBlock5DeviceData has finished
                                 // enumerating remainingDevices.
                                 foreach (var assignedDeviceModel in assignedDeviceModels)

@@ -263,10 +263,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
                 }
             }
 
-            // Existing slaves that are absent from the import are only looked for when no flag has
-            // been set yet. Any earlier flag skips this check.
-            if (modificationType == ModificationTypeEnum.None &&
-                existingDevices.Any(slaveDevice => !deviceIdsInImport.Contains(slaveDevice.DeviceInfo.Id)))
+            // Existing slaves that are absent from the import are removed devices, whatever flags
+            // the other devices set.
+            if (existingDevices.Any(slaveDevice => !deviceIdsInImport.Contains(slaveDevice.DeviceInfo.Id)))
             {
                 AddIoVariableLayoutChangeFlag(ref modificationType);
                 AddProcessImageSizeChangeFlag(ref modificationType);

@@ -153,12 +153,21 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
                 string label = tabEntry.Attribute("label").Value;
                 string assignedTabApplicationViewId = tabEntry.Attribute("viewId").Value;
 
-                // A tab that shows the parent's own view was already printed with the parent
-                // section, so it is skipped.
+                // A tab that shows the parent's own view gets no section of its own (its view is the
+                // tab container again); its page data, which the parent skipped as a tab container's,
+                // is printed into the parent section.
                 bool allreadyContainedInNavigationArea = assignedTabApplicationViewId == assignedParentApplicationViewId;
                 if (!allreadyContainedInNavigationArea)
                 {
                     CreateDocumentationForSingleView(label, assignedTabApplicationViewId, tabEntry, sectionElement);
+                }
+                else
+                {
+                    string uiPageData = _uiConnectorProxy.GetViewData(assignedTabApplicationViewId);
+                    if (!string.IsNullOrEmpty(uiPageData))
+                    {
+                        PrintSingleUiPage(uiPageData, sectionElement);
+                    }
                 }
             }
         }

@@ -29,9 +29,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.SupportedActions
                 throw new FxmException("Could not Deserialize provided xml document", xmlCetControlAction, ex);
             }
 
-            // Only one action may be checked per call; an empty list passes this check and reaches
-            // the lookup below.
-            if (cetControlAction.CetControlFrame.ActionList.Count > 1)
+            // Exactly one action is checked per call.
+            if (cetControlAction.CetControlFrame.ActionList.Count != 1)
             {
                 throw new FxmException("It is only possible to check one action at a time.", xmlCetControlAction);
             }
@@ -79,8 +78,6 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.SupportedActions
         private static bool CheckIfActionIsNotSupported(CetControlAction actionInQuestion, ref string reason)
         {
             bool isNotSupported = true;
-            // FirstOrDefault returns null on an empty action list, so reading id then throws a
-            // NullReferenceException.
             long id = actionInQuestion.CetControlFrame.ActionList.FirstOrDefault().id;
 
             // Ids 1, 5, 6 and 12 are reported as unsupported; every other id counts as supported.

@@ -28,8 +28,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.RPICalculation.Mi
             bool didEnterLoop = true;
 
             // Each pass raises MinValue by 10 % and re-adjusts the RPI. For example, 10 becomes
-            // 11, then 13, until the rate fits.
-            while (IsPacketRateExceeded(rpi))
+            // 11, then 13, until the rate fits. It is not raised when even the largest RPI would
+            // not make it fit, because the other direction alone exceeds the limit.
+            while (IsPacketRateExceeded(rpi) && !IsPacketRateExceeded(new Rpi { Value = int.MaxValue, IsT2O = rpi.IsT2O }))
             {
                 IncreaseRpiMinValue(rpi);
                 

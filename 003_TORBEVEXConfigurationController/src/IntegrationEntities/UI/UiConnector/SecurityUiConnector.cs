@@ -269,8 +269,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         // Enables the actual controls
         private void UpdateAuthedAddresses(PropertyChangedInfo propertychangedinfo, IList<IParameter> referencingparameters, IParameter targetparameter, ushort targetpropertyid, object state)
         {
-            // Validation stays on unless the change came from AccessControl and its new value is
-            // 0. If a service switch changes while access control is off, validation still runs.
+            // Validation is off while access control is 0 (the list is read-only), whichever
+            // switch changed.
             bool errorOverride = true;
             IParameter referredParameter = propertychangedinfo.Parameter;
 
@@ -315,7 +315,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                 }
             }
 
-            if (errorOverride)
+            if (errorOverride && !authedAddressesInfo.ReadOnly)
             {
                 authedAddressesInfo.ErrorMessage = GetErrorMessageOfAuthedAddressList();
             }
