@@ -178,7 +178,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 {
                     var logOutputFolder = SettingsReader.GetLogOutputFolder();
 
-                    var debugFilePath = Path.Combine( logOutputFolder, "ProcessData_" + DateTime.Now.ToString( "yyyyMMddhhmmss" ) + ".xml" );
+                    var debugFilePath = Path.Combine( logOutputFolder, "ProcessData_" + DateTime.Now.ToString( "yyyyMMddHHmmss" ) + ".xml" );
 
                     File.WriteAllText( debugFilePath, configurationFile, new UTF8Encoding() );
                 }
