@@ -4,7 +4,7 @@ using System.Globalization;
 namespace SydaRio.DtmManager.Globalization
 {
   /// <summary>
-  /// Represens a service that translates resource tokens into plain-language strings.
+  /// Represents a service that translates resource tokens into plain-language strings.
   /// </summary>
   public interface IResourceTranslator
   {

@@ -234,7 +234,7 @@ namespace SydaRio.DtmManager.Globalization
 
     #endregion
 
-    #region Overriden Members
+    #region Overridden Members
 
     public override bool Equals(object obj)
     {
