@@ -20,8 +20,7 @@ public static void RegisterAssemblyResolver(string targetAssembly)
 // The resolver is kept alive only by the event subscription and is never unsubscribed, so it lasts
 // for the life of the AppDomain.
 InteropAssemblyResolver resolver = new InteropAssemblyResolver(targetAssembly);
-AppDomain currentDomain = AppDomain.CurrentDomain;
-currentDomain.AssemblyResolve += new ResolveEventHandler(resolver.AssemblyResolveHandler);
+AppDomain.CurrentDomain.AssemblyResolve += resolver.AssemblyResolveHandler;
 }
 
 //------------------------------------------------

@@ -41,8 +41,7 @@ GC.SuppressFinalize(this);
 //------------------------------------------------
 public static unsafe string FromBstrToSystemString(_bstr_t* bstrString)
 {
-string retValue = new string((char*)*bstrString);
-return retValue;
+return new string((char*)*bstrString);
 }
 
 //------------------------------------------------
@@ -54,10 +53,7 @@ if (binHexBstr->length() == 0)
 return new ushort[0];
 }
 
-byte[] bytes = null;
-bytes = FromBinHexBstrToByteArray(binHexBstr);
-
-ushort[] arr = null;
+byte[] bytes = FromBinHexBstrToByteArray(binHexBstr);
 
 uint bytesLength = (uint)bytes.Length;
 
@@ -67,7 +63,7 @@ if ((bytesLength % 2) != 0)
 throw new FxmException("The specified BinHex string is invalid!");
 }
 
-arr = new ushort[bytesLength / 2];
+ushort[] arr = new ushort[bytesLength / 2];
 
 uint i = 0;
 uint pos = 0;
@@ -124,16 +120,13 @@ return BitConverter.ToUInt32(bytes, 0);
 //------------------------------------------------
 public static unsafe FxmCipFormat FromFdt1ToFdt2(CIPFormat* fdt1CipFormat)
 {
-FxmCipFormat fxmCipFormat = null;
+FxmCipFormat fxmCipFormat = new FxmCipFormat();
 
-fxmCipFormat = new FxmCipFormat();
+// Reads the mode of the native format as an int, then narrows it to a byte before casting to the
+// managed enum.
+fxmCipFormat.Mode = (FxmCipFormatMode)(byte)fdt1CipFormat->Mode;
 
-// Reads the mode from byte offset 4 of the native format as an int, then narrows it to a byte
-// before casting to the managed enum.
-fxmCipFormat.Mode = (FxmCipFormatMode)(byte)(*(int*)((byte*)fdt1CipFormat + 4));
-
-// The identifier text sits at byte offset 8 of the native format.
-fxmCipFormat.IdReference = FromBstrToSystemString((_bstr_t*)((byte*)fdt1CipFormat + 8));
+fxmCipFormat.IdReference = FromBstrToSystemString(&fdt1CipFormat->IdReference);
 
 return fxmCipFormat;
 }
@@ -141,13 +134,9 @@ return fxmCipFormat;
 //------------------------------------------------
 public static unsafe EtherNetIPDeviceScanInfo FromFdt1ToFdt2(CIPDeviceIdentity* deviceIdentity, _bstr_t* ipAddress)
 {
-EtherNetIPDeviceScanInfo deviceScanInfo = null;
+EtherNetIPNodeAddress addr = new EtherNetIPNodeAddress(FromBstrToSystemString(ipAddress));
 
-EtherNetIPNodeAddress addr = null;
-
-addr = new EtherNetIPNodeAddress(FromBstrToSystemString(ipAddress));
-
-deviceScanInfo = new EtherNetIPDeviceScanInfo(addr, deviceIdentity->VendorId, deviceIdentity->DeviceType, deviceIdentity->ProductCode, FromBstrToSystemString(&deviceIdentity->ProductName), deviceIdentity->MajorRevision, deviceIdentity->MinorRevision);
+EtherNetIPDeviceScanInfo deviceScanInfo = new EtherNetIPDeviceScanInfo(addr, deviceIdentity->VendorId, deviceIdentity->DeviceType, deviceIdentity->ProductCode, FromBstrToSystemString(&deviceIdentity->ProductName), deviceIdentity->MajorRevision, deviceIdentity->MinorRevision);
 
 // Example: major 2, minor 5 gives the revision text "2.005".
 deviceScanInfo.Revision = FormatRevision(deviceIdentity->MajorRevision, deviceIdentity->MinorRevision);
@@ -159,22 +148,18 @@ return deviceScanInfo;
 public static CIPNetworkType FromFdt2ToFdt1(CipNetworkType networkType)
 {
 // Relies on both enums sharing the same numeric values.
-CIPNetworkType cipNetworkType = (CIPNetworkType)networkType;
-
-return cipNetworkType;
+return (CIPNetworkType)networkType;
 }
 
 //------------------------------------------------
 private static unsafe void GetRevisionMajorAndMinor(string revision, byte* pMajor, byte* pMinor)
 {
-string[] majorMinor = null;
-
 char[] separator = new char[1];
 
 separator[0] = '.';
 
 // Splits at the first dot only, so "1.2.3" gives "1" and "2.3", which byte.Parse then rejects.
-majorMinor = revision.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
+string[] majorMinor = revision.Split(separator, 2, StringSplitOptions.RemoveEmptyEntries);
 
 if ((majorMinor == null) || (majorMinor.Length != 2))
 {

@@ -17,15 +17,15 @@ internal partial class Module1
     [DllImport("kernel32.dll", EntryPoint="InterlockedDecrement", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     [MethodImplAttribute(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurityAttribute]
-    unsafe public static extern Int32 InterlockedDecrement(Int32* param0);
+    unsafe public static extern Int32 InterlockedDecrement(Int32* addend);
     [DllImport("oleaut32.dll", EntryPoint="SysFreeString", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     [MethodImplAttribute(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurityAttribute]
-    unsafe public static extern void SysFreeString(Char* __formal);
+    unsafe public static extern void SysFreeString(Char* bstr);
     [DllImport("kernel32.dll", EntryPoint="InterlockedIncrement", CallingConvention=CallingConvention.StdCall, SetLastError=true)]
     [MethodImplAttribute(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurityAttribute]
-    unsafe public static extern Int32 InterlockedIncrement(Int32* param0);
+    unsafe public static extern Int32 InterlockedIncrement(Int32* addend);
 
     // Managed Definitions
     unsafe internal static void SetConfigurationModelInteropHandler(CConfigurationModelPersistenceAdapter* __this, CConfigurationModelInteropHandler* configurationModelInteropHandler) {
@@ -52,12 +52,11 @@ internal partial class Module1
     /// clear only the BSTR and cached narrow copy are released and the memory stays with the
     /// caller.
     /// </summary>
-    unsafe internal static void* DeleteBstrData(_bstr_t.Data_t* __this, UInt32 __unnamed001) {
+    unsafe internal static void* DeleteBstrData(_bstr_t.Data_t* __this, UInt32 flags) {
         DestroyBstrData(__this);
-        if ((__unnamed001 & 1) != 0)
+        if ((flags & 1) != 0)
             delete(__this);
-        void* hr = __this;
-        return hr;
+        return __this;
     }
 
     /// <summary>
@@ -65,10 +64,10 @@ internal partial class Module1
     /// passed to DeleteBstrData, so a non-zero return means other holders still share it.
     /// </summary>
     unsafe internal static UInt32 ReleaseBstrReference(_bstr_t.Data_t* s) {
-        UInt32 hr = (UInt32)InterlockedDecrement((int*)((byte*)s + 8));
-        if (hr == 0 && s != null)
+        UInt32 remaining = (UInt32)InterlockedDecrement((int*)((byte*)s + 8));
+        if (remaining == 0 && s != null)
             DeleteBstrData(s, 1);
-        return hr;
+        return remaining;
     }
 
     /// <summary>
@@ -88,8 +87,7 @@ internal partial class Module1
     /// </summary>
     unsafe internal static UInt32 AddBstrReference(_bstr_t.Data_t* __this) {
         InterlockedIncrement((int*)((byte*)__this + 8));
-        UInt32 hr = (UInt32)(*(int*)((byte*)__this + 8));
-        return hr;
+        return (UInt32)(*(int*)((byte*)__this + 8));
     }
 
     unsafe internal static void AddBstrHolderReference(_bstr_t* __this) {
@@ -110,11 +108,10 @@ internal partial class Module1
             // the source.
             AddBstrHolderReference(__this);
         }
-        _bstr_t* hr = __this;
-        return hr;
+        return __this;
     }
 
-    unsafe internal static void SetAuditTrailHandler(CAuditTrialInteropHandler* __this, void* pAuditTrailHandler) {
+    unsafe internal static void SetAuditTrailHandler(CAuditTrailInteropHandler* __this, void* pAuditTrailHandler) {
         *(int*)((byte*)__this + 4) = *(int*) &pAuditTrailHandler;
     }
 
@@ -131,33 +128,27 @@ internal partial class Module1
     /// their lifetime is that of the handler and they must not be released on their own.
     /// </summary>
     unsafe internal static IConfigurationModel* GetConfigurationModelInterface(CDeviceModelInteropHandler* __this) {
-        IConfigurationModel* hr = (IConfigurationModel*)((byte*)__this + 72);
-        return hr;
+        return (IConfigurationModel*)((byte*)__this + 72);
     }
 
     unsafe internal static IDiagnosisModel* GetDiagnosisModelInterface(CDeviceModelInteropHandler* __this) {
-        IDiagnosisModel* hr = (IDiagnosisModel*)((byte*)__this + 84);
-        return hr;
+        return (IDiagnosisModel*)((byte*)__this + 84);
     }
 
     unsafe internal static ICommunication* GetCommunicationInterface(CDeviceModelInteropHandler* __this) {
-        ICommunication* hr = (ICommunication*)((byte*)__this + 96);
-        return hr;
+        return (ICommunication*)((byte*)__this + 96);
     }
 
     unsafe internal static ICetIntegration* GetCetIntegrationInterface(CDeviceModelInteropHandler* __this) {
-        ICetIntegration* hr = (ICetIntegration*)((byte*)__this + 104);
-        return hr;
+        return (ICetIntegration*)((byte*)__this + 104);
     }
 
     unsafe internal static IVariableEditor* GetVariableEditorInterface(CDeviceModelInteropHandler* __this) {
-        IVariableEditor* hr = (IVariableEditor*)((byte*)__this + 112);
-        return hr;
+        return (IVariableEditor*)((byte*)__this + 112);
     }
 
     unsafe internal static IAuditTrailIntegration* GetAuditTrailInterface(CDeviceModelInteropHandler* __this) {
-        IAuditTrailIntegration* hr = (IAuditTrailIntegration*)((byte*)__this + 120);
-        return hr;
+        return (IAuditTrailIntegration*)((byte*)__this + 120);
     }
 
     /// <summary>
@@ -165,8 +156,7 @@ internal partial class Module1
     /// two ranges must stay apart or the path write would overwrite the adapter.
     /// </summary>
     unsafe internal static CConfigurationModelPersistenceAdapter* GetPersistenceAdapter(CDeviceModelInteropHandler* __this) {
-        CConfigurationModelPersistenceAdapter* hr = (CConfigurationModelPersistenceAdapter*)((byte*)__this + 128);
-        return hr;
+        return (CConfigurationModelPersistenceAdapter*)((byte*)__this + 128);
     }
 
     /// <summary>

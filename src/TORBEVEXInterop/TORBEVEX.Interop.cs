@@ -186,7 +186,7 @@ public struct CommunicationErrorInfo
 }
 
 //---------------------------------------------------------------------------
-// The native DTM's handler blocks and the interfaces they implement, in their 32-bit sizes (B.6 of the gap list);
+// The native DTM's handler blocks and the interfaces they implement, in their 32-bit sizes;
 // only Module1's offset writers touch them.
 [StructLayout(LayoutKind.Sequential, Size = 140)]
 internal struct CDeviceModelInteropHandler
@@ -219,7 +219,7 @@ internal struct CVariableEditorInteropHandler
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct CAuditTrialInteropHandler
+internal struct CAuditTrailInteropHandler
 {
 }
 
