@@ -92,9 +92,9 @@ namespace QuavoLix
                     }
                     else
                     {
-                        foreach (ApplicationViewBaseViewModel innnerView in tabbedApplicationView.ApplicationViews)
+                        foreach (ApplicationViewBaseViewModel innerView in tabbedApplicationView.ApplicationViews)
                         {
-                            string viewDataXml = ParameterAccess.GetViewData(innnerView.ApplicationViewId);
+                            string viewDataXml = ParameterAccess.GetViewData(innerView.ApplicationViewId);
                             UpdateViewData(viewDataXml);
                         }
                     }
@@ -109,10 +109,10 @@ namespace QuavoLix
         /// </summary>
         public void CancelChanges()
         {
-            bool setControlPointToWrite = false;
-            ParameterAccess.Discard(ref setControlPointToWrite);
-            _cancelAndClose = setControlPointToWrite;
-            CloseUi(setControlPointToWrite);
+            bool canClose = false;
+            ParameterAccess.Discard(ref canClose);
+            _cancelAndClose = canClose;
+            CloseUi(canClose);
         }
 
         /// <summary>
@@ -502,9 +502,9 @@ namespace QuavoLix
                             UpdateViewData(viewDataXml);
                             break;
                         }
-                        foreach (ApplicationViewBaseViewModel innnerView in tabbedApplicationView.ApplicationViews)
+                        foreach (ApplicationViewBaseViewModel innerView in tabbedApplicationView.ApplicationViews)
                         {
-                            string viewDataXml = ParameterAccess.GetViewData(innnerView.ApplicationViewId);
+                            string viewDataXml = ParameterAccess.GetViewData(innerView.ApplicationViewId);
                             UpdateViewData(viewDataXml);
                         }
                         break;

@@ -36,7 +36,7 @@ namespace QuavoLix.DtmIntegration
         public const int SB_TIPTEXT_DIAGNOSIS_DEACTIVATED = 18;
         public const int VALIDATION_UNKNOWN = 19;
         public const int VALIDATION_OUT_OF_NUMERIC_RANGE = 20;
-        public const int VALIDATION_OUT_OF_STRINGLENTH_RANGE = 21;
+        public const int VALIDATION_OUT_OF_STRINGLENGTH_RANGE = 21;
         public const int VALIDATION_INVALID_INTEGER_FORMAT = 22;
         public const int VALIDATION_INVALID_DOUBLE_FORMAT = 23;
         public const int VALIDATION_INVALID_STEP = 24;
@@ -158,7 +158,7 @@ namespace QuavoLix.DtmIntegration
             // The {min} and {max} markers are not format placeholders for string.Format; whoever
             // shows this text has to replace them by name.
             _defaultStrings.Add(VALIDATION_OUT_OF_NUMERIC_RANGE,"Numeric value must be within {min} and {max}");
-            _defaultStrings.Add(VALIDATION_OUT_OF_STRINGLENTH_RANGE,"String length must be within {min} and {max}");
+            _defaultStrings.Add(VALIDATION_OUT_OF_STRINGLENGTH_RANGE,"String length must be within {min} and {max}");
             _defaultStrings.Add(VALIDATION_INVALID_INTEGER_FORMAT,"Input is not a valid whole number");
             _defaultStrings.Add(VALIDATION_INVALID_DOUBLE_FORMAT,"Input is not a valid floating number");
             // The {step} marker is likewise replaced by name, not by string.Format.

@@ -17,7 +17,7 @@ namespace QuavoLix.DtmIntegration
 {
     internal class DtmController
     {
-        protected const string ItemkeyDataSet = "CompleteDataSet";
+        protected const string ItemKeyDataSet = "CompleteDataSet";
         protected const string ItemKeyLayoutDesc = "ConfigLayoutDescription";
         private readonly TextResources _textResources;
 
@@ -229,7 +229,7 @@ namespace QuavoLix.DtmIntegration
         /// </summary>
         protected void GetAllViewDataFromDtm()
         {
-            var dataSetXml = GetItemFromDtm<string>(ItemkeyDataSet);
+            var dataSetXml = GetItemFromDtm<string>(ItemKeyDataSet);
             try
             {
                 if (!string.IsNullOrEmpty(dataSetXml))
