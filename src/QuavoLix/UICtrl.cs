@@ -389,7 +389,7 @@ namespace QuavoLix
             // OK
             standardButton = new ActionAreaStandardButtonViewModel()
             {
-                Text = _dtmController.TranslateText(51),
+                Text = _dtmController.TranslateText(DefaultStrings.BTN_TEXT_OK),
                 ButtonId = StandardActionButtonId.Ok,
                 Enabled = false,
             };
@@ -397,14 +397,14 @@ namespace QuavoLix
             // Cancel
             standardButton = new ActionAreaStandardButtonViewModel()
             {
-                Text = _dtmController.TranslateText(52),
+                Text = _dtmController.TranslateText(DefaultStrings.BTN_TEXT_CANCEL),
                 ButtonId = StandardActionButtonId.Cancel,
             };
             standardButtons.Add(standardButton);
             // Apply
             standardButton = new ActionAreaStandardButtonViewModel()
             {
-                Text = _dtmController.TranslateText(53),
+                Text = _dtmController.TranslateText(DefaultStrings.BTN_TEXT_APPLY),
                 ButtonId = StandardActionButtonId.Apply,
                 Enabled = false,
             };
@@ -428,12 +428,12 @@ namespace QuavoLix
             if (_dataSetLocked)
             {
                 ViewModel.StatusArea.DataSource = DataSource.Server;
-                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(8);
+                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(DefaultStrings.SB_TEXT_DATASET);
             }
             else
             {
                 ViewModel.StatusArea.DataSource = DataSource.Archive;
-                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(9);
+                ViewModel.StatusArea.DataSourceText = _dtmController.TranslateText(DefaultStrings.SB_TEXT_DATASET_LOCKED);
             }
 
             ViewModel.StatusArea.DeviceDiagnosisStateVisible = false;
@@ -690,10 +690,10 @@ namespace QuavoLix
                     ViewModel.StatusArea.ParameterStateText = _dtmController.TranslateText(28);
                     break;
                 case ParameterState.ChangedAndErrorsDetected:
-                    ViewModel.StatusArea.ParameterStateText = _dtmController.TranslateText(35);
+                    ViewModel.StatusArea.ParameterStateText = _dtmController.TranslateText(DefaultStrings.ICON_TOOLTIP_PARAMSTATE_INVALIDVALUE);
                     break;
                 case ParameterState.Changed:
-                    ViewModel.StatusArea.ParameterStateText = _dtmController.TranslateText(39);
+                    ViewModel.StatusArea.ParameterStateText = _dtmController.TranslateText(DefaultStrings.ICON_TOOLTIP_PARAMSTATE_VALIDMODIFIED);
                     break;
                 case ParameterState.Unchanged:
                     ViewModel.StatusArea.ParameterStateText = _dtmController.TranslateText(38);
