@@ -126,9 +126,8 @@ namespace QuavoLix
         {
             // Parameters count as unsaved whether or not errors were detected; Offline and
             // Unchanged both report clean.
-            bool ret = ((_dtmController.ViewModel.StatusArea.ParameterState == ParameterState.Changed)
+            return ((_dtmController.ViewModel.StatusArea.ParameterState == ParameterState.Changed)
                      || (_dtmController.ViewModel.StatusArea.ParameterState == ParameterState.ChangedAndErrorsDetected));
-            return ret;
         }
 
         public void EnableUi(bool enabled)
