@@ -378,9 +378,9 @@ namespace QuavoLix
         private void RestoreView(string currentViewId)
         {
             bool found = false;
-            foreach (ApplicationViewBaseViewModel app in ViewModel.ApplicationArea.ApplicationViews)
+            foreach (ApplicationViewBaseViewModel applicationView in ViewModel.ApplicationArea.ApplicationViews)
             {
-                if (app.ApplicationViewId == currentViewId)
+                if (applicationView.ApplicationViewId == currentViewId)
                 {
                     ViewModel.ApplicationArea.CurrentViewId = currentViewId;
                     found = true;
@@ -544,8 +544,8 @@ namespace QuavoLix
             ApplicationViewBaseViewModel currentView = ViewModel.ApplicationArea.FindCurrentView();
             if (currentView is TabbedApplicationViewViewModel )
             {
-                TabbedApplicationViewViewModel viewBase = currentView as TabbedApplicationViewViewModel;
-                ParameterAccess.TriggerAction(viewBase.ActiveViewId, tag, actionId);
+                TabbedApplicationViewViewModel tabbedApplicationView = currentView as TabbedApplicationViewViewModel;
+                ParameterAccess.TriggerAction(tabbedApplicationView.ActiveViewId, tag, actionId);
             }
             else
             {
