@@ -262,7 +262,7 @@ namespace QuavoLix.Controls
         /// <summary>
         /// Height of the text field unit label [unit px]
         /// </summary>
-        public const int TextFieldUnitLableHeight = 24;
+        public const int TextFieldUnitLabelHeight = 24;
 
         /// <summary>
         /// Width of the text field [unit px]

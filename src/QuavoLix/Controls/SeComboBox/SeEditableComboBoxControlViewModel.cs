@@ -123,8 +123,8 @@ namespace QuavoLix.Controls.SeComboBox
                 // new collection instance is built on every call, even when the items are the
                 // same.
                 List<ChoiceViewModel> list = new List<ChoiceViewModel>(choices);
-                ReadOnlyCollection<ChoiceViewModel> readOnlycollection = new ReadOnlyCollection<ChoiceViewModel>(list);
-                this.SetProperty(ref this._choices, readOnlycollection, PropertyNames.Choices);
+                ReadOnlyCollection<ChoiceViewModel> readOnlyCollection = new ReadOnlyCollection<ChoiceViewModel>(list);
+                this.SetProperty(ref this._choices, readOnlyCollection, PropertyNames.Choices);
             }
             else
             {

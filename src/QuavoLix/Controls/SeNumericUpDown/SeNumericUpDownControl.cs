@@ -114,7 +114,7 @@ namespace QuavoLix.Controls.SeNumericUpDown
         /// <summary>
         ///     Gets the numeric up-down control.
         /// </summary>
-        protected NumericUpDown NumericUpdownControl
+        protected NumericUpDown NumericUpDownControl
         {
             get { return _textBox; }
         }

@@ -296,7 +296,7 @@ namespace QuavoLix.Controls.SeText
             unitControl.Top = 0;
             unitControl.Size = new System.Drawing.Size(
                 UnitWidth <= 0 ? UiControlConstants.TextFieldUnitLabelWidth : UnitWidth, 
-                UiControlConstants.TextFieldUnitLableHeight);
+                UiControlConstants.TextFieldUnitLabelHeight);
             controlHeight = controlHeight > unitControl.Height ? controlHeight : unitControl.Height;
 
             // update overall size
