@@ -31,7 +31,7 @@ namespace QuavoLix.Controls.SeAccessControlList
             // texts from the same source.
             InitializeComponent(NlsProvider.GetInstance());
             authedAddressesControl.NlsProvider = NlsProvider.GetInstance();
-            authedAddressesControl.DataChangedEvent += DataChangedEvent;
+            authedAddressesControl.DataChangedEvent += HandleAuthedAddressesControlDataChanged;
             parameterStateIcon.TooltipChanged += ParameterStateIconTooltipChanged;
         }
 
@@ -130,7 +130,7 @@ namespace QuavoLix.Controls.SeAccessControlList
         /// Edits in the inner list are stored on the view model before the event is raised, so
         /// handlers read the latest change; an edit with no view model attached throws.
         /// </summary>
-        private void DataChangedEvent(object sender, AuthedAddressDataChangedEventArgs eventArgs)
+        private void HandleAuthedAddressesControlDataChanged(object sender, AuthedAddressDataChangedEventArgs eventArgs)
         {
             _viewModel.AuthedAddressDataChangedEventArg = eventArgs;
             _viewModel.RaiseDataChangedEvent();
