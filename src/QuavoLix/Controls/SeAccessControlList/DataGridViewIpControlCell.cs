@@ -28,9 +28,7 @@ namespace QuavoLix.Controls.SeAccessControlList
 
       public override object Clone()
       {
-         DataGridViewIpControlCell dataGridViewIpControlCell = base.Clone() as DataGridViewIpControlCell;
-         
-         return dataGridViewIpControlCell;
+         return base.Clone() as DataGridViewIpControlCell;
       }
 
       public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)

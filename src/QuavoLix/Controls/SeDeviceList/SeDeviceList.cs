@@ -145,12 +145,10 @@ namespace QuavoLix.Controls.SeDeviceList
 
         private void SetSize(Control parentControl)
         {
-            int width, height;
-
             // A 30-pixel margin is kept on each axis. For example, a 700x400 grandparent gives a
             // 670x370 control.
-            width = parentControl.Size.Width - 30;
-            height = parentControl.Size.Height - 30;
+            int width = parentControl.Size.Width - 30;
+            int height = parentControl.Size.Height - 30;
 
             // The size never drops below MinimumSize (450x300). A 400-pixel-wide grandparent still
             // gives a width of 450.

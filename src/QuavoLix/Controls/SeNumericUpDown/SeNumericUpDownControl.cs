@@ -297,8 +297,7 @@ namespace QuavoLix.Controls.SeNumericUpDown
 
             height = (height > icon.Height ? height : icon.Height);
 
-            int width = (ControlWidth != 0) ? ControlWidth : 150;
-            int boxWidth = width;
+            int boxWidth = (ControlWidth != 0) ? ControlWidth : 150;
             _textBox.Left = icon.Right + 10;
             _textBox.Top = 0;
             int oneLineHeight = (ControlHeight != 0) ? ControlHeight : 24;
