@@ -130,7 +130,7 @@ namespace QuavoLix.Controls.SeComboBox
             {
                 // Null clears the choices. The control then shows an empty list and leaves its
                 // dropdown state to the enabled and read-only flags.
-                this.SetProperty(ref this._choices, (ReadOnlyCollection<ChoiceViewModel>)null, PropertyNames.Choices);
+                this.SetProperty(ref this._choices, null, PropertyNames.Choices);
             }
         }
 
