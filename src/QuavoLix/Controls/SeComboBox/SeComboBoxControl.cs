@@ -177,27 +177,27 @@ namespace QuavoLix.Controls.SeComboBox
 
             // Label control must be handled different because it can be multiline
             labelControl.Location = Point.Empty;
-            labelControl.Size = base.CalculateLabelSize(LabelWidth <= 0 ? 160 : LabelWidth, 24);
+            labelControl.Size = base.CalculateLabelSize(LabelWidth <= 0 ? UiControlConstants.FdtControlLabelWidth : LabelWidth, UiControlConstants.ComboboxLabelHeight);
 
             int height = labelControl.Height;
 
             stateIconControl.Left = labelControl.Right;
             stateIconControl.Top = 0;
-            stateIconControl.Size = new Size(16, 16);
+            stateIconControl.Size = new Size(UiControlConstants.IconWidth, UiControlConstants.IconHeight);
             height = (height > stateIconControl.Height ? height : stateIconControl.Height);
 
-            _comboBox.Left = stateIconControl.Right + 10;
+            _comboBox.Left = stateIconControl.Right + UiControlConstants.ComboboxGapIconCombo;
             _comboBox.Top = 0;
 
             // compute the combo box width (configured width or default)
-            int textBoxWidth = _controlWidth != 0 ? _controlWidth : 150;
+            int textBoxWidth = _controlWidth != 0 ? _controlWidth : UiControlConstants.ComboboxWidth;
 
-            _comboBox.Size = new Size(textBoxWidth, 24);
+            _comboBox.Size = new Size(textBoxWidth, UiControlConstants.ComboboxHeight);
             height = (height > _comboBox.Height ? height : _comboBox.Height);
 
-            unitControl.Left = (_comboBox.Right + 10);
+            unitControl.Left = (_comboBox.Right + UiControlConstants.ComboboxGapComboUnit);
             unitControl.Top = 0;
-            unitControl.Size = new Size(UnitWidth <= 0 ? 50 : UnitWidth, 24);
+            unitControl.Size = new Size(UnitWidth <= 0 ? UiControlConstants.ComboboxUnitLabelWidth : UnitWidth, UiControlConstants.ComboboxUnitLabelHeight);
             height = (height > unitControl.Height ? height : unitControl.Height);
 
             Size = new Size(unitControl.Right, height);

@@ -298,11 +298,11 @@ namespace QuavoLix.Controls.SeComboBox
             // update icon 
             iconControl.Left = labelControl.Right;
             iconControl.Top = 0;
-            iconControl.Size = new System.Drawing.Size(16, 16);
+            iconControl.Size = new System.Drawing.Size(UiControlConstants.IconWidth, UiControlConstants.IconHeight);
             controlHeight = controlHeight > iconControl.Height ? controlHeight : iconControl.Height;
 
             // update combo box
-            this._comboBox.Left = iconControl.Right + 10;
+            this._comboBox.Left = iconControl.Right + UiControlConstants.ComboboxGapIconCombo;
             this._comboBox.Top = 0;
             var comboBoxWidth = this._controlWidth != 0 ? this._controlWidth : UiControlConstants.ComboboxWidth;
             this._comboBox.Size = new System.Drawing.Size(comboBoxWidth, UiControlConstants.ComboboxHeight);
@@ -310,7 +310,7 @@ namespace QuavoLix.Controls.SeComboBox
             controlHeight = controlHeight > this._comboBox.Height ? controlHeight : this._comboBox.Height;
 
             // update unit: set location, size and padding
-            unitControl.Left = this._comboBox.Right + 10;
+            unitControl.Left = this._comboBox.Right + UiControlConstants.ComboboxGapComboUnit;
             unitControl.Top = 0;
             unitControl.Size = new System.Drawing.Size(
                 UnitWidth <= 0 ? UiControlConstants.ComboboxUnitLabelWidth : UnitWidth, 
