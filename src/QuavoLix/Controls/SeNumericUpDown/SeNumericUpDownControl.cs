@@ -283,7 +283,7 @@ namespace QuavoLix.Controls.SeNumericUpDown
             label.Location = Point.Empty;
 
             // Autosize label vs using the layout width
-            label.Size = CalculateLabelSize((LabelWidth <= 0 ? 160 : LabelWidth), 24);
+            label.Size = CalculateLabelSize((LabelWidth <= 0 ? UiControlConstants.FdtControlLabelWidth : LabelWidth), UiControlConstants.TextFieldLabelHeight);
             if (LabelLines > 1)
             {
                 label.TextAlign = ContentAlignment.TopLeft;
@@ -293,21 +293,21 @@ namespace QuavoLix.Controls.SeNumericUpDown
 
             icon.Left = label.Right;
             icon.Top = 0;
-            icon.Size = new Size(16, 16);
+            icon.Size = new Size(UiControlConstants.IconWidth, UiControlConstants.IconHeight);
 
             height = (height > icon.Height ? height : icon.Height);
 
-            int boxWidth = (ControlWidth != 0) ? ControlWidth : 150;
-            _textBox.Left = icon.Right + 10;
+            int boxWidth = (ControlWidth != 0) ? ControlWidth : UiControlConstants.TextFieldWidth;
+            _textBox.Left = icon.Right + UiControlConstants.TextFieldGapIconText;
             _textBox.Top = 0;
-            int oneLineHeight = (ControlHeight != 0) ? ControlHeight : 24;
+            int oneLineHeight = (ControlHeight != 0) ? ControlHeight : UiControlConstants.TextFieldHeight;
             _textBox.Size = new Size(boxWidth, oneLineHeight);
 
             height = (height > _textBox.Height ? height : _textBox.Height);
 
-            unit.Left = _textBox.Right + 10;
+            unit.Left = _textBox.Right + UiControlConstants.TextFieldGapTextUnit;
             unit.Top = 0;
-            unit.Size = new Size((UnitWidth <= 0 ? 50 : UnitWidth), oneLineHeight);
+            unit.Size = new Size((UnitWidth <= 0 ? UiControlConstants.TextFieldUnitLabelWidth : UnitWidth), oneLineHeight);
 
             height = (height > unit.Height ? height : unit.Height);
 

@@ -273,10 +273,10 @@ namespace QuavoLix.Controls.SeText
             // update icon
             iconControl.Left = labelControl.Right;
             iconControl.Top = 0;
-            iconControl.Size = new System.Drawing.Size(16, 16);
+            iconControl.Size = new System.Drawing.Size(UiControlConstants.IconWidth, UiControlConstants.IconHeight);
             controlHeight = controlHeight > iconControl.Height ? controlHeight : iconControl.Height;
 
-            var textBoxWidth = ControlWidth != 0 ? ControlWidth : 150;
+            var textBoxWidth = ControlWidth != 0 ? ControlWidth : UiControlConstants.TextFieldWidth;
             var maxTextBoxWidth = textBoxWidth;
             if (TextBoxAutoSize && MaxLength > 0)
             {
@@ -285,7 +285,7 @@ namespace QuavoLix.Controls.SeText
             }
 
             // update text box
-            this._textBox.Left = iconControl.Right + 10;
+            this._textBox.Left = iconControl.Right + UiControlConstants.TextFieldGapIconText;
             this._textBox.Top = 0;
             var controlHeightInput = ControlHeight != 0 ? ControlHeight : UiControlConstants.TextFieldHeight;
             this._textBox.Size = new System.Drawing.Size(maxTextBoxWidth, controlHeightInput);
