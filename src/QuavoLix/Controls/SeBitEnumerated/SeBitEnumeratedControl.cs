@@ -182,7 +182,7 @@ namespace QuavoLix.Controls.SeBitEnumerated
                 label.Location = Point.Empty;
                 // The label height is passed as 24 pixels. CalculateLabelSize decides how the
                 // width and line count are used.
-                label.Size = CalculateLabelSize(LabelWidth, 24);
+                label.Size = CalculateLabelSize(LabelWidth, UiControlConstants.BitEnumLabelHeight);
 
                 if(LabelLines > 1)
                 {
@@ -198,7 +198,7 @@ namespace QuavoLix.Controls.SeBitEnumerated
 
             stateIcon.Left = label.Right;
             stateIcon.Top = 0;
-            stateIcon.Size = new Size(16, 16);
+            stateIcon.Size = new Size(UiControlConstants.IconWidth, UiControlConstants.IconHeight);
 
             maxHeight = (maxHeight > stateIcon.Height) ? maxHeight : stateIcon.Height;
 
@@ -212,7 +212,7 @@ namespace QuavoLix.Controls.SeBitEnumerated
                 maxWidth = (maxWidth < checkboxSize.Width) ? checkboxSize.Width : maxWidth;
             }
 
-            int checkboxesLeft = stateIcon.Right + 10;
+            int checkboxesLeft = stateIcon.Right + UiControlConstants.BitEnumGapIconCheckbox;
             int checkboxesTop = 0;
 
             for (int idx = 0; idx < _bitEnumeratedCheckBoxes.Length; idx++)
@@ -221,17 +221,17 @@ namespace QuavoLix.Controls.SeBitEnumerated
 
                 checkbox.Left = checkboxesLeft;
                 checkbox.Top = checkboxesTop;
-                checkbox.Size = new Size(maxWidth + 30, 16);
+                checkbox.Size = new Size(maxWidth + UiControlConstants.BitEnumCheckboxWidthAndGapToTheLabel, UiControlConstants.BitEnumCheckboxHeight);
 
                 // The checkboxes stack vertically, 16 pixels tall with 10-pixel gaps. For example,
                 // three checkboxes end at 16+10+16+10+16 = 68.
-                checkboxesTop = checkboxesTop + checkbox.Height + 10;
+                checkboxesTop = checkboxesTop + checkbox.Height + UiControlConstants.BitEnumGapCheckboxVertical;
             }
 
             Controls.AddRange(_bitEnumeratedCheckBoxes);
 
             // The trailing gap added after the last checkbox is taken off the total height.
-            int checkboxesHeight = checkboxesTop - 10;
+            int checkboxesHeight = checkboxesTop - UiControlConstants.BitEnumGapCheckboxVertical;
 
             maxHeight = (maxHeight > checkboxesHeight) ? maxHeight : checkboxesHeight;
 
