@@ -221,7 +221,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             AuthedAddressesInfo securityPageParameters = new SecurityModelHandler(_configurationController.ConfigurationModel.EipNetworkSettings.GetSecurityModel()).GetSecurityPageInformation();
 
             NtpClientConfigurationParameters ntpClientPageParameters = new NtpClientConfigurationModelHandler(
-                _configurationController.ConfigurationModel.EipNetworkSettings.GetNtpClientConfigurationModel()).GetNtClientConfigurationParameters();
+                _configurationController.ConfigurationModel.EipNetworkSettings.GetNtpClientConfigurationModel()).GetNtpClientConfigurationParameters();
 
             PrmDataSource prmDataSource = new PrmDataSource()
             {

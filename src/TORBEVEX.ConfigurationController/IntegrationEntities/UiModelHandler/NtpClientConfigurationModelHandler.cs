@@ -24,7 +24,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UiModelHandler
         /// Reads the NTP client settings from the model's working copy. Convert.ToUInt16 throws if
         /// the polling period is outside 0..65535.
         /// </summary>
-        public NtpClientConfigurationParameters GetNtClientConfigurationParameters()
+        public NtpClientConfigurationParameters GetNtpClientConfigurationParameters()
         {
             NtpClientConfigurationParameters ntpClientConfigurationParameters = new NtpClientConfigurationParameters()
             {

@@ -35,11 +35,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         {
             _ntpClientConfigurationModel = ntpClientConfigurationModel;
             _uiUpdateService = uiUpdateService;
-            InitializedParameters();
+            InitializeParameters();
         }
 
         // Creates the parameters and adds to model
-        private void InitializedParameters()
+        private void InitializeParameters()
         {
             // NTP (Enable/Disable)
             List<EnumerationEntry> enumEntriesNtpSetting = new List<EnumerationEntry>()

@@ -47,7 +47,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             _securityModelHandler = new SecurityModelHandler(securityModel);
             // This must run last, after the fields are assigned, because it registers rule
             // callbacks that use the model and the update service.
-            InitializedParameters();
+            InitializeParameters();
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         /// <summary>
         /// Wraps the initialization of the <see cref="SecurityModel"/>.
         /// </summary>
-        private void Initialized()
+        private void Initialize()
         {
             _securityModel.Initialize();
         }
@@ -206,7 +206,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         ///<summary>
         /// Initialized Parameters in model.
         ///</summary>
-        private void InitializedParameters()
+        private void InitializeParameters()
         {
             List<EnumerationEntry> enumerationEntries;
             EnumerationEntry initialEnumerationEntry;
@@ -253,7 +253,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
 
             // Initialize runs after all general parameters are added and before the rules are
             // attached, so setting the start values does not fire UpdateAuthedAddresses.
-            Initialized();
+            Initialize();
             // Every rule targets AccessControl and lists the services plus AccessControl as
             // referencing parameters, so a change to any of the five switches refreshes the
             // address list control.

@@ -32,10 +32,10 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
 
             // Runs once per connector. It adds the parameters to the shared SnmpModel, so a second
             // call would add them again.
-            InitializedParameters();
+            InitializeParameters();
         }
 
-        private void InitializedParameters()
+        private void InitializeParameters()
         {
             var ipAddressManager1Parameter = _snmpModel.AddStringParameter("IpAddressManager1", T("CONFIG_SNMP_IP_MANAGER1"), "0.0.0.0", C(string.Empty), true);
             var ipAddressManager2Parameter = _snmpModel.AddStringParameter("IpAddressManager2", T("CONFIG_SNMP_IP_MANAGER2"), "0.0.0.0", C(string.Empty), true);
@@ -64,11 +64,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             _snmpModel.AddParameterReferenceRule(enableSnmpManager.Id, SourcePropertyId, contactParameter.Id, TargetPropertyId, HandleSnmpManagerChanged);
             // The two post-validations mirror each other. Whichever manager address changes is
             // checked against the other one.
-            _snmpModel.AddParameterPostValidation(ipAddressManager1Parameter.Id, SourcePropertyId, ipAddressManager2Parameter.Id, ValicateIpAddress, null);
-            _snmpModel.AddParameterPostValidation(ipAddressManager2Parameter.Id, SourcePropertyId, ipAddressManager1Parameter.Id, ValicateIpAddress, null);
+            _snmpModel.AddParameterPostValidation(ipAddressManager1Parameter.Id, SourcePropertyId, ipAddressManager2Parameter.Id, ValidateIpAddress, null);
+            _snmpModel.AddParameterPostValidation(ipAddressManager2Parameter.Id, SourcePropertyId, ipAddressManager1Parameter.Id, ValidateIpAddress, null);
             _snmpModel.EnableRules(EnableRulesFlags.ReferenceRules | EnableRulesFlags.ValidationRules);
         }
-        private void ValicateIpAddress(PropertyChangedInfo propertychangedinfo, IList<IParameter> referencingparameters, IParameter targetparameter, object state)
+        private void ValidateIpAddress(PropertyChangedInfo propertychangedinfo, IList<IParameter> referencingparameters, IParameter targetparameter, object state)
         {
             var ipAddressManager1Param = propertychangedinfo.Parameter as StringOfflineParameter;
             var ipAddressManager2Param = targetparameter as StringOfflineParameter;
