@@ -227,11 +227,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
         /// <summary>
         /// Translate language key to cet platform language values
         /// </summary>
-        /// <param name="nlskey"></param>
+        /// <param name="nlsKey"></param>
         /// <returns></returns>
-        private String T(string nlskey)
+        private String T(string nlsKey)
         {
-            return LanguageSupport.GetNlsString(nlskey);
+            return LanguageSupport.GetNlsString(nlsKey);
         }
     }
 }

@@ -95,7 +95,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
             };
         }
 
-        private string T(string nlskey) => LanguageSupport.GetNlsString(nlskey);
+        private string T(string nlsKey) => LanguageSupport.GetNlsString(nlsKey);
 
         private void AddIpSettingsPage(ref TabbedViewInfo tabbedView, ref LayoutDescriptionBuilder layoutDescriptionBuilder)
         {

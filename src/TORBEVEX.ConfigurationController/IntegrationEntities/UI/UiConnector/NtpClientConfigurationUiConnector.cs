@@ -76,31 +76,31 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         }
 
         private void HandleNtpChanged(
-            PropertyChangedInfo propertychangedinfo,
-            IList<IParameter> referencingparameters,
-            IParameter targetparameter,
-            ushort targetpropertyid,
+            PropertyChangedInfo propertyChangedInfo,
+            IList<IParameter> referencingParameters,
+            IParameter targetParameter,
+            ushort targetPropertyId,
             object state)
         {
             // If NTPSetting is missing or is not an enumeration, the target ends up disabled.
             var isEnabled = false;
-            foreach (var parameter in referencingparameters)
+            foreach (var parameter in referencingParameters)
             {
                 if (parameter.Id != "NTPSetting")
                 {
                     continue;
                 }
 
-                var enumerationentryparameter = parameter as EnumerationOfflineParameter;
+                var enumerationEntryParameter = parameter as EnumerationOfflineParameter;
 
-                if (enumerationentryparameter != null)
+                if (enumerationEntryParameter != null)
                 {
                     // Only value 0 disables the target. Any other value enables it.
-                    isEnabled = Convert.ToBoolean(enumerationentryparameter.Value);
+                    isEnabled = Convert.ToBoolean(enumerationEntryParameter.Value);
                 }
             }
 
-            IPropertyAccessor propertyAccessor = targetparameter;
+            IPropertyAccessor propertyAccessor = targetParameter;
             propertyAccessor.SetProperty((ushort)TORBEVEXPropertyId.Enable, Convert.ToBoolean(isEnabled));
 
             // An empty payload signals the UI to pull the state again. Each of the three rules

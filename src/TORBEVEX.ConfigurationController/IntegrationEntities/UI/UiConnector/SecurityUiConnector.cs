@@ -267,12 +267,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         }
 
         // Enables the actual controls
-        private void UpdateAuthedAddresses(PropertyChangedInfo propertychangedinfo, IList<IParameter> referencingparameters, IParameter targetparameter, ushort targetpropertyid, object state)
+        private void UpdateAuthedAddresses(PropertyChangedInfo propertyChangedInfo, IList<IParameter> referencingParameters, IParameter targetParameter, ushort targetPropertyId, object state)
         {
             // Validation is off while access control is 0 (the list is read-only), whichever
             // switch changed.
             bool errorOverride = true;
-            IParameter referredParameter = propertychangedinfo.Parameter;
+            IParameter referredParameter = propertyChangedInfo.Parameter;
 
             if (referredParameter.Id.Equals("AccessControl"))
             {
@@ -289,7 +289,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
 
             var authedAddressesInfo = new AuthedAddressesInfo();
 
-            foreach (var parameter in referencingparameters)
+            foreach (var parameter in referencingParameters)
             {
                 if (parameter.Id == "Ftp")
                 {

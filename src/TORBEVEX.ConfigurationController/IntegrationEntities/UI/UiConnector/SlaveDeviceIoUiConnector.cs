@@ -88,8 +88,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             }
         }
 
-        private void VariableNameValidateAction(PropertyChangedInfo propertychangedinfo,
-            IList<IParameter> referencingparameters, IParameter targetparameter, object state)
+        private void VariableNameValidateAction(PropertyChangedInfo propertyChangedInfo,
+            IList<IParameter> referencingParameters, IParameter targetParameter, object state)
         {
             try
             {
@@ -101,7 +101,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                     return;
 
                 var defaultNameParameter = state as StringOfflineParameter;
-                var variableNameParameter = targetparameter as StringOfflineParameter;
+                var variableNameParameter = targetParameter as StringOfflineParameter;
                 if (variableNameParameter != null)
                 {
                     // A name equal to the default is always accepted, even if the naming handler

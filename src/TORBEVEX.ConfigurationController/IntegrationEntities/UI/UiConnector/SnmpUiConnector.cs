@@ -68,10 +68,10 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             _snmpModel.AddParameterPostValidation(ipAddressManager2Parameter.Id, SourcePropertyId, ipAddressManager1Parameter.Id, ValidateIpAddress, null);
             _snmpModel.EnableRules(EnableRulesFlags.ReferenceRules | EnableRulesFlags.ValidationRules);
         }
-        private void ValidateIpAddress(PropertyChangedInfo propertychangedinfo, IList<IParameter> referencingparameters, IParameter targetparameter, object state)
+        private void ValidateIpAddress(PropertyChangedInfo propertyChangedInfo, IList<IParameter> referencingParameters, IParameter targetParameter, object state)
         {
-            var ipAddressManager1Param = propertychangedinfo.Parameter as StringOfflineParameter;
-            var ipAddressManager2Param = targetparameter as StringOfflineParameter;
+            var ipAddressManager1Param = propertyChangedInfo.Parameter as StringOfflineParameter;
+            var ipAddressManager2Param = targetParameter as StringOfflineParameter;
 
             // This also guards against a non-string parameter being wired into this validator.
             if (ipAddressManager1Param == null || ipAddressManager2Param == null)
@@ -119,19 +119,19 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         /// <summary>
         /// Handle SNMP manager status changed
         /// </summary>
-        /// <param name="propertychangedinfo">property change information</param>
-        /// <param name="referencingparameters">parameters that depend on this parameter</param>
-        /// <param name="targetparameter">Target parameter to be updated</param>
-        /// <param name="targetpropertyid">TargetProperty that will be updated</param>
+        /// <param name="propertyChangedInfo">property change information</param>
+        /// <param name="referencingParameters">parameters that depend on this parameter</param>
+        /// <param name="targetParameter">Target parameter to be updated</param>
+        /// <param name="targetPropertyId">TargetProperty that will be updated</param>
         /// <param name="state"><see cref="ParameterReferenceRule"/> state parameter</param>
-        private void HandleSnmpManagerChanged(PropertyChangedInfo propertychangedinfo, IList<IParameter> referencingparameters, IParameter targetparameter, ushort targetpropertyid, object state)
+        private void HandleSnmpManagerChanged(PropertyChangedInfo propertyChangedInfo, IList<IParameter> referencingParameters, IParameter targetParameter, ushort targetPropertyId, object state)
         {
-            IntOfflineParameter enableSnmpManager = propertychangedinfo.Parameter as IntOfflineParameter;
+            IntOfflineParameter enableSnmpManager = propertyChangedInfo.Parameter as IntOfflineParameter;
             if (enableSnmpManager != null)
             {
                 // Enabled (1) writes false and disabled (0) writes true. This locks Location and
                 // Contact while SNMP is off.
-                targetparameter.SetProperty<bool>(TargetPropertyId, !Convert.ToBoolean(enableSnmpManager.Value));
+                targetParameter.SetProperty<bool>(TargetPropertyId, !Convert.ToBoolean(enableSnmpManager.Value));
             }
 
             // The page is refreshed even when the cast fails and nothing was written.
