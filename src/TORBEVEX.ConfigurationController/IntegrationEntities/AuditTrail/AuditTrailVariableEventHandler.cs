@@ -30,11 +30,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
         private readonly List<VariableEventInformation> _variableEventInformation;
 
         private readonly ConfigurationParameterModel _parameterModel;
-        private readonly ConfigurationController _configuratioinController;
+        private readonly ConfigurationController _configurationController;
 
         public AuditTrailVariableEventHandler(ConfigurationController configurationController)
         {
-            _configuratioinController = configurationController;
+            _configurationController = configurationController;
             _parameterModel = configurationController.ConfigurationModel;
             _variableEventInformation = new List<VariableEventInformation>();
         }
@@ -87,9 +87,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
             }
             foreach (var variableEvent in _variableEventInformation)
             {
-                _configuratioinController.AuditTrailHandler.AddVariableEvent(variableEvent.VariableName, variableEvent.ChangedFrom, variableEvent.ChangedTo);
+                _configurationController.AuditTrailHandler.AddVariableEvent(variableEvent.VariableName, variableEvent.ChangedFrom, variableEvent.ChangedTo);
             } 
-            _configuratioinController.AuditTrailHandler.SignalAuditTrailEvent();           
+            _configurationController.AuditTrailHandler.SignalAuditTrailEvent();           
             // Cleared only after all events are handed over, so each recorded change is sent once.
             _variableEventInformation.Clear(); 
         }

@@ -26,9 +26,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
         /// True only when the controlType attribute exists and equals "AuthedAddressList"; a
         /// missing attribute gives false.
         /// </summary>
-        public static bool IsAccessControlList(XElement controlDtata)
+        public static bool IsAccessControlList(XElement controlData)
         {
-            if (controlDtata.Attribute("controlType") != null && controlDtata.Attribute("controlType").Value == "AuthedAddressList")
+            if (controlData.Attribute("controlType") != null && controlData.Attribute("controlType").Value == "AuthedAddressList")
             {
                 return true;
             }

@@ -156,8 +156,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
                 // A tab that shows the parent's own view gets no section of its own (its view is the
                 // tab container again); its page data, which the parent skipped as a tab container's,
                 // is printed into the parent section.
-                bool allreadyContainedInNavigationArea = assignedTabApplicationViewId == assignedParentApplicationViewId;
-                if (!allreadyContainedInNavigationArea)
+                bool alreadyContainedInNavigationArea = assignedTabApplicationViewId == assignedParentApplicationViewId;
+                if (!alreadyContainedInNavigationArea)
                 {
                     CreateDocumentationForSingleView(label, assignedTabApplicationViewId, tabEntry, sectionElement);
                 }
@@ -175,10 +175,10 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
         /// <summary>
         /// Prints the controls of a single view.
         /// </summary>
-        /// <param name="viewiewData">View data of the page.</param>
-        private void PrintSingleUiPage(string viewiewData, XElement parentElement)
+        /// <param name="viewData">View data of the page.</param>
+        private void PrintSingleUiPage(string viewData, XElement parentElement)
         {
-            XDocument viewXml = XDocument.Parse(viewiewData);
+            XDocument viewXml = XDocument.Parse(viewData);
 
             // Only direct ControlData children are inspected; variable editor and access list
             // controls get their own printers, and plain controls are printed only when they have
@@ -208,12 +208,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
             }
         }
 
-        private void PrintParameter(XElement controlDtata)
+        private void PrintParameter(XElement controlData)
         {
             // Both label and printValue are required; a missing attribute throws a
             // NullReferenceException.
-            string parameterName = controlDtata.Attribute("label").Value;
-            string parameterValue = controlDtata.Attribute("printValue").Value;
+            string parameterName = controlData.Attribute("label").Value;
+            string parameterValue = controlData.Attribute("printValue").Value;
             _builder.AddDocumentVariable(parameterName, parameterValue);
         }
 

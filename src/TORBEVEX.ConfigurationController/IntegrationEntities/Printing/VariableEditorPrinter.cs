@@ -21,10 +21,10 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
         /// <summary>
         /// A missing controlType attribute counts as not a variable editor rather than an error.
         /// </summary>
-        public static bool IsVariablesEditorPages(XElement controlDtata)
+        public static bool IsVariablesEditorPages(XElement controlData)
         {
-            if ((controlDtata.Attribute("controlType") != null) &&
-                controlDtata.Attribute("controlType").Value == "VariableEditor")
+            if ((controlData.Attribute("controlType") != null) &&
+                controlData.Attribute("controlType").Value == "VariableEditor")
             {
                 return true;
             }

@@ -34,14 +34,14 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
         private readonly ConfigurationController _configurationController;
         private IoInfoExporter _ioInfoExporter;
 
-        public UiConnectorProxy(ConfigurationController configurationControll)
+        public UiConnectorProxy(ConfigurationController configurationController)
         {
-            _configurationController = configurationControll;
+            _configurationController = configurationController;
 
             _variableEditorDataProvider = new VariableEditorDataProvider();
-            _uiDataProvider = new UiDataProvider(configurationControll.ConfigurationModel);
-            _uiStructureProvider = new UiStructureProvider(configurationControll.ConfigurationModel.TopologyConfiguration);
-            _configurationParameterModel = configurationControll.ConfigurationModel;
+            _uiDataProvider = new UiDataProvider(configurationController.ConfigurationModel);
+            _uiStructureProvider = new UiStructureProvider(configurationController.ConfigurationModel.TopologyConfiguration);
+            _configurationParameterModel = configurationController.ConfigurationModel;
         }
         public void Initialize(IDtmNotification dtmNotification, UserRoleProvider userRoleProvider, IUserDialogService userDialogService, IUiUpdateService updateService, ICetControlIoNamingHandler cetIoNamingHandler, IDtmInfoProvider dtmInfoProvider, ModificationManager modificationManager, ActionState actionState, IoInfoExporter ioInfoExporter)
         {

@@ -41,7 +41,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             _ipDhcpUiConnector = new IpDhcpUiConnector( _configurationParameterModel.EipNetworkSettings.GetIpDhcpModel(), userRoleProvider );
             _deviceListUiConnector = new DeviceListUiConnector { SlaveDevices = _configurationParameterModel.TopologyConfiguration.SlaveDevices };
             _snmpUiConnector = new SnmpUiConnector( _configurationParameterModel.EipNetworkSettings.GetSnmpModel(), userRoleProvider ,_uiUpdateService );
-            _securtiyUiConnector = new SecurityUiConnector( _configurationParameterModel.EipNetworkSettings.GetSecurityModel(), userRoleProvider, _uiUpdateService );
+            _securityUiConnector = new SecurityUiConnector( _configurationParameterModel.EipNetworkSettings.GetSecurityModel(), userRoleProvider, _uiUpdateService );
             _ntpClientConfigurationUiConnector = new NtpClientConfigurationUiConnector(_configurationParameterModel.EipNetworkSettings.GetNtpClientConfigurationModel(), userRoleProvider, _uiUpdateService);
         }
 
@@ -81,7 +81,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
 
             else if ( string.Equals( viewId, "ViewSecurity" ) )
             {
-                description = _securtiyUiConnector.GetParameterDescription( parameterId );
+                description = _securityUiConnector.GetParameterDescription( parameterId );
             }
 
             else if ( string.Equals( viewId, "ViewSnmp" ) )
@@ -127,7 +127,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
 
             else if(string.Equals(viewId, "ViewSecurity"))
             {
-                viewData = _securtiyUiConnector.GetViewData();
+                viewData = _securityUiConnector.GetViewData();
             }
             else if (string.Equals(viewId, "ViewNtpClientConfiguration"))
             {
@@ -183,7 +183,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
 
             else if(viewId.Contains("ViewSecurity"))
-                _securtiyUiConnector.SetEngineeringValue(parameterId, value);
+                _securityUiConnector.SetEngineeringValue(parameterId, value);
             
             else
                 _configurationParameterModel.EipNetworkSettings.SetParameterValue( viewId, parameterId, value );
@@ -201,13 +201,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
         public void AddEngineeringParameter( string viewid, string parameterInfoXml )
         {
             if ( string.Equals( viewid, "ViewSecurity" ) )
-                _securtiyUiConnector.AddParameter( parameterInfoXml );
+                _securityUiConnector.AddParameter( parameterInfoXml );
         }
 
         public void DeleteEngineeringParameter( string viewId, string parameterInfoXml )
         {
             if ( string.Equals( viewId, "ViewSecurity" ) )
-                _securtiyUiConnector.DeleteParameter( parameterInfoXml );
+                _securityUiConnector.DeleteParameter( parameterInfoXml );
 
         }
 
@@ -233,7 +233,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
 
             else if(string.Equals(viewId, "ViewSecurity"))
             {
-                _securtiyUiConnector.TriggerAction( parameterId, actionId );
+                _securityUiConnector.TriggerAction( parameterId, actionId );
             }
 
             UpdateUiAfterTriggerAction( viewId, actionId );
@@ -255,7 +255,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
         private SnmpUiConnector _snmpUiConnector;
         private IpDhcpUiConnector _ipDhcpUiConnector;
         private EthernetIoUiConnector _ethernetIoUiConnector;
-        private SecurityUiConnector _securtiyUiConnector;
+        private SecurityUiConnector _securityUiConnector;
         private DeviceListUiConnector _deviceListUiConnector;
         private NtpClientConfigurationUiConnector _ntpClientConfigurationUiConnector;
         private UserRoleProvider _userRoleProvider;

@@ -99,32 +99,32 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
 
         private void AddIpSettingsPage(ref TabbedViewInfo tabbedView, ref LayoutDescriptionBuilder layoutDescriptionBuilder)
         {
-            GenericViewInfo iPSettingsView = layoutDescriptionBuilder.AddGenericView(ref tabbedView, IpDhcpView, T(CONFIG_TITLE_IP));
-            iPSettingsView.HelpContextId = ((int)HelpContent.ConfigurationGeneralSettings).ToString(CultureInfo.InvariantCulture);
+            GenericViewInfo ipSettingsView = layoutDescriptionBuilder.AddGenericView(ref tabbedView, IpDhcpView, T(CONFIG_TITLE_IP));
+            ipSettingsView.HelpContextId = ((int)HelpContent.ConfigurationGeneralSettings).ToString(CultureInfo.InvariantCulture);
 
             layoutDescriptionBuilder.AddFdtCaptionControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_SETTINGS),
                 CaptionIpSetting);
             layoutDescriptionBuilder.AddFdtIpAddressControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_ADDRESS),
                 StaticEnumerations.IPAddress);
             layoutDescriptionBuilder.AddFdtIpAddressControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_SUBNET_MASK),
                 StaticEnumerations.SubnetMask);
             layoutDescriptionBuilder.AddFdtIpAddressControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_DEFAULT_GATEWAY),
                 StaticEnumerations.GatewayAddress);
 
             layoutDescriptionBuilder.AddFdtCaptionControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_RACK_INFORMATION),
                 CaptionRackInformation);
             SeTextControlInfo parameterRackIdentification = layoutDescriptionBuilder.AddSeTextControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_RACK_ID),
                 StaticEnumerations.ParameterRackIdentification);
             // Rack id and rack number are sized as a pair. The rack id keeps a wide control and a
@@ -139,7 +139,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
 
             // The x position is derived from 300, pulled back by INCREMENT_X and a further 2.
             SeTextControlInfo parameterRackNumber = layoutDescriptionBuilder.AddSeTextControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_RACK_NUMBER),
                 StaticEnumerations.ParameterRackNumber,
                 300 - INCREMENT_X - 2);
@@ -153,11 +153,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
             };
 
             layoutDescriptionBuilder.AddSeTextControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_SLOT_NUMBER),
                 StaticEnumerations.SlotNumber);
             layoutDescriptionBuilder.AddSeTextControl(
-                ref iPSettingsView,
+                ref ipSettingsView,
                 T(CONFIG_IP_DEVICE_NAME),
                 StaticEnumerations.DeviceName);
         }
@@ -427,13 +427,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
             GenericViewInfo snmpView = layoutDescriptionBuilder.AddGenericView(ref tabbedView, SnmpView, T(CONFIG_TITLE_SNMP));
             snmpView.HelpContextId = ((int)HelpContent.conftab_snmp).ToString(CultureInfo.InvariantCulture);
 
-            FdtCaptionControlInfo ipAddressMangersCaption = layoutDescriptionBuilder.AddFdtCaptionControl(
+            FdtCaptionControlInfo ipAddressManagersCaption = layoutDescriptionBuilder.AddFdtCaptionControl(
                 ref snmpView,
                 T(CONFIG_SNMP_IP_MANAGERS),
                 CaptionSnmpManagers,
                 xAxis: INCREMENT_X,
                 yAxis: INCREMENT_Y);
-            ipAddressMangersCaption.OverwriteSize = new OverwriteSizeInfo()
+            ipAddressManagersCaption.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = 0,
                 ControlWidth = UnitWithControlWidth - 90,

@@ -117,13 +117,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         {
             // An empty deserialization result makes this method do nothing, and the rules keep
             // their current state.
-            var currentAuthdAddressInfo = (AuthedAddressesInfo)FxmXmlSerializer.Deserialize(typeof(AuthedAddressesInfo), parameterInfoXml);
-            if (currentAuthdAddressInfo != null)
+            var currentAuthedAddressInfo = (AuthedAddressesInfo)FxmXmlSerializer.Deserialize(typeof(AuthedAddressesInfo), parameterInfoXml);
+            if (currentAuthedAddressInfo != null)
             {
                 // Rules are put back to Default while the new addresses are added, so adding each
                 // parameter does not raise a UI update. RaiseEvents is restored after the loop.
                 _securityModel.EnableRules(EnableRulesFlags.Default);
-                foreach (var authedAddress in currentAuthdAddressInfo.AuthedAddresses)
+                foreach (var authedAddress in currentAuthedAddressInfo.AuthedAddresses)
                 {
                     // EnableSubnet goes through Convert.ToBoolean, but the service flags are
                     // passed as they are. The Tag becomes the parameter id that DeleteParameter
@@ -144,13 +144,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         /// <param name="parameterInfoXml">Xml sting of containing Authed Addresses Information</param>
         public void DeleteParameter(string parameterInfoXml)
         {
-            var currentAuthdAddressInfo = (AuthedAddressesInfo)FxmXmlSerializer.Deserialize(typeof(AuthedAddressesInfo), parameterInfoXml);
-            if (currentAuthdAddressInfo != null)
+            var currentAuthedAddressInfo = (AuthedAddressesInfo)FxmXmlSerializer.Deserialize(typeof(AuthedAddressesInfo), parameterInfoXml);
+            if (currentAuthedAddressInfo != null)
             {
-                foreach (var authdAddress in currentAuthdAddressInfo.AuthedAddresses)
+                foreach (var authedAddress in currentAuthedAddressInfo.AuthedAddresses)
                 {
                     // Entries are removed by Tag only, so the other fields in the XML are ignored.
-                    _securityModel.GetAuthedAddressGroupWorkingCopy().RemoveParameter(authdAddress.Tag);
+                    _securityModel.GetAuthedAddressGroupWorkingCopy().RemoveParameter(authedAddress.Tag);
                 }
             }
         }
@@ -436,13 +436,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             {
                 // The pairwise checks are O(n²) and compare each pair twice. An empty group or a
                 // single address returns an empty message.
-                var lhsCurrentAuthdAddress = param as AuthedAddressOfflineParameter;
+                var lhsCurrentAuthedAddress = param as AuthedAddressOfflineParameter;
                 foreach (IParameter tempParam in _securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.AllParameters)
                 {
-                    var rhsCurrentAuthdAddress = tempParam as AuthedAddressOfflineParameter;
-                    if (lhsCurrentAuthdAddress.Id != rhsCurrentAuthdAddress.Id)
+                    var rhsCurrentAuthedAddress = tempParam as AuthedAddressOfflineParameter;
+                    if (lhsCurrentAuthedAddress.Id != rhsCurrentAuthedAddress.Id)
                     {
-                        if (lhsCurrentAuthdAddress.IpAddress == rhsCurrentAuthdAddress.IpAddress)
+                        if (lhsCurrentAuthedAddress.IpAddress == rhsCurrentAuthedAddress.IpAddress)
                         {
                             message = "ERR_IPADDRESSUNICITY_NOTUNIQUE";
                             return message;
@@ -454,21 +454,21 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             // Check whether both Ip Address and subnet mask combination are unique.
             foreach (IParameter param in _securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.AllParameters)
             {
-                var lhsCurrentAuthdAddress = param as AuthedAddressOfflineParameter;
+                var lhsCurrentAuthedAddress = param as AuthedAddressOfflineParameter;
                 foreach (IParameter tempParam in _securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.AllParameters)
                 {
-                    var rhsCurrentAuthdAddress = tempParam as AuthedAddressOfflineParameter;
+                    var rhsCurrentAuthedAddress = tempParam as AuthedAddressOfflineParameter;
 
-                    if (lhsCurrentAuthdAddress.Id != rhsCurrentAuthdAddress.Id)
+                    if (lhsCurrentAuthedAddress.Id != rhsCurrentAuthedAddress.Id)
                     {
-                        if (lhsCurrentAuthdAddress.Subnet && rhsCurrentAuthdAddress.Subnet)
+                        if (lhsCurrentAuthedAddress.Subnet && rhsCurrentAuthedAddress.Subnet)
                         {
-                            if (lhsCurrentAuthdAddress.SubnetMask.Equals(rhsCurrentAuthdAddress.SubnetMask))
+                            if (lhsCurrentAuthedAddress.SubnetMask.Equals(rhsCurrentAuthedAddress.SubnetMask))
                             {
                                 // IPAddress.Parse throws FormatException on an invalid string.
                                 // This is reached only after the validation-error pass has found
                                 // none.
-                                if (IPAddress.Parse(lhsCurrentAuthdAddress.IpAddress).IsInSameSubnet(IPAddress.Parse(rhsCurrentAuthdAddress.IpAddress), IPAddress.Parse(lhsCurrentAuthdAddress.SubnetMask)))
+                                if (IPAddress.Parse(lhsCurrentAuthedAddress.IpAddress).IsInSameSubnet(IPAddress.Parse(rhsCurrentAuthedAddress.IpAddress), IPAddress.Parse(lhsCurrentAuthedAddress.SubnetMask)))
                                 {
                                     message = "ERR_IPADDRESSUNICITY_NOTUNIQUE";
                                     return message;
