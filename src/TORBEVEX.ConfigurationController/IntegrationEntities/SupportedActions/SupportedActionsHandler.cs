@@ -36,9 +36,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.SupportedActions
             }
 
             string reason = "N/A";
-            // The helper's name is inverted: it returns true when the action is supported and
-            // false for the listed unsupported ids.
-            bool isActionSupported = CheckIfActionIsNotSupported(cetControlAction, ref reason);
+            // The helper returns true when the action is supported and false for the listed
+            // unsupported ids.
+            bool isActionSupported = CheckIfActionIsSupported(cetControlAction, ref reason);
 
             // A response message is always built, even for supported actions, in which case it
             // carries "N/A".
@@ -75,9 +75,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.SupportedActions
             return cetControlMessage;
         }
 
-        private static bool CheckIfActionIsNotSupported(CetControlAction actionInQuestion, ref string reason)
+        private static bool CheckIfActionIsSupported(CetControlAction actionInQuestion, ref string reason)
         {
-            bool isNotSupported = true;
+            bool isSupported = true;
             long id = actionInQuestion.CetControlFrame.ActionList.FirstOrDefault().id;
 
             // Ids 1, 5, 6 and 12 are reported as unsupported; every other id counts as supported.
@@ -85,26 +85,26 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.SupportedActions
             {
                 case 1:
                     reason = "This DTM does not support child DTMs.";
-                    isNotSupported = false;
+                    isSupported = false;
                     break;
 
                 case 5:
                     reason = "This DTM does not support to load parameters.";
-                    isNotSupported = false;
+                    isSupported = false;
                     break;
 
                 case 6:
                     reason = "This DTM does not support to store parameters.";
-                    isNotSupported = false;
+                    isSupported = false;
                     break;
 
                 case 12:
                     reason = "This DTM does not support to scan the network.";
-                    isNotSupported = false;
+                    isSupported = false;
                     break;
             }
 
-            return isNotSupported;
+            return isSupported;
         }
     }
 }

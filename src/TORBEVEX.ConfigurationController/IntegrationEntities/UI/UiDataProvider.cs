@@ -62,8 +62,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
                     {
                         // A null modification manager is passed because reading a description
                         // records no modification.
-                        var ethernetIoProvider = new SlaveDeviceIoUiConnector( slaveDevice.IoModel, _userRoleProvider, _cetControlIoNamingHandler, _actionState, null );
-                        description = ethernetIoProvider.GetParameterDescription( parameterId );
+                        var slaveDeviceIoProvider = new SlaveDeviceIoUiConnector( slaveDevice.IoModel, _userRoleProvider, _cetControlIoNamingHandler, _actionState, null );
+                        description = slaveDeviceIoProvider.GetParameterDescription( parameterId );
                         break;
                     }
                 }
@@ -143,8 +143,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
                     // match stops the search.
                     if ( slaveDevice.IoModel.Id == viewId )
                     {
-                        var ethernetIoProvider = new SlaveDeviceIoUiConnector( slaveDevice.IoModel, _userRoleProvider, _cetControlIoNamingHandler, _actionState, null );
-                        viewData = ethernetIoProvider.GetViewData();
+                        var slaveDeviceIoProvider = new SlaveDeviceIoUiConnector( slaveDevice.IoModel, _userRoleProvider, _cetControlIoNamingHandler, _actionState, null );
+                        viewData = slaveDeviceIoProvider.GetViewData();
                         viewFound = true;
 
                     }

@@ -25,7 +25,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.RPICalculation.Mi
         {
             // This flag becomes false once the loop has run at least once. The warning is sent
             // only in that case.
-            bool didEnterLoop = true;
+            bool loopNotEntered = true;
 
             // Each pass raises MinValue by 10 % and re-adjusts the RPI. For example, 10 becomes
             // 11, then 13, until the rate fits. It is not raised when even the largest RPI would
@@ -36,12 +36,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.RPICalculation.Mi
                 
                 AdjustRpiValuesBasedOnMinValue(rpi);
                 
-                didEnterLoop = false;
+                loopNotEntered = false;
             }
 
             //compare the flags because rpi.Value changes
             
-            if (!didEnterLoop && (rpi.Value != CurrentRpi.Value))
+            if (!loopNotEntered && (rpi.Value != CurrentRpi.Value))
             {
                 SendWarningMessage(rpi.IsT2O, rpi.MinValue);
             }

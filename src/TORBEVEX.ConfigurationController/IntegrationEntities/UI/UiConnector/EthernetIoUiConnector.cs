@@ -30,7 +30,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
          var parameters = new List<IParameter>();
 
          IParameter startingMode = BaseViewModel.GetWorkingCopy().ParameterAccess.GetParameter("StartingMode");
-         IParameter failoverStrategy = BaseViewModel.GetWorkingCopy().ParameterAccess.GetParameter("FallbackStrategy");
+         IParameter fallbackStrategy = BaseViewModel.GetWorkingCopy().ParameterAccess.GetParameter("FallbackStrategy");
          var parameterTaskParameter = BaseViewModel.GetWorkingCopy().ParameterAccess.GetParameter("ParameterTask") as EnumerationOfflineParameter;
          var selectedTaskGroup = _ethernetIoModel.GetSelectedTaskGroup(parameterTaskParameter);
          // Task-group parameter ids carry the group's Id as a suffix, so group "2" reads
@@ -46,7 +46,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
          parameters.Add(parameterRpiT2O);
          parameters.Add(parameterHoldUpTime);
          parameters.Add(startingMode);
-         parameters.Add(failoverStrategy);
+         parameters.Add(fallbackStrategy);
 
          var viewDataBuilder = new ViewDataBuilder(LanguageProxy.LanguageSupport);
          ViewDataInfo viewData = viewDataBuilder.CreateViewData(parameters, IsEnabled());
