@@ -71,8 +71,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to commit changes", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to commit changes", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -84,8 +84,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to discard changes", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to discard changes", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 // When an exception occurs, true is returned so the caller still closes.
                 return true; // As a cancel-function, it returns the value to close the app in either case
             }
@@ -99,8 +99,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get parameter description", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get parameter description", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return "";
             }
         }
@@ -113,8 +113,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get view data", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get view data", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return "";
             }
         }
@@ -127,8 +127,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to set engineering value", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to set engineering value", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -140,8 +140,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to add engineering parameter", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to add engineering parameter", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -153,8 +153,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to delete engineering parameter", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to delete engineering parameter", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -168,8 +168,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             {
                 // This message matches the one in SetEngineeringValue, so log entries from the two
                 // methods look the same.
-                var ex2 = new FxmException("Failed to set engineering value", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to set engineering value", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -181,8 +181,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get layout description", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get layout description", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return "";
             }
         }
@@ -206,8 +206,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get watch dog and holdup time.", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get watch dog and holdup time.", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return "";
             }
         }
@@ -230,8 +230,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get variable data", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get variable data", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return "";
             }
         }
@@ -250,8 +250,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get variable data", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get variable data", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return "";
             }
         }
@@ -277,8 +277,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to add variable", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to add variable", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -299,8 +299,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to delete variable", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to delete variable", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -322,8 +322,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to edit variable", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to edit variable", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -344,8 +344,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to edit default root name", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to edit default root name", ex);
+                FxmExceptionHandler.LogException(fxmException);
             }
         }
 
@@ -370,8 +370,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI
             }
             catch (System.Exception ex)
             {
-                var ex2 = new FxmException("Failed to get slave device", ex);
-                FxmExceptionHandler.LogException(ex2);
+                var fxmException = new FxmException("Failed to get slave device", ex);
+                FxmExceptionHandler.LogException(fxmException);
                 return null;
             }
         }

@@ -195,16 +195,16 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 T("CONFIG_IO_STRUCTURE_GROUP_NAME"),
                 "GroupIoStructure", 10, 10);
 
-            var seTextControlInfo = layoutDescriptionBuilder.AddSeTextControl(
+            var structureNameTextControlInfo = layoutDescriptionBuilder.AddSeTextControl(
                 ref genericViewInfo, T("CONFIG_IO_STRUCTURE_NAME"),
                 "ParameterStructureName" + device.IoModel.Id, 10, 40);
             // Structure and variable names are limited to 32 characters.
-            seTextControlInfo.StringLength = 32;
+            structureNameTextControlInfo.StringLength = 32;
 
-            var seTextControlInfo1 = layoutDescriptionBuilder.AddSeTextControl(
+            var variableNameTextControlInfo = layoutDescriptionBuilder.AddSeTextControl(
                 ref genericViewInfo, T("CONFIG_IO_VARIABLE_NAME"),
                 "ParameterVariableName" + device.IoModel.Id, 10, 70);
-            seTextControlInfo1.StringLength = 32;
+            variableNameTextControlInfo.StringLength = 32;
 
             layoutDescriptionBuilder.AddFdtButtonControl(ref genericViewInfo,
                 T("CONFIG_IO_DEFAULT_NAME"), "ParameterDefaultName" + device.IoModel.Id, 0,

@@ -21,7 +21,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             // Only parameters that expose base properties and are marked visible are shown;
             // anything else is dropped.
             var parameters = BaseViewModel.GetWorkingCopy().ParameterAccess.AllParameters.Select(parameter => new{parameter, baseProperties = parameter as SydaRio.DtmManager.Parameter.Interfaces.Base.IBaseProperties})
-                                          .Where(@t => @t.baseProperties != null && @t.baseProperties.Visible).Select(@t => @t.parameter)
+                                          .Where(entry => entry.baseProperties != null && entry.baseProperties.Visible).Select(entry => entry.parameter)
                                           .ToList();
 
             // The enabled state applies to the whole view, not to each parameter.
