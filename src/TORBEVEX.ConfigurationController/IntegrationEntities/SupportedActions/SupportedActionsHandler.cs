@@ -83,22 +83,22 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.SupportedActions
             // Ids 1, 5, 6 and 12 are reported as unsupported; every other id counts as supported.
             switch (id)
             {
-                case 1:
+                case (long)PotentiallySupportedActions.CstAddDevice:
                     reason = "This DTM does not support child DTMs.";
                     isSupported = false;
                     break;
 
-                case 5:
+                case (long)PotentiallySupportedActions.CstLoadParameters:
                     reason = "This DTM does not support to load parameters.";
                     isSupported = false;
                     break;
 
-                case 6:
+                case (long)PotentiallySupportedActions.CstStoreParameters:
                     reason = "This DTM does not support to store parameters.";
                     isSupported = false;
                     break;
 
-                case 12:
+                case (long)PotentiallySupportedActions.CstScan:
                     reason = "This DTM does not support to scan the network.";
                     isSupported = false;
                     break;

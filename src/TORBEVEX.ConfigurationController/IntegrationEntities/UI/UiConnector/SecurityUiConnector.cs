@@ -16,6 +16,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
     using UiModelHandler;
     using UtilityLib;
     using UtilityLib.XmlEntities.FdtControls;
+    using static Resources.Constants.Constants.NlsKeyConstants;
 
     /// <summary>
     /// <para>Title : Security User Interface connector </para>
@@ -84,7 +85,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             // Action 1 turns on the locked-down profile: all services are disabled and access
             // control is enabled. Action 2 does the reverse. Any other id changes nothing, but the
             // page is still refreshed.
-            if (actionId == 1)
+            if (actionId == ButtonIdConstant.EnforceSecurity)
             {
                 // Each of these sets may fire the reference rules, so UpdateAuthedAddresses can
                 // run up to five times before the full refresh below.
@@ -94,7 +95,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                 SetParameterValue("Eip", 0);
                 SetParameterValue("AccessControl", 1);
             }
-            else if (actionId == 2)
+            else if (actionId == ButtonIdConstant.UnlockSecurity)
             {
                 SetParameterValue("Ftp", 1);
                 SetParameterValue("Snmp", 1);
