@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SydaRio.DtmManager.Parameter;
+using SydaRio.DtmManager.Parameter.Types;
 using TORBEVEX.ConfigurationController.IntegrationEntities.UiModelHandler;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.ConfigurationModel.ParameterModel;
@@ -25,7 +26,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
         /// Property index used to read the display value of a parameter for both the old and the
         /// new text.
         /// </summary>
-        private const ushort ElementDisplayValueProperty = 14;
+        private const ushort ElementDisplayValueProperty = (ushort)ParameterPropertyId.Value;
 
         private readonly List<VariableEventInformation> _variableEventInformation;
 

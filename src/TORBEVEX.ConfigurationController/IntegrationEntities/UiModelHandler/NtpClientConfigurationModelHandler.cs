@@ -1,3 +1,4 @@
+using SydaRio.DtmManager.Parameter.Types;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.ConfigurationModel.ParameterModel.GeneralSettings.NtpClientConfiguration;
 using TORBEVEX.UtilityLib;
@@ -10,7 +11,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UiModelHandler
         /// <summary>
         /// Property index passed to GetProperty to read the parameter's value.
         /// </summary>
-        private const ushort PROP_VALUE = 14;
+        private const ushort PROP_VALUE = (ushort)ParameterPropertyId.Value;
 
         private readonly NtpClientConfigurationModel _ntpClientConfigurationModel;
 

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using SydaRio.DtmManager.Parameter.Types;
 using TORBEVEX.ConfigurationDataTypes;
 using TORBEVEX.ConfigurationModel.ParameterModel.GeneralSettings.SecuritySettings;
 using TORBEVEX.UtilityLib;
@@ -37,11 +38,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UiModelHandler
         {
             AuthedAddressesInfo authedAddressesInfo = new AuthedAddressesInfo
             {
-                EnableFtpService = System.Convert.ToBoolean(GetParameterProperty("Ftp", 14)),
-                EnableSnmpService = System.Convert.ToBoolean(GetParameterProperty("Snmp", 14)),
-                EnableHttpService = System.Convert.ToBoolean(GetParameterProperty("Http", 14)),
-                EnableEipService = System.Convert.ToBoolean(GetParameterProperty("Eip", 14)),
-                ReadOnly = !System.Convert.ToBoolean(GetParameterProperty("AccessControl", 14)),
+                EnableFtpService = System.Convert.ToBoolean(GetParameterProperty("Ftp", (ushort)ParameterPropertyId.Value)),
+                EnableSnmpService = System.Convert.ToBoolean(GetParameterProperty("Snmp", (ushort)ParameterPropertyId.Value)),
+                EnableHttpService = System.Convert.ToBoolean(GetParameterProperty("Http", (ushort)ParameterPropertyId.Value)),
+                EnableEipService = System.Convert.ToBoolean(GetParameterProperty("Eip", (ushort)ParameterPropertyId.Value)),
+                ReadOnly = !System.Convert.ToBoolean(GetParameterProperty("AccessControl", (ushort)ParameterPropertyId.Value)),
                 AuthedAddresses =
                     GetAuthedAddressInfo(_securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess)
             };

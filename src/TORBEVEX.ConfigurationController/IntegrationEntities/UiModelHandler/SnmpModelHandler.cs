@@ -44,7 +44,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UiModelHandler
 
         private object GetParameterValue(string parameterId)
         {
-            return ParameterProvider.Instance.GetProperty(_snmpModel.GetWorkingCopy().ParameterAccess, parameterId, 14);
+            return ParameterProvider.Instance.GetProperty(_snmpModel.GetWorkingCopy().ParameterAccess, parameterId, (ushort)ParameterPropertyId.Value);
         }
 
         private string GetEnumParameterDisplayValue(string parameterId)

@@ -83,7 +83,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             {
                 // The default name parameter is passed as the state object and read back in the
                 // validation action, where it is compared against the edited name.
-                ioModel.AddParameterPostValidation(variableParam.Id, 14, variableParam.Id,
+                ioModel.AddParameterPostValidation(variableParam.Id, (ushort)ParameterPropertyId.Value, variableParam.Id,
                     VariableNameValidateAction, ioModel.GetParameter("ParameterDefaultName" + ioModel.Id));
             }
         }

@@ -15,12 +15,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         /// Property id read from the source parameter by the reference rule and the
         /// post-validations.
         /// </summary>
-        private const ushort SourcePropertyId = 14;
+        private const ushort SourcePropertyId = (ushort)ParameterPropertyId.Value;
         /// <summary>
         /// Property id written on Location and Contact. It receives a bool that is the inverse of
         /// the SNMP enable flag, so it is true while SNMP is off.
         /// </summary>
-        private const ushort TargetPropertyId = 1;
+        private const ushort TargetPropertyId = (ushort)ParameterPropertyId.ReadOnly;
 
         private readonly SnmpModel _snmpModel;
         private readonly IUiUpdateService _uiUpdateService;
