@@ -59,13 +59,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
                 // prefix and the model id.
                 var value = "ParameterVariableName" + slaveDeviceModel.IoModel.Id;
                 var parameter =
-                    ((IParameterModel) slaveDeviceModel.IoModel.GetWorkingCopy()).ParameterAccess.GetParameter(
+                    slaveDeviceModel.IoModel.GetWorkingCopy().ParameterAccess.GetParameter(
                         value);
                 if (parameter != null && parameter.IsDirty)
                 {
                     // Old value comes from the source access and new value from the working copy,
                     // under the same id.
-                    AddVariableEventInformation (slaveDeviceModel.IoModel.ParameterAccess,((IParameterModel)slaveDeviceModel.IoModel.GetWorkingCopy()).ParameterAccess,value);
+                    AddVariableEventInformation (slaveDeviceModel.IoModel.ParameterAccess,slaveDeviceModel.IoModel.GetWorkingCopy().ParameterAccess,value);
                 }
             }
 

@@ -91,8 +91,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
          // The fdt prefix is declared on the root so child attributes in that namespace serialize
          // with it rather than a generated prefix.
          var rootElement = new XElement(NsDocumentation + "FDT", new XAttribute(XNamespace.Xmlns + "fdt", NsFdt));
-         rootElement.Add(new XAttribute(new XAttribute("title", documentTitle)));
-         rootElement.Add(new XAttribute(new XAttribute(NsFdt + "classificationId", "dtmSpecific")));
+         rootElement.Add(new XAttribute("title", documentTitle));
+         rootElement.Add(new XAttribute(NsFdt + "classificationId", "dtmSpecific"));
          XElement versionInfo = SynchronizeVersionInfoWithDtmInformation(configFilePath, dtmTag);
          rootElement.Add(versionInfo);
          _rootElement = rootElement;
@@ -121,11 +121,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
 
          var versionInfo = new XElement(NsFdt + VersionInformationTag);
          // The name attribute takes the DTM tag, not the name from the information source.
-         versionInfo.Add(new XAttribute(new XAttribute("name", dtmTag)));
-         versionInfo.Add(new XAttribute(new XAttribute("vendor", vendor)));
-         versionInfo.Add(new XAttribute(new XAttribute("version", version)));
-         versionInfo.Add(new XAttribute(new XAttribute("date", date)));
-         versionInfo.Add(new XAttribute(new XAttribute("descriptor", descriptor)));
+         versionInfo.Add(new XAttribute("name", dtmTag));
+         versionInfo.Add(new XAttribute("vendor", vendor));
+         versionInfo.Add(new XAttribute("version", version));
+         versionInfo.Add(new XAttribute("date", date));
+         versionInfo.Add(new XAttribute("descriptor", descriptor));
 
          return versionInfo;
       }

@@ -101,7 +101,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             }
 
             IPropertyAccessor propertyAccessor = targetParameter;
-            propertyAccessor.SetProperty((ushort)TORBEVEXPropertyId.Enable, Convert.ToBoolean(isEnabled));
+            propertyAccessor.SetProperty((ushort)TORBEVEXPropertyId.Enable, isEnabled);
 
             // An empty payload signals the UI to pull the state again. Each of the three rules
             // sends one update.
