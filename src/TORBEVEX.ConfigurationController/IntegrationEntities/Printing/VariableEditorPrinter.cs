@@ -69,9 +69,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Printing
             XElement actualControlData = ExtractActualControlData(controlDataContainer);
             // The unwrapped root element must deserialize as a list of VariablePageInfo; any other
             // shape fails here.
-            var result = (List<VariablePageInfo>)FxmXmlSerializer.Deserialize(typeof(List<VariablePageInfo>), actualControlData.ToString());
-
-            return result;
+            return (List<VariablePageInfo>)FxmXmlSerializer.Deserialize(typeof(List<VariablePageInfo>), actualControlData.ToString());
         }
 
         /// <summary>

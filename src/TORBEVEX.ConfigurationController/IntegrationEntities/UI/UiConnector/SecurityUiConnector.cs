@@ -412,8 +412,6 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
         // Gets error message of Authed Address List
         private string GetErrorMessageOfAuthedAddressList()
         {
-            string message;
-
             // Check validation error of each authed address.
             foreach (IParameter parameter in _securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.AllParameters)
             {
@@ -426,8 +424,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                     {
                         // The first per-address validation error wins, and it takes priority over
                         // the uniqueness checks.
-                        message = currentParameter.ValidationError.Token;
-                        return message;
+                        return currentParameter.ValidationError.Token;
                     }
                 }
             }
@@ -445,8 +442,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                     {
                         if (lhsCurrentAuthedAddress.IpAddress == rhsCurrentAuthedAddress.IpAddress)
                         {
-                            message = "ERR_IPADDRESSUNICITY_NOTUNIQUE";
-                            return message;
+                            return "ERR_IPADDRESSUNICITY_NOTUNIQUE";
                         }
                     }
                 }
@@ -471,8 +467,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                                 // none.
                                 if (IPAddress.Parse(lhsCurrentAuthedAddress.IpAddress).IsInSameSubnet(IPAddress.Parse(rhsCurrentAuthedAddress.IpAddress), IPAddress.Parse(lhsCurrentAuthedAddress.SubnetMask)))
                                 {
-                                    message = "ERR_IPADDRESSUNICITY_NOTUNIQUE";
-                                    return message;
+                                    return "ERR_IPADDRESSUNICITY_NOTUNIQUE";
                                 }
                             }
                         }
@@ -481,8 +476,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
             }
 
             // An empty string means no error, and callers then skip the NLS lookup.
-            message = string.Empty;
-            return message;
+            return string.Empty;
         }
 
         // Gets all parameters of General Model.
