@@ -57,15 +57,15 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.AuditTrail
             {
                 // Each slave device's IO model is looked up by a parameter id formed from a fixed
                 // prefix and the model id.
-                var value = "ParameterVariableName" + slaveDeviceModel.IoModel.Id;
+                var parameterId = "ParameterVariableName" + slaveDeviceModel.IoModel.Id;
                 var parameter =
                     slaveDeviceModel.IoModel.GetWorkingCopy().ParameterAccess.GetParameter(
-                        value);
+                        parameterId);
                 if (parameter != null && parameter.IsDirty)
                 {
                     // Old value comes from the source access and new value from the working copy,
                     // under the same id.
-                    AddVariableEventInformation (slaveDeviceModel.IoModel.ParameterAccess,slaveDeviceModel.IoModel.GetWorkingCopy().ParameterAccess,value);
+                    AddVariableEventInformation (slaveDeviceModel.IoModel.ParameterAccess,slaveDeviceModel.IoModel.GetWorkingCopy().ParameterAccess,parameterId);
                 }
             }
 

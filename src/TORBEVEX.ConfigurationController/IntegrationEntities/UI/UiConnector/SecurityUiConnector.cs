@@ -174,16 +174,16 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.UiConnector
                     {
                         // A Tag with no parameter in the group gives whatever GetParameter returns
                         // for an unknown id, which is then passed to SetProperty.
-                        var addedParameter = _securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.GetParameter(authedAddress.Tag);
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.IpAddressPropertyId, authedAddress.IpAddress);
+                        var authedAddressParameter = _securityModel.GetAuthedAddressGroupWorkingCopy().ParameterAccess.GetParameter(authedAddress.Tag);
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.IpAddressPropertyId, authedAddress.IpAddress);
                         // The properties are set one at a time. Any rule tied to them can see a
                         // half-updated address between these calls.
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.EnableSubnetPropertyId, Convert.ToBoolean(authedAddress.EnableSubnet));
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.SubnetMaskPropertyId, authedAddress.SubnetMask);
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.EnableFtpPropertyId, authedAddress.EnableFtp);
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.EnableHttpPropertyId, authedAddress.EnableHttp);
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.EnableSnmpPropertyId, authedAddress.EnableSnmp);
-                        ParameterProvider.Instance.SetProperty(ref addedParameter, (ushort)TORBEVEXPropertyId.EnableEipPropertyId, authedAddress.EnableEip);
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.EnableSubnetPropertyId, Convert.ToBoolean(authedAddress.EnableSubnet));
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.SubnetMaskPropertyId, authedAddress.SubnetMask);
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.EnableFtpPropertyId, authedAddress.EnableFtp);
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.EnableHttpPropertyId, authedAddress.EnableHttp);
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.EnableSnmpPropertyId, authedAddress.EnableSnmp);
+                        ParameterProvider.Instance.SetProperty(ref authedAddressParameter, (ushort)TORBEVEXPropertyId.EnableEipPropertyId, authedAddress.EnableEip);
                     }
                 }
             }
