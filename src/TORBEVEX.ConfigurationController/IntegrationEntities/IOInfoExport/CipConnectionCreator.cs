@@ -150,8 +150,8 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             SetConnectionId(connection);
             SetConnectionNameString(connection);
             SetConnectionHelpString(connection);
-            SetConnnectionConfig1(connection);
-            SetConnnectionConfig2(connection);
+            SetConnectionConfig1(connection);
+            SetConnectionConfig2(connection);
             SetConnectionPath(connection);
             SetConnectionTriggerAndTransport(connection);
             SetConnectionO2TParameters(connection);
@@ -178,7 +178,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 + (connection.OutputAssembly != null ? string.Format(" output assembly {0}", connection.OutputAssembly.InstanceId) : "");
         }
 
-        private void SetConnnectionConfig1(FxmCipConnection connection)
+        private void SetConnectionConfig1(FxmCipConnection connection)
         {
             connection.Config1 = new FxmConnectionConfiguration()
             {
@@ -196,7 +196,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             };
         }
 
-        private void SetConnnectionConfig2(FxmCipConnection connection)
+        private void SetConnectionConfig2(FxmCipConnection connection)
         {
             connection.Config2 = new FxmConnectionConfiguration()
             {
