@@ -823,7 +823,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         /// An empty list means the device has no input variables. The device still takes a health
         /// byte and counts as placed.
         /// </summary>
-        private List<FxmAssemblyMember> CreateBlock3DeviceData(SlaveDeviceModel device, uint bitOffsetAlreaddyProcessed)
+        private List<FxmAssemblyMember> CreateBlock3DeviceData(SlaveDeviceModel device, uint bitOffsetAlreadyProcessed)
         {
             var deviceDataList = new List<FxmAssemblyMember>();
             var deviceVariables = GetDeviceVariables(device, VariablePageType.InputVariable);
@@ -842,7 +842,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 deviceDataList.Add(CreateDeviceDataAssemblyMember(
                    variable,
                    device.DeviceInfo,
-                   variable.BitOffset - bitOffsetAlreaddyProcessed,
+                   variable.BitOffset - bitOffsetAlreadyProcessed,
                    variable.BitSize,
                    variable.Comment,
                    VariablePageType.InputVariable
@@ -1339,7 +1339,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         /// devices placed. Positions are absolute: the data-area start plus the variable offset,
         /// minus the bits consumed by earlier assemblies.
         /// </summary>
-        private IEnumerable<SlaveDeviceModel> AddBlock5DeviceData( FxmAssembly outputAssembly, IEnumerable<SlaveDeviceModel> devices, uint bitOffsetAlreaddyProcessed)
+        private IEnumerable<SlaveDeviceModel> AddBlock5DeviceData( FxmAssembly outputAssembly, IEnumerable<SlaveDeviceModel> devices, uint bitOffsetAlreadyProcessed)
         {
             var assignedDeviceModels = new List<SlaveDeviceModel>();
             var initialAssemblySize = outputAssembly.DataBitSize;
@@ -1364,7 +1364,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 SortVariablesByBitPosition(deviceVariables);
                 // A device is placed whole or not at all. The first device that does not fit ends
                 // this assembly, and later devices are not tried.
-                if (!CanDeviceAllVariablesStayInSameAssembly(outputAssembly, deviceVariables, bitOffsetAlreaddyProcessed))
+                if (!CanDeviceAllVariablesStayInSameAssembly(outputAssembly, deviceVariables, bitOffsetAlreadyProcessed))
                 {
                     break;
                 }
@@ -1374,7 +1374,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                     outputAssembly.Members.Add(CreateDeviceDataAssemblyMember(
                        variable,
                        device.DeviceInfo,
-                       initialAssemblySize + variable.BitOffset - bitOffsetAlreaddyProcessed,
+                       initialAssemblySize + variable.BitOffset - bitOffsetAlreadyProcessed,
                        variable.BitSize,
                        variable.Comment,
                        VariablePageType.OutputVariable
@@ -1387,7 +1387,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                         // Unlike the input side, bit members here get absolute positions taken
                         // directly from their own bit offset, not an offset relative to the
                         // containing word.
-                        var bitOffset = initialAssemblySize + containedBitVariable.BitOffset - bitOffsetAlreaddyProcessed;
+                        var bitOffset = initialAssemblySize + containedBitVariable.BitOffset - bitOffsetAlreadyProcessed;
                         outputAssembly.Members.Add(CreateDeviceDataAssemblyMember(
                             containedBitVariable,
                             device.DeviceInfo,
@@ -1413,7 +1413,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         /// throws if more than one variable shares the lowest or the highest offset, and an empty
         /// list also throws.
         /// </summary>
-        private bool CanDeviceAllVariablesStayInSameAssembly(FxmAssembly assembly, IList<VariableInfo> variables, uint bitOffsetAlreaddyProcessed)
+        private bool CanDeviceAllVariablesStayInSameAssembly(FxmAssembly assembly, IList<VariableInfo> variables, uint bitOffsetAlreadyProcessed)
         {
             var firstVariable = variables.Single(variable => variable.BitOffset == variables.Min(item => item.BitOffset));
             var lastVariable = variables.Single(variable => variable.BitOffset == variables.Max(item => item.BitOffset));
