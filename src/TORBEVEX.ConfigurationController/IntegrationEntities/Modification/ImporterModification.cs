@@ -181,7 +181,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         private ModificationTypeEnum DetermineModificationTypeMasterSettings()
         {
             ModificationTypeEnum modificationTypeEnum = ModificationTypeEnum.None;
-            var prmControlNamingHandler = new PrmDataHelper(_configurationParameterModel);
+            var prmDataHelper = new PrmDataHelper(_configurationParameterModel);
             // BaudRate is expected as "BaudRate_" followed by a number, e.g. "BaudRate_500" gives
             // 500. Convert.ToUInt16 throws on a non-numeric tail or a value above 65535. A missing
             // bus configuration or baud rate adds no flag.
@@ -290,9 +290,9 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             ValidateDeviceVariableInfo(importedDevice, slaveDevice, ref modificationType);
         }
 
-        private void ValidateDeviceName(SlaveDeviceModel slaveDevice, DeviceIoInfo incomeDevice, ref ModificationTypeEnum modificationType)
+        private void ValidateDeviceName(SlaveDeviceModel slaveDevice, DeviceIoInfo importedDevice, ref ModificationTypeEnum modificationType)
         {
-            if (slaveDevice.DeviceInfo.DeviceName != incomeDevice.DeviceInfo.DeviceName)
+            if (slaveDevice.DeviceInfo.DeviceName != importedDevice.DeviceInfo.DeviceName)
             {
                 // A differing name clears the notified flag, so the rename is reported again.
                 slaveDevice.IoModel.NotifiedSystemModifiedVariableName = false;
@@ -300,7 +300,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             }
         }
 
-        private void ValidateVariableName(SlaveDeviceModel slaveDevice, DeviceIoInfo incomeDevice,
+        private void ValidateVariableName(SlaveDeviceModel slaveDevice, DeviceIoInfo importedDevice,
             ref ModificationTypeEnum modificationType)
         {
             // Reads the variable name from the IoModel's working copy under
@@ -308,7 +308,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             // device name, not with the existing device name.
             var deviceName = UtilityLib.ParameterProvider.Instance.GetValue(((IParameterModel)((BaseViewModel)slaveDevice.IoModel).GetWorkingCopy()).ParameterAccess,
                 "ParameterVariableName" + slaveDevice.IoModel.Id);
-            if (!Equals(deviceName, incomeDevice.DeviceInfo.DeviceName))
+            if (!Equals(deviceName, importedDevice.DeviceInfo.DeviceName))
             {
                 AddIoVariableTagRenameFlag(ref modificationType);
                 slaveDevice.IoModel.NotifiedSystemModifiedVariableName = false;
@@ -393,15 +393,15 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
                         for (int i = 0; i < pageInfoExisting.Variables.Count; i++)
                         {
                             var existingVariableInfo = pageInfoExisting.Variables[i];
-                            var incomeVariableInfo = pageInfoImported.Variables[i];
+                            var importedVariableInfo = pageInfoImported.Variables[i];
 
-                            if (existingVariableInfo.Offset != incomeVariableInfo.Offset)
+                            if (existingVariableInfo.Offset != importedVariableInfo.Offset)
                             {
                                 AddIoVariableLayoutChangeFlag(ref modificationType);
                                 break;
                             }
 
-                            if (existingVariableInfo.Type != incomeVariableInfo.Type)
+                            if (existingVariableInfo.Type != importedVariableInfo.Type)
                             {
                                 AddIoVariableLayoutChangeFlag(ref modificationType);
                                 break;
@@ -442,10 +442,10 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         /// converts each to bytes by integer division. For example, 20 input bits give 2 bytes, and
         /// the leftover 4 bits are dropped.
         /// </summary>
-        private List<ProcessImage> GenerateProcessImageList(IList<SlaveDeviceModel> slaveDeives)
+        private List<ProcessImage> GenerateProcessImageList(IList<SlaveDeviceModel> slaveDevices)
         {
             var assemblyCreator = new CipAssemblyCreator(_configurationParameterModel);
-            List<FxmAssembly> assemblies = assemblyCreator.CreateAssemblies(slaveDeives);
+            List<FxmAssembly> assemblies = assemblyCreator.CreateAssemblies(slaveDevices);
 
             long outputDataBitSize = 0;
             long inputDataBitSize = 0;
