@@ -887,15 +887,15 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         {
             var totalHealthSize = (uint)deviceHealthList.Sum(deviceHealthMember => deviceHealthMember.Size);
 
-            var offsetFromPreviousAssembly = (uint)0;
+            var minPosition = (uint)0;
             foreach (var deviceDataAssembly in deviceDataList)
             {
                 if (deviceDataAssembly.Count > 0)
                 {
                     var firstMember = deviceDataAssembly.First();
-                    offsetFromPreviousAssembly = offsetFromPreviousAssembly > firstMember.Position ? firstMember.Position : offsetFromPreviousAssembly;
+                    minPosition = minPosition > firstMember.Position ? firstMember.Position : minPosition;
 
-                    offsetFromPreviousAssembly = deviceDataAssembly.Aggregate(offsetFromPreviousAssembly, (current, assemblyMember) => current > assemblyMember.Position ? assemblyMember.Position : current);
+                    minPosition = deviceDataAssembly.Aggregate(minPosition, (current, assemblyMember) => current > assemblyMember.Position ? assemblyMember.Position : current);
                 }
             }
 
@@ -904,12 +904,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             if (newDeviceData.Count() > 0)
             {
                 var firstMember = newDeviceData.First();
-                offsetFromPreviousAssembly = offsetFromPreviousAssembly > firstMember.Position ? firstMember.Position : offsetFromPreviousAssembly;
+                minPosition = minPosition > firstMember.Position ? firstMember.Position : minPosition;
 
-                offsetFromPreviousAssembly = newDeviceData.Aggregate(offsetFromPreviousAssembly, (current, assemblyMember) => current > assemblyMember.Position ? assemblyMember.Position : current);
+                minPosition = newDeviceData.Aggregate(minPosition, (current, assemblyMember) => current > assemblyMember.Position ? assemblyMember.Position : current);
             }
 
-            var maxPosition = offsetFromPreviousAssembly;
+            var maxPosition = minPosition;
             foreach (var deviceDataAssembly in deviceDataList)
             {
                 if (deviceDataAssembly.Count > 0)
@@ -929,7 +929,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 maxPosition = newDeviceData.Aggregate(maxPosition, (current, assemblyMember) => current > assemblyMember.Position + assemblyMember.Size ? current : assemblyMember.Position + assemblyMember.Size);
             }
 
-            var totalDataSize = maxPosition - offsetFromPreviousAssembly;
+            var totalDataSize = maxPosition - minPosition;
             var newDeviceHealthSize = newDeviceHealth.Size;
 
             // Counts the current header size, health bytes already accepted, the data span and the
@@ -968,7 +968,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         private void AddBlock3DeviceData(FxmAssembly inputAssembly, IEnumerable<List<FxmAssemblyMember>> block3DeviceDataList)
         {
             var initialAssemblySize = inputAssembly.DataBitSize;
-            var offsetFromPreviousAssembly = (uint)0;
+            var containingWordPosition = (uint)0;
             foreach (var block3DeviceData in block3DeviceDataList)
             {
                 foreach (var deviceDataMember in block3DeviceData)
@@ -978,7 +978,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                         // Bit members only receive the offset of their containing word. This is
                         // correct only while each bit member directly follows its containing word
                         // in the list.
-                        deviceDataMember.Position += offsetFromPreviousAssembly;
+                        deviceDataMember.Position += containingWordPosition;
                     }
                     else
                     {
@@ -990,7 +990,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                         // Records the start of the word member just added, taken as DataBitSize
                         // minus its size. Example: a 16-bit word that brings DataBitSize to 400
                         // starts at 384, so a bit member with relative position 3 goes to 387.
-                        offsetFromPreviousAssembly = inputAssembly.DataBitSize - deviceDataMember.Size;
+                        containingWordPosition = inputAssembly.DataBitSize - deviceDataMember.Size;
                     }
                     inputAssembly.HasDeviceData = true;
                 }
@@ -1581,12 +1581,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                 currentOutputAssemblyInstanceId += 10;
             }
 
-            var tempAssemblies = outputAssemblies.Where(outputAssembly => outputAssembly.InstanceId == 0);
+            var unnumberedOutputAssemblies = outputAssemblies.Where(outputAssembly => outputAssembly.InstanceId == 0);
             // This query is evaluated lazily. Each output with id 0 is numbered here in list
             // order.
-            foreach (var tempOutputAssembly in tempAssemblies)
+            foreach (var unnumberedOutputAssembly in unnumberedOutputAssemblies)
             {
-                tempOutputAssembly.InstanceId = currentOutputAssemblyInstanceId;
+                unnumberedOutputAssembly.InstanceId = currentOutputAssemblyInstanceId;
                 currentInputAssemblyInstanceId += 10;
                 currentOutputAssemblyInstanceId += 10;
             }
