@@ -415,13 +415,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
            // not applied yet are seen.
            IParameterGroup currentTaskGroup = ((SydaRio.DtmManager.Parameter.IParameterModel)_configurationModel.EipNetworkSettings.GetEthernetIoModel().GetWorkingCopy()).GroupAccess.GetGroup("GroupTask");
            // Nested groups are searched recursively, so a dirty parameter at any depth counts.
-           foreach (IParameterGroup parameter in ((SydaRio.DtmManager.Parameter.IParameterModel)currentTaskGroup).GroupAccess.GetGroups(GetGroupOptions.Recursive))
+           foreach (IParameterGroup group in ((SydaRio.DtmManager.Parameter.IParameterModel)currentTaskGroup).GroupAccess.GetGroups(GetGroupOptions.Recursive))
            {
-               if (parameter != null)
+               if (group != null)
                {
-                   foreach (SydaRio.DtmManager.Parameter.Types.IParameter par in ((SydaRio.DtmManager.Parameter.IParameterModel)parameter).ParameterAccess.AllParameters)
+                   foreach (SydaRio.DtmManager.Parameter.Types.IParameter parameter in ((SydaRio.DtmManager.Parameter.IParameterModel)group).ParameterAccess.AllParameters)
                    {
-                       if (par != null && par.IsDirty)
+                       if (parameter != null && parameter.IsDirty)
                        {
                            return true;
                        }
