@@ -69,12 +69,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
         /// </summary>
         private uint CalculateVariableLastBytePosition(Signal signal)
         {
-            return (uint)signal.Position + (uint)signal.ByteSize;
+            return signal.Position + signal.ByteSize;
         }
 
         private uint CalculateVariableFirstBytePosition(Signal signal)
         {
-            return (uint)signal.Position;
+            return signal.Position;
         }
 
         /// <summary>

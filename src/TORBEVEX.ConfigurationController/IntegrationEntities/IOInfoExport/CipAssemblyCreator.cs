@@ -1418,7 +1418,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             var firstVariable = variables.Single(variable => variable.BitOffset == variables.Min(item => item.BitOffset));
             var lastVariable = variables.Single(variable => variable.BitOffset == variables.Max(item => item.BitOffset));
             var bitSizeOfVariables = lastVariable.BitOffset - firstVariable.BitOffset + lastVariable.BitSize;
-            var maxAssemblySize = (uint)(assembly.IsInputAssembly ? MaxAssemblySize : MaxAssemblySize);
+            var maxAssemblySize = assembly.IsInputAssembly ? MaxAssemblySize : MaxAssemblySize;
             return assembly.DataBitSize + bitSizeOfVariables <= maxAssemblySize;
         }
 
@@ -1529,7 +1529,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
 
         private void SortBitVariablesByBitPosition(List<BitVariableInfo> variables)
         {
-            variables.Sort((item1, item2) => ((VariableInfo)item1).BitOffset.CompareTo(((VariableInfo)item2).BitOffset));
+            variables.Sort((item1, item2) => item1.BitOffset.CompareTo(item2.BitOffset));
         }
 
         /// <summary>

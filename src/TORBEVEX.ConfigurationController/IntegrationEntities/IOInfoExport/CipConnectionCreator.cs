@@ -240,7 +240,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             }
             else
             {
-                segments.Add((byte)(_deviceIdentInfo.MajorRevision | ((byte)0x80)));
+                segments.Add((byte)(_deviceIdentInfo.MajorRevision | 0x80));
             }
             
             segments.Add(_deviceIdentInfo.MinorRevision);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SydaRio.DtmManager.Parameter;
 using TORBEVEX.ConfigurationController.Cet;
 using TORBEVEX.CipDatatypes;
 using TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationImport;
@@ -306,7 +305,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             // Reads the variable name from the IoModel's working copy under
             // "ParameterVariableName" plus the model id. This name is compared with the imported
             // device name, not with the existing device name.
-            var deviceName = UtilityLib.ParameterProvider.Instance.GetValue(((IParameterModel)((BaseViewModel)slaveDevice.IoModel).GetWorkingCopy()).ParameterAccess,
+            var deviceName = UtilityLib.ParameterProvider.Instance.GetValue(slaveDevice.IoModel.GetWorkingCopy().ParameterAccess,
                 "ParameterVariableName" + slaveDevice.IoModel.Id);
             if (!Equals(deviceName, importedDevice.DeviceInfo.DeviceName))
             {

@@ -413,13 +413,13 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
 
            // The task parameters under GroupTask are read from the working copy, so edits that are
            // not applied yet are seen.
-           IParameterGroup currentTaskGroup = ((SydaRio.DtmManager.Parameter.IParameterModel)_configurationModel.EipNetworkSettings.GetEthernetIoModel().GetWorkingCopy()).GroupAccess.GetGroup("GroupTask");
+           IParameterGroup currentTaskGroup = _configurationModel.EipNetworkSettings.GetEthernetIoModel().GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
            // Nested groups are searched recursively, so a dirty parameter at any depth counts.
-           foreach (IParameterGroup group in ((SydaRio.DtmManager.Parameter.IParameterModel)currentTaskGroup).GroupAccess.GetGroups(GetGroupOptions.Recursive))
+           foreach (IParameterGroup group in currentTaskGroup.GroupAccess.GetGroups(GetGroupOptions.Recursive))
            {
                if (group != null)
                {
-                   foreach (SydaRio.DtmManager.Parameter.Types.IParameter parameter in ((SydaRio.DtmManager.Parameter.IParameterModel)group).ParameterAccess.AllParameters)
+                   foreach (SydaRio.DtmManager.Parameter.Types.IParameter parameter in group.ParameterAccess.AllParameters)
                    {
                        if (parameter != null && parameter.IsDirty)
                        {
@@ -497,11 +497,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             bool isEthernetParameterChanged = false;
             //check the changes in the ethernet parameters
             //WorkingCopy
-            var ethParameterIds = ((SydaRio.DtmManager.Parameter.IParameterModel)this._configurationModel.EipNetworkSettings.GetIpDhcpModel().GetWorkingCopy()).GroupAccess.GetGroup("EthernetParameters").ParameterIds;
+            var ethParameterIds = this._configurationModel.EipNetworkSettings.GetIpDhcpModel().GetWorkingCopy().GroupAccess.GetGroup("EthernetParameters").ParameterIds;
             SydaRio.DtmManager.Parameter.Types.IParameter ethernetParameter;
             foreach (string ethParameterId in ethParameterIds)
             {
-                ethernetParameter = ((SydaRio.DtmManager.Parameter.IParameterModel)this._configurationModel.EipNetworkSettings.GetIpDhcpModel().GetWorkingCopy()).ParameterAccess.GetParameter(ethParameterId);
+                ethernetParameter = this._configurationModel.EipNetworkSettings.GetIpDhcpModel().GetWorkingCopy().ParameterAccess.GetParameter(ethParameterId);
                 if (ethernetParameter != null && ethernetParameter.IsDirty)
                 {
                     isEthernetParameterChanged = true;
@@ -526,7 +526,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             foreach (var slave in _configurationModel.TopologyConfiguration.SlaveDevices)
             {
                 //WorkingCopy
-                SydaRio.DtmManager.Parameter.Types.IParameter ioVariableName = ((SydaRio.DtmManager.Parameter.IParameterModel)slave.IoModel.GetWorkingCopy()).ParameterAccess.GetParameter("ParameterVariableName" + slave.IoModel.Id);
+                SydaRio.DtmManager.Parameter.Types.IParameter ioVariableName = slave.IoModel.GetWorkingCopy().ParameterAccess.GetParameter("ParameterVariableName" + slave.IoModel.Id);
                 if (ioVariableName != null && ioVariableName.IsDirty)
                 {
                     isIoVariableNameChanged = true;
