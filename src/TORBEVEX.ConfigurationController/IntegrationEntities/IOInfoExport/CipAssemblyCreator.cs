@@ -803,7 +803,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         private FxmAssemblyMember CreateBlock3DeviceHealth()
         {
             var identifier = $"DEVICE_HEALTH_{_createdDeviceHealthCount}";
-            var deviceHealthMember = new FxmAssemblyMember
+            return new FxmAssemblyMember
             (
                  0,
                  8,
@@ -816,7 +816,6 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
                      comment: "Diag regarding the Device (Bits[3:0]: \"Wait\", \"Prog\", \"Live\", \"Diag\")"
                  )
             );
-            return deviceHealthMember;
         }
 
         /// <summary>

@@ -41,8 +41,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
         /// </summary>
         public List<FxmCipConnection> CreateConnections(List<FxmAssembly> assemblies)
         {
-            var currentTask = _configurationController.CetControlInterfaceHandler.GetSingleEntryPointHandler().GetCurrentTask();
-            _currentTask = currentTask;
+            _currentTask = _configurationController.CetControlInterfaceHandler.GetSingleEntryPointHandler().GetCurrentTask();
 
             var profile = _configurationController.CetControlInterfaceHandler.GetDtmProfileHandler().GetActiveProfile();
             // Only the first active profile entry is used, and it later selects the trigger type.

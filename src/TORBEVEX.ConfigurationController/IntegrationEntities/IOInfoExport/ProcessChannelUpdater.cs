@@ -87,8 +87,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.IOInfoExport
             nameSpaces.Add("fdt", "x-schema:FDTDataTypesSchema.xml");
             nameSpaces.Add("cip", "x-schema:DTMCIPDataTypeSchema.xml");
 
-            var channelParameterXml = FxmXmlSerializer.Serialize(fdtChannelParameter, nameSpaces);
-            return channelParameterXml;
+            return FxmXmlSerializer.Serialize(fdtChannelParameter, nameSpaces);
         }
 
         private FdtChannelType CreateFdtChannelType(string channelName)
