@@ -102,8 +102,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             var processImages = GetProcessImageList(deletedDeviceIds);
             modificationType = ModificationTypeEnum.IoVariableLayoutChange | ModificationTypeEnum.ProcessImageSizeChange |
                                ModificationTypeEnum.ConfigurationParameters;
-            var validateModification = _modificationManager.ValidateModification(modificationType, processImages, false, out modificationNotificationXml);
-            return validateModification;
+            return _modificationManager.ValidateModification(modificationType, processImages, false, out modificationNotificationXml);
         }
 
         /// <summary>
@@ -112,8 +111,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         /// </summary>
         public bool ApplyModification(ModificationTypeEnum modificationType, string modificationNotificationXml)
         {
-            var applyModification = RequestToApplyModification(modificationType, modificationNotificationXml);
-            return applyModification;
+            return RequestToApplyModification(modificationType, modificationNotificationXml);
         }
 
         /// <summary>
@@ -132,8 +130,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             var slaveDevices = _configurationParameterModel.TopologyConfiguration.SlaveDevices.ToList();
             var filteredSlaveDevices =
                 slaveDevices.Where(device => !deletedDeviceIds.Contains(device.DeviceInfo.Id)).ToList();
-            var processImageList = GenerateProcessImageList(filteredSlaveDevices);
-            return processImageList;
+            return GenerateProcessImageList(filteredSlaveDevices);
         }
 
         /// <summary>
@@ -531,13 +528,11 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         private bool RequestToValidateModification(ModificationTypeEnum modificationType, out string modificationNotificationXml)
         {
 
-            bool validateModification =
-                (modificationType & ModificationTypeEnum.ProcessImageSizeChange) != 0
+            return (modificationType & ModificationTypeEnum.ProcessImageSizeChange) != 0
                     ? _modificationManager.ValidateModification(modificationType,
                         GenerateProcessImageList(GenerateSlaveDevices()), false, out modificationNotificationXml)
                     : _modificationManager.ValidateModification(modificationType, false,
                         out modificationNotificationXml);
-            return validateModification;
         }
 
         /// <summary>
@@ -547,14 +542,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         private bool RequestToApplyModification(ModificationTypeEnum modificationType, string modificationNotificationXml)
         {
 
-            bool applyModification =
-                (modificationType & ModificationTypeEnum.ProcessImageSizeChange) != 0
+            return (modificationType & ModificationTypeEnum.ProcessImageSizeChange) != 0
                     ? _modificationManager.ApplyModification(modificationType,
                         GenerateProcessImageList(GenerateSlaveDevices()), false,
                         modificationNotificationXml)
                     : _modificationManager.ApplyModification(modificationType, false,
                         modificationNotificationXml);
-            return applyModification;
         }
     }
 }

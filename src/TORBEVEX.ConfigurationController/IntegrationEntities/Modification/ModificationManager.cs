@@ -284,9 +284,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         /// </summary>
         private bool DoApplyModification(ModificationTypeEnum modificationTypes, IList<ProcessImage> processImages, bool unknownImpact, string modificationNotificationXml)
         {
-            bool applied = _frameModificationValidator.ApplyModification(modificationNotificationXml);
-            
-            return applied;
+            return _frameModificationValidator.ApplyModification(modificationNotificationXml);
         }
 
         private bool DoValidateAndApplyModification(ModificationTypeEnum modificationTypes, IList<ProcessImage> processImages, bool unknownImpact, Action<bool> processValidationResult)

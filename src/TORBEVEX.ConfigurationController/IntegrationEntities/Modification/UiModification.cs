@@ -321,14 +321,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
         {
             // ParameterTask is checked here through IsHoldupTimeChanged, so a task change also
             // counts as a PRM change.
-            bool isPrmSettingChanged = IsHoldupTimeChanged() ||
-                                        IsStartingModeChanged() ||
-                                        IsFallBackChanged() ||
-                                        _configurationModel.EipNetworkSettings.GetNtpClientConfigurationModel().IsDirty ||
-                                        _configurationModel.EipNetworkSettings.GetSecurityModel().IsDirty ||
-                                        _configurationModel.EipNetworkSettings.GetSnmpModel().IsDirty;
-
-            return isPrmSettingChanged;
+            return IsHoldupTimeChanged() ||
+                   IsStartingModeChanged() ||
+                   IsFallBackChanged() ||
+                   _configurationModel.EipNetworkSettings.GetNtpClientConfigurationModel().IsDirty ||
+                   _configurationModel.EipNetworkSettings.GetSecurityModel().IsDirty ||
+                   _configurationModel.EipNetworkSettings.GetSnmpModel().IsDirty;
         }
 
         /// <summary>
