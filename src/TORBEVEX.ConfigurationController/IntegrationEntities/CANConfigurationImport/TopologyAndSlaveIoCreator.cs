@@ -31,7 +31,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
         {
             // Built without a name updater, so the imported entry does not report later name
             // changes through one.
-            var deviceInfo = new TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice.DeviceInfo((IDeviceNameUpdater)null)
+            return new TORBEVEX.ConfigurationModel.ParameterModel.TopologyModel.SlaveDevice.DeviceInfo((IDeviceNameUpdater)null)
             {
                 Address = (uint)device.TopologicalInfo.DropNumber,
                 DeviceName = device.Tag,
@@ -43,8 +43,6 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
                 InputSize = CalculateVariablesTotalSize(device.Ios.Input),
                 OutputSize = CalculateVariablesTotalSize(device.Ios.Output)
             };
-
-            return deviceInfo;
         }
 
         /// <summary>
@@ -110,13 +108,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
 
         private VariablePageInfo CreateVariablePageInfo(VariablePageType pageType, Signal[] signals)
         {
-            var variablePageInfo = new VariablePageInfo
+            return new VariablePageInfo
             {
                 PageType = pageType,
                 Variables = CreateVariableList(signals),
                 TotalSize = CalculateVariablesTotalSize(signals)
             };
-            return variablePageInfo;
         }
 
         /// <summary>
@@ -129,13 +126,12 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
                 return null;
             }
             // The bit page uses the same byte span as the word page built from the same signals.
-            var variablePageInfo = new VariablePageInfo
+            return new VariablePageInfo
             {
                 PageType = pageType,
                 Variables = CreateBitVariableList(signals),
                 TotalSize = CalculateVariablesTotalSize(signals)
             };
-            return variablePageInfo;
         }
 
         private List<VariableInfo> CreateVariableList(Signal[] signals)
@@ -170,7 +166,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
         private VariableInfo CreateVariable(Signal signal)
         {
             // Id is left empty for imported variables.
-            var variableInfo = new VariableInfo
+            return new VariableInfo
                 {
                     Type = signal.VariableType,
                     Offset = signal.Position,
@@ -184,7 +180,6 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
                     BitSize = signal.BitSize,
                     FdtCipDataType = signal.FdtCipDataType
                 };
-            return variableInfo;
         }
 
         private IEnumerable<VariableInfo> CreateSignalBitVariables(Signal signal)
@@ -201,7 +196,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
         {
             // Each bit becomes a BOOL with no array count or unit, and its bit position within the
             // byte is kept in Position.
-            var bitVariableInfo = new BitVariableInfo
+            return new BitVariableInfo
             {
                 Type = VarTypes.BOOL,
                 Offset = boolSignal.Position,
@@ -216,8 +211,6 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.CANConfigurationI
                 FdtCipDataType = boolSignal.FdtCipDataType,
                 Position = boolSignal.BitPositionInByte
             };
-
-            return bitVariableInfo;
         }
     }
 }
