@@ -29,9 +29,9 @@ namespace TORBEVEX.ConfigurationController.Cet
         public CetControlInterfaceHandler( ConfigurationController configurationController, IUiUpdateService uiUpdateService,
                                            IUserDialogService userDialogService, ModificationManager modificationManager, IDtmNotification dtmNotification )
         {
-            _dtmProfileHander = new CetControlDtmProfileHandler( configurationController.ConfigurationModel );
+            _dtmProfileHandler = new CetControlDtmProfileHandler( configurationController.ConfigurationModel );
 
-            _dtmConfigurationHandler = new CetControlDtmConfigurationHander( configurationController, dtmNotification );
+            _dtmConfigurationHandler = new CetControlDtmConfigurationHandler( configurationController, dtmNotification );
 
             _singleEntryPointHandler = new SingleEntryPointHandler( configurationController, uiUpdateService, dtmNotification );
 
@@ -48,7 +48,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             return _singleEntryPointHandler;
         }
 
-        public CetControlDtmConfigurationHander GetConfigurationHandler()
+        public CetControlDtmConfigurationHandler GetConfigurationHandler()
         {
             return _dtmConfigurationHandler;
         }
@@ -60,7 +60,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 
         public CetControlDtmProfileHandler GetDtmProfileHandler()
         {
-            return _dtmProfileHander;
+            return _dtmProfileHandler;
         }
 
         public CetParameterRuleHandler GetCetParameterRuleHandler()
@@ -70,7 +70,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 
         public void InitilaizeSupportedProfile()
         {
-            _dtmProfileHander.InitializeSupportedProfiles();
+            _dtmProfileHandler.InitializeSupportedProfiles();
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             try
             {
                 var xmlActiveProfile = (CetControlActiveProfile)FxmXmlSerializer.Deserialize( typeof( CetControlActiveProfile ), activeProfile );
-                _dtmProfileHander.SetActiveProfile( xmlActiveProfile );
+                _dtmProfileHandler.SetActiveProfile( xmlActiveProfile );
                 return true;
             }
             catch ( FxmException  fxmException )
@@ -109,7 +109,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 activeProfileNamepaces.Add( "xsi", "http://www.w3.org/2001/XMLSchema-instance" );
                 activeProfileNamepaces.Add( "noNamespaceSchemaLocation", "CetControlActiveProfile.xsd" );
 
-                outActiveProfile = FxmXmlSerializer.Serialize( _dtmProfileHander.GetActiveProfile(), activeProfileNamepaces );
+                outActiveProfile = FxmXmlSerializer.Serialize( _dtmProfileHandler.GetActiveProfile(), activeProfileNamepaces );
                 return true;
             }
             catch ( Exception ex )
@@ -129,7 +129,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 xmlSerializerNamespaces.Add( "xsi", "http://www.w3.org/2001/XMLSchema-instance" );
                 xmlSerializerNamespaces.Add( "noNamespaceSchemaLocation", "CetControlProfileDescription.xsd" );
 
-                outProfileDescription = FxmXmlSerializer.Serialize( _dtmProfileHander.GetProfileDescription(), xmlSerializerNamespaces );
+                outProfileDescription = FxmXmlSerializer.Serialize( _dtmProfileHandler.GetProfileDescription(), xmlSerializerNamespaces );
                 return true;
             }
             catch ( Exception ex )
@@ -289,8 +289,8 @@ namespace TORBEVEX.ConfigurationController.Cet
             return _modificationManager.GetLastModification();
         }
 
-        private readonly CetControlDtmProfileHandler _dtmProfileHander;
-        private readonly CetControlDtmConfigurationHander _dtmConfigurationHandler;
+        private readonly CetControlDtmProfileHandler _dtmProfileHandler;
+        private readonly CetControlDtmConfigurationHandler _dtmConfigurationHandler;
         private readonly SingleEntryPointHandler _singleEntryPointHandler;
         private readonly CetControlDtmProcessImageHandler _dtmProcessImageHandler;
         private readonly CetParameterRuleHandler _parameterRuleHandler;

@@ -15,16 +15,16 @@ namespace TORBEVEX.ConfigurationController.Utilities
     {
         private readonly IDtmInfoProvider _dtmInfoProvider;
         private readonly IUserDialogService _userDialogService;
-        private readonly ICetControlIoNamingHandler _cetControlIoNamingHander;
+        private readonly ICetControlIoNamingHandler _cetControlIoNamingHandler;
         private readonly IDtmNotification _dtmNotification;
 
         #region Constructors
 
-        public IoSignalNameValidator(IDtmInfoProvider dtmInfoProvider, IUserDialogService userDialogService, ICetControlIoNamingHandler cetControlIoNamingHander, IDtmNotification dtmNotification)
+        public IoSignalNameValidator(IDtmInfoProvider dtmInfoProvider, IUserDialogService userDialogService, ICetControlIoNamingHandler cetControlIoNamingHandler, IDtmNotification dtmNotification)
         {
             _dtmInfoProvider = dtmInfoProvider;
             _userDialogService = userDialogService;
-            _cetControlIoNamingHander = cetControlIoNamingHander;
+            _cetControlIoNamingHandler = cetControlIoNamingHandler;
             _dtmNotification = dtmNotification;
         }
 
@@ -62,13 +62,13 @@ namespace TORBEVEX.ConfigurationController.Utilities
                 }
                
 
-                if (_cetControlIoNamingHander.IsValidSubFieldName(variableInfo.Name))
+                if (_cetControlIoNamingHandler.IsValidSubFieldName(variableInfo.Name))
                 {
                     newVariableInfos.Add(variableInfo);
                 }
                 else
                 {
-                    var correctedName = _cetControlIoNamingHander.CreateValidSubFieldName(variableInfo.Name);
+                    var correctedName = _cetControlIoNamingHandler.CreateValidSubFieldName(variableInfo.Name);
                     // An empty corrected name means the name cannot be repaired, so the signal is
                     // left out.
                     if (correctedName == "")

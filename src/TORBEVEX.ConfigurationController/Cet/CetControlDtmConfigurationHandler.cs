@@ -18,7 +18,7 @@ namespace TORBEVEX.ConfigurationController.Cet
     /// <summary>
     /// Handles the translation of DTM data into the configuration xml for CET interface.
     /// </summary>
-    public class CetControlDtmConfigurationHander : IncrementalModificationHandlerBase
+    public class CetControlDtmConfigurationHandler : IncrementalModificationHandlerBase
     {
         /// <summary>
         /// Reference to the data store manager.
@@ -36,11 +36,11 @@ namespace TORBEVEX.ConfigurationController.Cet
         private IDtmNotification _dtmNotification;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="CetControlDtmConfigurationHander"/> class.
+        /// Initializes a new instance of the <see cref="CetControlDtmConfigurationHandler"/> class.
         /// </summary>
         /// <param name="configurationController">The configuration controller.</param>
         /// <param name="dtmNotification">Interface to notify CET with information.</param>
-        public CetControlDtmConfigurationHander(ConfigurationController configurationController, IDtmNotification dtmNotification)
+        public CetControlDtmConfigurationHandler(ConfigurationController configurationController, IDtmNotification dtmNotification)
         {
             _configurationController = configurationController;
             _prmDataHelper = new PrmDataHelper(configurationController.ConfigurationModel);
