@@ -92,7 +92,7 @@ namespace TORBEVEX.ConfigurationController
                 CetControlInterfaceHandler = new CetControlInterfaceHandler(this, updateUiService, userDialogService, ModificationManager, dtmNotification);
                 // The profile must be known before the PRM, single-entry-point and rule parameters
                 // are initialized.
-                CetControlInterfaceHandler.InitilaizeSupportedProfile();
+                CetControlInterfaceHandler.InitializeSupportedProfile();
 
 
                 prmDataHelper.InitializePrmParameters();
@@ -200,7 +200,7 @@ namespace TORBEVEX.ConfigurationController
                 // The persisted task rules and the task selection are restored after the model has
                 // loaded, because they read the loaded data.
                 CetControlInterfaceHandler.GetCetParameterRuleHandler().AddPersistenceTaskRules();
-                CetControlInterfaceHandler.GetSingleEntryPointHandler().GetTaskHandler().UpdateCurrentSelectedTaskForPersistance();
+                CetControlInterfaceHandler.GetSingleEntryPointHandler().GetTaskHandler().UpdateCurrentSelectedTaskForPersistence();
 
                 CetControlInterfaceHandler.DtmLoadedFromProject = true;
                 IoInfoExporter.ExportIoInfo();

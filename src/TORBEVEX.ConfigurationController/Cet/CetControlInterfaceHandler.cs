@@ -68,7 +68,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             return _parameterRuleHandler;
         }
 
-        public void InitilaizeSupportedProfile()
+        public void InitializeSupportedProfile()
         {
             _dtmProfileHandler.InitializeSupportedProfiles();
         }

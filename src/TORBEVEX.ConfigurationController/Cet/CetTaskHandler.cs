@@ -93,7 +93,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 		/// Refreshes the task selection from the current groups before committing, so the saved
 		/// selection names an existing task.
 		/// </summary>
-		public void UpdateCurrentSelectedTaskForPersistance()
+		public void UpdateCurrentSelectedTaskForPersistence()
 		{
 			UpdateCurrentTask();
 			_ethernetIpModel.CommitChanges();

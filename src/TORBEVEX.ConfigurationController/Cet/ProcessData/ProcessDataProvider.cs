@@ -404,12 +404,12 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
 
             if (cipConnection.InputAssembly != null)
             {
-                diccDeviceInputAssemblyMembers = GetDeviceAssmblyMembers(cipConnection.InputAssembly, diccDeviceInputAssemblyMembers);
+                diccDeviceInputAssemblyMembers = GetDeviceAssemblyMembers(cipConnection.InputAssembly, diccDeviceInputAssemblyMembers);
             }
 
             if (cipConnection.OutputAssembly != null)
             {
-                dictDeviceOutputAssemblyMembers = GetDeviceAssmblyMembers(cipConnection.OutputAssembly, dictDeviceOutputAssemblyMembers);
+                dictDeviceOutputAssemblyMembers = GetDeviceAssemblyMembers(cipConnection.OutputAssembly, dictDeviceOutputAssemblyMembers);
             }
 
             foreach (var deviceId in lstUniqueDeviceIds)
@@ -486,7 +486,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
         /// previous signal's offset plus its length; for example, health 0+8 is followed by a
         /// 16-bit member at offset 8, then the next member at offset 24.
         /// </summary>
-        private Dictionary<string, List<GeneratedSignal>> GetDeviceAssmblyMembers(FxmAssembly fxmAssembly, Dictionary<string, List<GeneratedSignal>> assemblyMembersDictionary)
+        private Dictionary<string, List<GeneratedSignal>> GetDeviceAssemblyMembers(FxmAssembly fxmAssembly, Dictionary<string, List<GeneratedSignal>> assemblyMembersDictionary)
         {
             foreach (var fxmAssemblyMember in fxmAssembly.Members)
             {
