@@ -124,9 +124,9 @@ namespace TORBEVEX.ConfigurationController
             if (tagChanged && (processDataCalled || _configurationController.IsDtmLoadFromPersistence))
             {
                 string message;
-                bool sucessfullyValidated = _configurationController.ModificationManager.ValidateModification(ModificationTypeEnum.ConfigurationModification, false, out message);
+                bool successfullyValidated = _configurationController.ModificationManager.ValidateModification(ModificationTypeEnum.ConfigurationModification, false, out message);
             
-                if (!sucessfullyValidated)
+                if (!successfullyValidated)
                 {
                     _dtmInformationModel.UndoChanges();
                     return false;

@@ -119,8 +119,8 @@ namespace TORBEVEX.ConfigurationController.Cet
             {
                 // Only FxmException is caught and logged; any other exception still reaches the
                 // caller.
-                Exceptions.FxmException basicExecption = new Exceptions.FxmException("Build configuration xml failed.", e);
-                Exceptions.FxmExceptionHandler.LogException(basicExecption);
+                Exceptions.FxmException basicException = new Exceptions.FxmException("Build configuration xml failed.", e);
+                Exceptions.FxmExceptionHandler.LogException(basicException);
                 return false;
             }
 
@@ -244,11 +244,11 @@ namespace TORBEVEX.ConfigurationController.Cet
             byte[] binaryRawData;
             string prmWarningMessage;
 
-            bool successfull = prmGenerator.GenerateBinary(out binaryRawData, out prmWarningMessage);
+            bool successful = prmGenerator.GenerateBinary(out binaryRawData, out prmWarningMessage);
 
             // When generation fails, the warning text becomes the exception details, so callers
             // see the reason the generator gave.
-            if (successfull == false)
+            if (successful == false)
             {                
                 throw new Exceptions.FxmException("Creation of configuration binary failed because PRM generator threw an exception.", prmWarningMessage);
             }
@@ -262,9 +262,9 @@ namespace TORBEVEX.ConfigurationController.Cet
             UInt32 checkSum = checksumCalculator.GetCrc32(binaryRawData);
 
             // Add header to buffer
-            using (MemoryStream writtenFileFileMemStream = new MemoryStream(binaryRawData))
+            using (MemoryStream writtenFileMemStream = new MemoryStream(binaryRawData))
             {
-                using (BinaryWriter writer = new BinaryWriter(writtenFileFileMemStream))
+                using (BinaryWriter writer = new BinaryWriter(writtenFileMemStream))
                 {
                     // The stream wraps the array and starts at position 0, so writing overwrites
                     // the first four bytes in place and the array keeps its length, with no bytes

@@ -102,14 +102,14 @@ namespace TORBEVEX.ConfigurationController.Cet
         {
             try
             {
-                var activeProfileNamepaces = new XmlSerializerNamespaces();
+                var activeProfileNamespaces = new XmlSerializerNamespaces();
 
                 // Adds the xsi prefix and a noNamespaceSchemaLocation prefix mapping that names
                 // the schema file.
-                activeProfileNamepaces.Add( "xsi", "http://www.w3.org/2001/XMLSchema-instance" );
-                activeProfileNamepaces.Add( "noNamespaceSchemaLocation", "CetControlActiveProfile.xsd" );
+                activeProfileNamespaces.Add( "xsi", "http://www.w3.org/2001/XMLSchema-instance" );
+                activeProfileNamespaces.Add( "noNamespaceSchemaLocation", "CetControlActiveProfile.xsd" );
 
-                outActiveProfile = FxmXmlSerializer.Serialize( _dtmProfileHandler.GetActiveProfile(), activeProfileNamepaces );
+                outActiveProfile = FxmXmlSerializer.Serialize( _dtmProfileHandler.GetActiveProfile(), activeProfileNamespaces );
                 return true;
             }
             catch ( Exception ex )

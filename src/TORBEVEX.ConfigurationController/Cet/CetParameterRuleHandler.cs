@@ -192,13 +192,13 @@ namespace TORBEVEX.ConfigurationController.Cet
             EnumerationOfflineParameter profileParameter = GetParameter(referencingParameterList, "ParameterProfile") as EnumerationOfflineParameter;
             IntOfflineParameter periodParameter = GetParameter(referencingParameterList, "Period") as IntOfflineParameter;
             IntOfflineParameter watchdogParameter = GetParameter(referencingParameterList, "Watchdog") as IntOfflineParameter;
-            BoolOfflineParameter isCcyclicParameter = GetParameter(referencingParameterList, "IsCyclic") as BoolOfflineParameter;
+            BoolOfflineParameter isCyclicParameter = GetParameter(referencingParameterList, "IsCyclic") as BoolOfflineParameter;
             IntOfflineParameter rpiO2TParameter = state as IntOfflineParameter;
             
             IntOfflineParameter rpiT2OParameter = targetParameter as IntOfflineParameter;
             
             // If any parameter has an unexpected type or is missing, nothing is changed.
-            if (profileParameter != null && periodParameter != null && watchdogParameter != null && rpiT2OParameter != null && isCcyclicParameter != null && rpiO2TParameter != null)
+            if (profileParameter != null && periodParameter != null && watchdogParameter != null && rpiT2OParameter != null && isCyclicParameter != null && rpiO2TParameter != null)
             {
                 // A period or watchdog of zero falls back to its default value. Convert.ToUInt16
                 // throws if the value is outside 0..65535.
@@ -206,7 +206,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 {
                     Period = Convert.ToUInt16(periodParameter.Value != 0 ? periodParameter.Value : periodParameter.DefaultValue),
                     WatchDog = Convert.ToUInt16(watchdogParameter.Value != 0 ? watchdogParameter.Value : watchdogParameter.DefaultValue),
-                    IsCyclic = isCcyclicParameter.Value,
+                    IsCyclic = isCyclicParameter.Value,
                     RpiO2T = new Rpi {Value = rpiO2TParameter.Value}
                 };
                 var connectionCount = _configurationController.ProcessData.CipConnections.Count;
@@ -250,18 +250,18 @@ namespace TORBEVEX.ConfigurationController.Cet
             EnumerationOfflineParameter profileParameter = GetParameter(referencingParameterList, "ParameterProfile") as EnumerationOfflineParameter;
             IntOfflineParameter periodParameter = GetParameter(referencingParameterList, "Period") as IntOfflineParameter;
             IntOfflineParameter watchdogParameter = GetParameter(referencingParameterList, "Watchdog") as IntOfflineParameter;
-            BoolOfflineParameter isCcyclicParameter = GetParameter(referencingParameterList, "IsCyclic") as BoolOfflineParameter;
+            BoolOfflineParameter isCyclicParameter = GetParameter(referencingParameterList, "IsCyclic") as BoolOfflineParameter;
             IntOfflineParameter rpiT2OParameter = state as IntOfflineParameter;
             
             IntOfflineParameter rpiO2TParameter = targetParameter as IntOfflineParameter;
             
-            if (profileParameter != null && periodParameter != null && watchdogParameter != null && rpiO2TParameter != null && isCcyclicParameter != null && rpiT2OParameter != null)
+            if (profileParameter != null && periodParameter != null && watchdogParameter != null && rpiO2TParameter != null && isCyclicParameter != null && rpiT2OParameter != null)
             {
                 var taskMap = new PlcTask
                 {
                     Period = Convert.ToUInt16(periodParameter.Value != 0 ? periodParameter.Value : periodParameter.DefaultValue),
                     WatchDog = Convert.ToUInt16(watchdogParameter.Value != 0 ? watchdogParameter.Value : watchdogParameter.DefaultValue),
-                    IsCyclic = isCcyclicParameter.Value,
+                    IsCyclic = isCyclicParameter.Value,
                     RpiT2O = new Rpi {Value = rpiT2OParameter.Value}
                 };
                 

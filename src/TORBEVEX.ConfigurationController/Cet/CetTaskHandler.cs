@@ -65,7 +65,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 			var taskParameter =
 				_ethernetIpModel.GetWorkingCopy()
 					.ParameterAccess.GetParameter("ParameterTask") as EnumerationOfflineParameter;
-			var starttingModeParameter =
+			var startingModeParameter =
 				_ethernetIpModel.GetActualParameter("StartingMode") as
 					EnumerationOfflineParameter;
 			var periodParameter =
@@ -80,7 +80,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 			var rpiO2T = _ethernetIpModel.GetActualParameter("ParameterRpiO2T") as IntOfflineParameter;
 
 			return taskParameter != null && taskParameter.IsDirty ||
-			       starttingModeParameter != null && starttingModeParameter.IsDirty ||
+			       startingModeParameter != null && startingModeParameter.IsDirty ||
 			       periodParameter != null && periodParameter.IsDirty ||
 			       watchDogParameter != null && watchDogParameter.IsDirty ||
 			       holduptimeParameter != null && holduptimeParameter.IsDirty ||

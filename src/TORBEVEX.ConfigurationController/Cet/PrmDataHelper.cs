@@ -105,18 +105,18 @@ namespace TORBEVEX.ConfigurationController.Cet
         /// Only the signature and counter are written back; the fallback strategy and operation
         /// mode are ignored.
         /// </summary>
-        public void SetPrmGeneratorParameter(PrmGeneratorExtendParameter prmGeneratorExtendparameter)
+        public void SetPrmGeneratorParameter(PrmGeneratorExtendParameter prmGeneratorExtendParameter)
         {
             var prmParameter = _prmExtendParameterModel.GetWorkingCopy().ParameterAccess.GetParameter("AssemblyIoSignature") as UIntOfflineParameter;
             if (prmParameter != null)
             {
-                prmParameter.Value = prmGeneratorExtendparameter.AssemblyIoSignature;
+                prmParameter.Value = prmGeneratorExtendParameter.AssemblyIoSignature;
             }
 
             prmParameter = _prmExtendParameterModel.GetWorkingCopy().ParameterAccess.GetParameter("CcotfCounter") as UIntOfflineParameter;
             if (prmParameter != null)
             {
-                prmParameter.Value = prmGeneratorExtendparameter.CcotfCounter;
+                prmParameter.Value = prmGeneratorExtendParameter.CcotfCounter;
             }
             // The working-copy edits take effect only after this commit.
             _prmExtendParameterModel.CommitChanges();

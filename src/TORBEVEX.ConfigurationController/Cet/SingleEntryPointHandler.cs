@@ -295,7 +295,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             bool isEthernetParametersDirty = IsEthernetParametersGroupDirty();
             // FirmwareSaltPwd is left out here and checked on its own below. A password change
             // alone then raises only INTERNAL_COPROC, not the EIP and connection-signature flags.
-            bool isEthernetSerivcesDirty = IsEthernetServicesGroupDirtyExceptFirmwareSaltPwd();
+            bool isEthernetServicesDirty = IsEthernetServicesGroupDirtyExceptFirmwareSaltPwd();
             bool isTaskDirty = IsTaskGroupDirty() || _taskHandler.IsCurrentTaskInfoDirty() || _taskHandler.DeletedTasks.Count > 0;
 
             var deviceName = _ipDhcpModel.GetWorkingCopy().ParameterAccess.GetParameter(IpDhcpModel.Id.DeviceName);
@@ -316,7 +316,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 modificationType |= ModificationManagementModel.ModificationTypeEnum.COREPARAMS_MODIFICATION;
 
             // If Ethernet services are dirty
-            if (isEthernetSerivcesDirty)
+            if (isEthernetServicesDirty)
                 modificationType |= ModificationManagementModel.ModificationTypeEnum.CET_EIP_MODIFICATION
                                     | ModificationManagementModel.ModificationTypeEnum.INTERNAL_COPROC
                                     | ModificationManagementModel.ModificationTypeEnum.Connection_Signature;
@@ -780,7 +780,7 @@ namespace TORBEVEX.ConfigurationController.Cet
         /// unsigned hex and stored as a decimal string, so "0x10" becomes "16". Other values are
         /// stored as they are. A malformed hex value makes uint.Parse throw during initialization.
         /// </summary>
-        private void InitializeConnectionSignature(SydaRio.DtmManager.Parameter.Groups.IParameterGroup ethernetSevicesGroup)
+        private void InitializeConnectionSignature(SydaRio.DtmManager.Parameter.Groups.IParameterGroup ethernetServicesGroup)
         {
             // CIP connection signature default value is 0 as it is computed at startup by autoMode
             // But it is possible for developers to set the value through the settings file
@@ -800,7 +800,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             var connectionSignature = _ipDhcpModel.AddCetControlParameter(IpDhcpModel.Id.ConnectionSignature, new SydaRio.DtmManager.Globalization.ResourceToken(string.Empty), fixedConnectionSignature, new SydaRio.DtmManager.Globalization.ResourceToken(string.Empty), true);
             connectionSignature.Visible = false;
 
-            ethernetSevicesGroup.AddParameter(connectionSignature, false);
+            ethernetServicesGroup.AddParameter(connectionSignature, false);
         }
     }
 }

@@ -371,7 +371,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
             // followed by devices that appear in input only.
             List<string> lstUniqueDeviceIds = lstOutputDeviceIds.Union(lstInputDeviceIds).ToList();
 
-            Dictionary<string, List<GeneratedSignal>> diccDeviceInputAssemblyMembers =
+            Dictionary<string, List<GeneratedSignal>> dictDeviceInputAssemblyMembers =
                 lstInputDeviceIds.ToDictionary(deviceId => deviceId, deviceId => new List<GeneratedSignal>());
 
             foreach (string deviceId in lstInputDeviceIds)
@@ -383,7 +383,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
                     dictDeviceIdToDatatypeName.TryGetValue(deviceId, out string healthSignalIdentifier);
                     if (!string.IsNullOrEmpty(healthSignalIdentifier))
                     {
-                        diccDeviceInputAssemblyMembers[deviceId].Add(new GeneratedSignal()
+                        dictDeviceInputAssemblyMembers[deviceId].Add(new GeneratedSignal()
                         {
                             id = healthSignalIdentifier,
                             tag = HealthSignalTag,
@@ -404,7 +404,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
 
             if (cipConnection.InputAssembly != null)
             {
-                diccDeviceInputAssemblyMembers = GetDeviceAssemblyMembers(cipConnection.InputAssembly, diccDeviceInputAssemblyMembers);
+                dictDeviceInputAssemblyMembers = GetDeviceAssemblyMembers(cipConnection.InputAssembly, dictDeviceInputAssemblyMembers);
             }
 
             if (cipConnection.OutputAssembly != null)
@@ -440,10 +440,10 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
                     // Health signals are moved into their own untagged IO placed before inputData,
                     // and are removed from the input list so they are not emitted twice.
                     List<GeneratedSignal> healthSignals =
-                        diccDeviceInputAssemblyMembers[deviceId].Where(signal => signal.tag == HealthSignalTag).ToList();
+                        dictDeviceInputAssemblyMembers[deviceId].Where(signal => signal.tag == HealthSignalTag).ToList();
                     if (healthSignals.Count > 0)
                     {
-                        diccDeviceInputAssemblyMembers[deviceId].RemoveAll(signal => signal.tag == HealthSignalTag);
+                        dictDeviceInputAssemblyMembers[deviceId].RemoveAll(signal => signal.tag == HealthSignalTag);
                         var healthIo = new GeneratedIO()
                         {
                             id = System.Guid.NewGuid().ToString(),
@@ -459,7 +459,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
                         id = System.Guid.NewGuid().ToString(),
                         tag = "inputData",
                         signalType = IOSignalType.INPUT,
-                        Signal = diccDeviceInputAssemblyMembers[deviceId]
+                        Signal = dictDeviceInputAssemblyMembers[deviceId]
                     };
                     device.Item.IO.Add(inputIo);
                 }
