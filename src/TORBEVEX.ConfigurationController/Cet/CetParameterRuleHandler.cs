@@ -211,7 +211,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 };
                 var connectionCount = _configurationController.ProcessData.CipConnections.Count;
 
-                var rpiO2TParam = new Rpi
+                var rpiT2OParam = new Rpi
                 {
                     Value = rpiT2OParameter.Value,
                     DefaultValue = rpiT2OParameter.DefaultValue,
@@ -220,7 +220,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                     IsT2O = true
                 };
                 
-                var rpiCalculator = new RpiCalculator(taskMap, connectionCount, rpiO2TParam, _dtmNotification);
+                var rpiCalculator = new RpiCalculator(taskMap, connectionCount, rpiT2OParam, _dtmNotification);
 
                 var selectedProfile = (DtmProfileType)profileParameter.SelectedEntry.Value;
 
