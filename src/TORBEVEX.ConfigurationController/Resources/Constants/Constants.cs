@@ -94,9 +94,9 @@ namespace TORBEVEX.ConfigurationController.Resources.Constants
             public const int ZeroControlSize = 0;
             public const int MinLabelWidthOfControl = 200;
             public const int DefaultUnitWidth = 40;
-            public const int HIGHTOF_CAPTION = 80;
+            public const int HEIGHT_OF_CAPTION = 80;
             public const int MIN_GAP = 15;
-            public const int ssf = 30;
+            public const int ROW_HEIGHT = 30;
             public const int CheckBoxXPosition = 400;
 
             /// <summary>

@@ -311,7 +311,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 T(CONFIG_SECURITY_SERVICES),
                 CaptionTitleServices,
                 xAxis: INCREMENT_X,
-                yAxis: HIGHTOF_CAPTION + 20);
+                yAxis: HEIGHT_OF_CAPTION + 20);
             servicesCaption.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = ZeroControlSize,
@@ -321,14 +321,14 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
             };
 
             // Left column at INCREMENT_X - 2 and right column at UnitWithControlWidth - 25. FTP
-            // and SNMP share the first row (ssf below the caption height). HTTP and EIP share the
-            // second row (ssf * 2).
+            // and SNMP share the first row (ROW_HEIGHT below the caption height). HTTP and EIP share the
+            // second row (ROW_HEIGHT * 2).
             SeComboBoxControlInfo ftp = layoutDescriptionBuilder.AddSeComboBoxControl(
                 ref securityView,
                 T(CONFIG_SECURITY_FTP),
                 StaticEnumerations.Ftp,
                 INCREMENT_X - 2,
-                HIGHTOF_CAPTION + ssf + MIN_GAP);
+                HEIGHT_OF_CAPTION + ROW_HEIGHT + MIN_GAP);
             // All four service combos use the same 150/60 control and label widths, so the grid
             // columns line up.
             ftp.OverwriteSize = new OverwriteSizeInfo()
@@ -344,7 +344,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 T(CONFIG_SECURITY_SNMP),
                 StaticEnumerations.Snmp,
                 UnitWithControlWidth - 25,
-                HIGHTOF_CAPTION + ssf + MIN_GAP);
+                HEIGHT_OF_CAPTION + ROW_HEIGHT + MIN_GAP);
             snmp.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = 0,
@@ -358,7 +358,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 T(CONFIG_SECURITY_HTTP),
                 StaticEnumerations.Http,
                 INCREMENT_X - 2,
-                HIGHTOF_CAPTION + (ssf * 2) + MIN_GAP);
+                HEIGHT_OF_CAPTION + (ROW_HEIGHT * 2) + MIN_GAP);
             http.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = 0,
@@ -372,7 +372,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 T(CONFIG_SECURITY_EIP),
                 StaticEnumerations.Eip,
                 UnitWithControlWidth - 25,
-                HIGHTOF_CAPTION + (ssf * 2) + MIN_GAP);
+                HEIGHT_OF_CAPTION + (ROW_HEIGHT * 2) + MIN_GAP);
             eip.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = 0,
@@ -388,7 +388,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 T(CONFIG_SECURITY_ACCESS_CONTROL),
                 CaptionAccessControl,
                 xAxis: INCREMENT_X,
-                yAxis: HIGHTOF_CAPTION + 100);
+                yAxis: HEIGHT_OF_CAPTION + 100);
             accessControlCaption.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = 0,
@@ -404,7 +404,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 string.Empty,
                 StaticEnumerations.AccessControl,
                 INCREMENT_X,
-                HIGHTOF_CAPTION + ssf + 110);
+                HEIGHT_OF_CAPTION + ROW_HEIGHT + 110);
             accessControl.OverwriteSize = new OverwriteSizeInfo()
             {
                 ControlHeight = 0,
@@ -413,14 +413,14 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UI.Structure
                 UnitWidth = LabelUnitFakeControlWidth
             };
 
-            // The address list goes one further ssf row below the access control combo, at ssf * 3
+            // The address list goes one further row (ROW_HEIGHT) below the access control combo, at ROW_HEIGHT * 3
             // + 110.
             layoutDescriptionBuilder.AddSeAuthedAddressListControl(
                 ref securityView,
                 T(CONFIG_SECURITY_AUTHED_ADDRESS_LIST),
                 StaticEnumerations.AuthedAddressList,
                 INCREMENT_X + 5,
-                HIGHTOF_CAPTION + (ssf * 3) + 110);
+                HEIGHT_OF_CAPTION + (ROW_HEIGHT * 3) + 110);
         }
         private void AddSnmpPage(ref TabbedViewInfo tabbedView, ref LayoutDescriptionBuilder layoutDescriptionBuilder)
         {
