@@ -198,7 +198,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 int count = outConfigurationBytes.Length;
                 // The limit is exclusive: 122880 bytes is already rejected and 122879 is accepted.
                 // A null array is not checked and passes.
-                if (count >= (120 * 1024))
+                if (count >= PrmGenerator.MaximumImageSize)
                 {
                     throw new Exceptions.FxmException("The configuration binary is to big.", "Configuration buffer need to be less than 120k.");
                 }

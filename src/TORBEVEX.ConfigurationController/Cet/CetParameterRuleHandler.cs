@@ -300,7 +300,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             {
                 var selectedProfile = profileParameter.SelectedEntry.Value;
 
-                if (selectedProfile == 32)
+                if (selectedProfile == (int)DtmProfileType.Mast)
                 {
                     targetParameter.SetProperty((ushort)ParameterPropertyId.Value,0);
                 }

@@ -1,4 +1,5 @@
 using System;
+using SydaRio.DtmManager.Parameter.TORBEVEXParameters;
 using TORBEVEX.Exceptions;
 using TORBEVEX.GeneratedDataModel.CetControlInParameter;
 using TORBEVEX.UtilityLib;
@@ -29,7 +30,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 var cetInParameters = (CetControlInParameter)FxmXmlSerializer.Deserialize(typeof(CetControlInParameter), inParametersXmlDocument);
                 // Only a build type value of 1 counts as incremental. Any other value returns
                 // false.
-                if (cetInParameters.BuildType.value == 1)
+                if (cetInParameters.BuildType.value == CetControlOfflineParameter.INCREMENTAL_BUILD)
                 {
                     isIncrementalModification = true;
                 }
