@@ -14,7 +14,6 @@ using SydaRio.DtmManager.Parameter;
 using SydaRio.DtmManager.Parameter.Rules;
 using SydaRio.DtmManager.Parameter.TORBEVEXParameters;
 using SydaRio.DtmManager.Parameter.Types;
-using CoreParameter = SydaRio.DtmManager.Parameter.Types.ParameterCore;
 
 namespace TORBEVEX.ConfigurationController.Cet
 {
@@ -534,8 +533,8 @@ namespace TORBEVEX.ConfigurationController.Cet
             // Task rules are left disabled at startup. UpdateTaskRules enables them only while
             // tasks change.
             _ipDhcpModel.EnableRules(EnableRulesFlags.All ^ EnableRulesFlags.TaskParametersRules);
-            _ipDhcpModel.AddParameterReferenceRule(rackId.Id, (ushort)PropertyId.ActualStringValueId, ((CoreParameter)rackIdentification).Id, (ushort)PropertyId.ActualStringValueId, RackIdUpdater);
-            _ipDhcpModel.AddParameterReferenceRule(rackId.Id, (ushort)PropertyId.ActualStringValueId, ((CoreParameter)rackNumber).Id, (ushort)PropertyId.ActualStringValueId, RackNumberUpdater);
+            _ipDhcpModel.AddParameterReferenceRule(rackId.Id, (ushort)PropertyId.ActualStringValueId, rackIdentification.Id, (ushort)PropertyId.ActualStringValueId, RackIdUpdater);
+            _ipDhcpModel.AddParameterReferenceRule(rackId.Id, (ushort)PropertyId.ActualStringValueId, rackNumber.Id, (ushort)PropertyId.ActualStringValueId, RackNumberUpdater);
 
             var defaultNtpIpAddress1 = _ipDhcpModel.GetParameter(IpDhcpModel.Id.DefaultNTPIPAddress1);
             _ipDhcpModel.AddParameterReferenceRule(defaultNtpIpAddress1.Id, (ushort)PropertyId.ActualStringValueId, defaultNtpIpAddress1.Id, (ushort)PropertyId.ActualStringValueId, DefaultNtpIpAddressUpdater, _configurationController);
