@@ -261,7 +261,7 @@ namespace TORBEVEX.ConfigurationController
         {
             DeviceIdentInfo deviceIdentInfo = SettingFileAccess.SettingsReader.GetDeviceIdentityInfo();
 
-            var deviceScanInfo = new EtherNetIPDeviceScanInfo(
+            return new EtherNetIPDeviceScanInfo(
                 new EtherNetIPNodeAddress("0.0.0.0"),
                 deviceIdentInfo.VendorId,
                 deviceIdentInfo.DeviceType,
@@ -272,8 +272,6 @@ namespace TORBEVEX.ConfigurationController
             {
                 SerialNumber = deviceIdentInfo.SerialNumber
             };
-
-            return deviceScanInfo;
         }
     }
 }

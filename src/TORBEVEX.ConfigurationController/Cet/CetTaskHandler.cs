@@ -182,8 +182,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 		{
 			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
 			var taskGroups = task.GroupAccess.GetGroups();
-			var availableTasks =
-				taskGroups.Select(parameterGroup => new {parameterGroup, taskInfo = GetSpecificTask(parameterGroup.Id)})
+			return taskGroups.Select(parameterGroup => new {parameterGroup, taskInfo = GetSpecificTask(parameterGroup.Id)})
 					.Select(
 						@t =>
 							new ParameterGroup
@@ -208,8 +207,6 @@ namespace TORBEVEX.ConfigurationController.Cet
 									}
 								}
 							}).ToList();
-
-			return availableTasks;
 		}
 
 		public PlcTask GetCurrentTask()
@@ -353,7 +350,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 			// The parameters "IsCyclic", "Period" and "Watchdog" must be present and parse under
 			// the current culture's rules. A period above 65535 makes ushort.Parse throw an
 			// overflow.
-			var plcTask = new PlcTask
+			return new PlcTask
 			{
 				Name = taskGroup.value,
 				IsCyclic = bool.Parse(taskGroup.Parameter.FirstOrDefault(parameter => parameter.id == "IsCyclic").value),
@@ -361,8 +358,6 @@ namespace TORBEVEX.ConfigurationController.Cet
 				WatchDog = ushort.Parse(taskGroup.Parameter.FirstOrDefault(parameter => parameter.id == "Watchdog").value),
 				Holduptime = DefaultHoldupTime
 			};
-
-			return plcTask;
 		}
 
 		private void SetTaskParameterValue(IParameterGroup taskGroup, string parameterId, string value)
@@ -500,8 +495,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 
 		private IParameterGroup CreateTaskRootGroup()
 		{
-			var taskGroup = _ethernetIpModel.CreateGroup("GroupTask", new ResourceToken("GroupTask"));
-			return taskGroup;
+			return _ethernetIpModel.CreateGroup("GroupTask", new ResourceToken("GroupTask"));
 		}
 
 		private void CreateTaskMode(IParameterGroup parameterGroup, bool taskMode)

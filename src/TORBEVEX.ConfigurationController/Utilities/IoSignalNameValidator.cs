@@ -50,10 +50,8 @@ namespace TORBEVEX.ConfigurationController.Utilities
             var newVariableInfos = new System.Collections.Generic.List<VariableInfo>();
 
             
-            foreach (var pVariableInfo in sourceVariablePageInfo.Variables)
+            foreach (var variableInfo in sourceVariablePageInfo.Variables)
             {
-                var variableInfo = pVariableInfo;
-                
                 // Names that another variable already has are dropped before any correction is tried.
                 if (slaveDeviceModel.VariableEditorController.VariableNameExisted(variableInfo.Name, variableInfo.Id))
                 {

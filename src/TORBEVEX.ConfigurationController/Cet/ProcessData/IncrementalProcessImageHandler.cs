@@ -171,7 +171,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
 
         private List<ActionList> GetAddedActionList(IEnumerable<string> addedDeviceIds)
         {
-            var actionLists = addedDeviceIds.Select(addedDeviceId => new ActionList
+            return addedDeviceIds.Select(addedDeviceId => new ActionList
             {
                 objectId = addedDeviceId,
                 Action = new List<Action>
@@ -182,8 +182,6 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
                     }
                 }
             }).ToList();
-
-            return actionLists;
         }
 
         private void GetDeletedActionList(List<ActionList> actionLists, IEnumerable<string> deletedDeviceIds)

@@ -45,7 +45,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
         {
             DtmInformation dtmInformation = _configurationController.DtmInformationHandler.GetDtmInfo();
 
-            TORBEVEX.GeneratedDataModel.CetProcessData.ProcessData processData = new TORBEVEX.GeneratedDataModel.CetProcessData.ProcessData
+            return new TORBEVEX.GeneratedDataModel.CetProcessData.ProcessData
             {
                 schemaVersion = decimal.One,
                 TopologyInformation = new TopologyInformation
@@ -60,8 +60,6 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
                     }
                 }
             };
-
-            return processData;
         }
 
         private List<Connection> GetConnections()
@@ -116,7 +114,7 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
 
         private GeneratedAssembly GetAssemblyInfo(FxmAssembly fxmAssembly)
         {
-            GeneratedAssembly generatedAssembly = new GeneratedAssembly
+            return new GeneratedAssembly
             {
                 channelType = fxmAssembly.IsInputAssembly
                     ? AssemblyChannelType.INPUT
@@ -124,8 +122,6 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
                 channelReference = fxmAssembly.CorrespondingChannelId,
                 assemblySignature = fxmAssembly.Signature.ToString(CultureInfo.InvariantCulture)
             };
-
-            return generatedAssembly;
         }
 
         //Parse and get IO's only for the first connection as CXM doesn't support multiple connection
