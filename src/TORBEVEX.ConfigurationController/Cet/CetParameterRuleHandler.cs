@@ -20,7 +20,7 @@ namespace TORBEVEX.ConfigurationController.Cet
     public class CetParameterRuleHandler
     {
         private readonly ConfigurationController _configurationController;
-        private readonly EthernetIoModel _ethernetIpModel;
+        private readonly EthernetIoModel _ethernetIoModel;
         private readonly IUiUpdateService _uiUpdateService;
 
         private readonly IDtmNotification _dtmNotification;
@@ -32,7 +32,7 @@ namespace TORBEVEX.ConfigurationController.Cet
             _dtmNotification = dtmNotification;
             // The Ethernet I/O model is captured once here, so every rule added later targets this
             // instance.
-            _ethernetIpModel = configurationController.ConfigurationModel.EipNetworkSettings.GetEthernetIoModel();
+            _ethernetIoModel = configurationController.ConfigurationModel.EipNetworkSettings.GetEthernetIoModel();
         }
         
         /// <summary>
@@ -41,14 +41,14 @@ namespace TORBEVEX.ConfigurationController.Cet
         /// </summary>
         public void InitializeParameterRules()
         {
-            var plcProfileParameter = _ethernetIpModel.GetParameter("ParameterProfile");
-            var taskSelectParameter = _ethernetIpModel.GetParameter("ParameterTask");
+            var plcProfileParameter = _ethernetIoModel.GetParameter("ParameterProfile");
+            var taskSelectParameter = _ethernetIoModel.GetParameter("ParameterTask");
             
             // Changing the profile can reset the selected task; see SelectedTaskUpdater.
-            _ethernetIpModel.AddParameterReferenceRule(plcProfileParameter.Id, (ushort)ParameterPropertyId.Value, taskSelectParameter.Id, (ushort)ParameterPropertyId.Value, SelectedTaskUpdater);
-            _ethernetIpModel.AddParameterReferenceRule(taskSelectParameter.Id, (ushort)ParameterPropertyId.Value, taskSelectParameter.Id, (ushort)ParameterPropertyId.SelectedValueText, SelectedTaskChangedUpdater);
+            _ethernetIoModel.AddParameterReferenceRule(plcProfileParameter.Id, (ushort)ParameterPropertyId.Value, taskSelectParameter.Id, (ushort)ParameterPropertyId.Value, SelectedTaskUpdater);
+            _ethernetIoModel.AddParameterReferenceRule(taskSelectParameter.Id, (ushort)ParameterPropertyId.Value, taskSelectParameter.Id, (ushort)ParameterPropertyId.SelectedValueText, SelectedTaskChangedUpdater);
 
-            var taskGroup = _ethernetIpModel.GetGroup("GroupTask");
+            var taskGroup = _ethernetIoModel.GetGroup("GroupTask");
             // Every task subgroup gets its own set of RPI and hold-up rules, keyed by the subgroup
             // id.
             foreach (var taskSubGroup in taskGroup.GroupAccess.GetGroups(GetGroupOptions.All))
@@ -56,8 +56,8 @@ namespace TORBEVEX.ConfigurationController.Cet
                 AddSubGroupRules(taskSubGroup, plcProfileParameter);
             }
             
-            _ethernetIpModel.Initialize();
-            _ethernetIpModel.EnableRules(EnableRulesFlags.EnableParameterReferenceRules | EnableRulesFlags.EnableGroupBusyReferenceRules);
+            _ethernetIoModel.Initialize();
+            _ethernetIoModel.EnableRules(EnableRulesFlags.EnableParameterReferenceRules | EnableRulesFlags.EnableGroupBusyReferenceRules);
         }
 
         /// <summary>
@@ -65,8 +65,8 @@ namespace TORBEVEX.ConfigurationController.Cet
         /// </summary>
         public void AddPersistenceTaskRules()
         {
-            var plcProfileParameter = _ethernetIpModel.GetParameter("ParameterProfile");
-            var taskGroup = _ethernetIpModel.GetGroup("GroupTask");
+            var plcProfileParameter = _ethernetIoModel.GetParameter("ParameterProfile");
+            var taskGroup = _ethernetIoModel.GetGroup("GroupTask");
             foreach (var taskSubGroup in taskGroup.GroupAccess.GetGroups(GetGroupOptions.All).Where((subTaskGroup) => (subTaskGroup.Id != PlcTaskType.PersistenceTask.ToString())))
             {
                 AddSubGroupRules(taskSubGroup, plcProfileParameter);
@@ -81,8 +81,8 @@ namespace TORBEVEX.ConfigurationController.Cet
         {
             try
             {
-                var plcProfileParameter = _ethernetIpModel.GetParameter("ParameterProfile");
-                var taskGroup = _ethernetIpModel.GetGroup("GroupTask");
+                var plcProfileParameter = _ethernetIoModel.GetParameter("ParameterProfile");
+                var taskGroup = _ethernetIoModel.GetGroup("GroupTask");
 
                 var taskSubGroup = taskGroup.GroupAccess.GetGroup(taskName);
                 AddSubGroupRules(taskSubGroup, plcProfileParameter);
@@ -102,9 +102,9 @@ namespace TORBEVEX.ConfigurationController.Cet
         {
             try
             {
-                _ethernetIpModel.RemoveReferenceRulesByTargetParameter("ParameterHoldUpTime" + taskName);
-                _ethernetIpModel.RemoveReferenceRulesByTargetParameter("ParameterRpiT2O" + taskName);
-                _ethernetIpModel.RemoveReferenceRulesByTargetParameter("ParameterRpiO2T" + taskName);
+                _ethernetIoModel.RemoveReferenceRulesByTargetParameter("ParameterHoldUpTime" + taskName);
+                _ethernetIoModel.RemoveReferenceRulesByTargetParameter("ParameterRpiT2O" + taskName);
+                _ethernetIoModel.RemoveReferenceRulesByTargetParameter("ParameterRpiO2T" + taskName);
             }
             catch (Exception ex)
             {
@@ -129,21 +129,21 @@ namespace TORBEVEX.ConfigurationController.Cet
 
             // Each RPI rule passes the opposite-direction RPI parameter as state, because each
             // calculation needs the other direction's current value.
-            _ethernetIpModel.AddParameterReferenceRule(currentProfile.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
-            _ethernetIpModel.AddParameterReferenceRule(periodParameter.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
-            _ethernetIpModel.AddParameterReferenceRule(watchdogParameter.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
-            _ethernetIpModel.AddParameterReferenceRule(cyclicParameter.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
+            _ethernetIoModel.AddParameterReferenceRule(currentProfile.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
+            _ethernetIoModel.AddParameterReferenceRule(periodParameter.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
+            _ethernetIoModel.AddParameterReferenceRule(watchdogParameter.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
+            _ethernetIoModel.AddParameterReferenceRule(cyclicParameter.Id, (ushort)ParameterPropertyId.Value, rpiT2OParameter.Id, (ushort)ParameterPropertyId.Value, RpiT2OParaUpdater, rpiO2TParameter);
             
-            _ethernetIpModel.AddParameterReferenceRule(currentProfile.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
-            _ethernetIpModel.AddParameterReferenceRule(periodParameter.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
-            _ethernetIpModel.AddParameterReferenceRule(watchdogParameter.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
-            _ethernetIpModel.AddParameterReferenceRule(cyclicParameter.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
+            _ethernetIoModel.AddParameterReferenceRule(currentProfile.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
+            _ethernetIoModel.AddParameterReferenceRule(periodParameter.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
+            _ethernetIoModel.AddParameterReferenceRule(watchdogParameter.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
+            _ethernetIoModel.AddParameterReferenceRule(cyclicParameter.Id, (ushort)ParameterPropertyId.Value, rpiO2TParameter.Id, (ushort)ParameterPropertyId.Value, RpiO2TParaUpdater, rpiT2OParameter);
 
             // Hold-up time depends only on the watchdog, but period and cyclic changes also
             // trigger the recalculation.
-            _ethernetIpModel.AddParameterReferenceRule(periodParameter.Id, (ushort)ParameterPropertyId.Value, holdupTimeParameter.Id, (ushort)ParameterPropertyId.Value, HoldUpTimeUpdater);
-            _ethernetIpModel.AddParameterReferenceRule(watchdogParameter.Id, (ushort)ParameterPropertyId.Value, holdupTimeParameter.Id, (ushort)ParameterPropertyId.Value, HoldUpTimeUpdater);
-            _ethernetIpModel.AddParameterReferenceRule(cyclicParameter.Id, (ushort)ParameterPropertyId.Value, holdupTimeParameter.Id, (ushort)ParameterPropertyId.Value, HoldUpTimeUpdater);
+            _ethernetIoModel.AddParameterReferenceRule(periodParameter.Id, (ushort)ParameterPropertyId.Value, holdupTimeParameter.Id, (ushort)ParameterPropertyId.Value, HoldUpTimeUpdater);
+            _ethernetIoModel.AddParameterReferenceRule(watchdogParameter.Id, (ushort)ParameterPropertyId.Value, holdupTimeParameter.Id, (ushort)ParameterPropertyId.Value, HoldUpTimeUpdater);
+            _ethernetIoModel.AddParameterReferenceRule(cyclicParameter.Id, (ushort)ParameterPropertyId.Value, holdupTimeParameter.Id, (ushort)ParameterPropertyId.Value, HoldUpTimeUpdater);
         }
         
         /// <summary>

@@ -19,7 +19,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 	{
 		private const ushort DefaultHoldupTime = 4999;
 
-		private readonly EthernetIoModel _ethernetIpModel;
+		private readonly EthernetIoModel _ethernetIoModel;
 		private readonly List<string> _newAddedTasks;
 		private readonly List<string> _deletedTasks;
 
@@ -32,7 +32,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 			_newAddedTasks = new List<string>();
 			_deletedTasks = new List<string>();
 
-			_ethernetIpModel = parameterModel.EipNetworkSettings.GetEthernetIoModel();
+			_ethernetIoModel = parameterModel.EipNetworkSettings.GetEthernetIoModel();
 		}
 
 		public void InitializeTask()
@@ -52,7 +52,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 
 			CreateTask(defaultTask, rootGroup);
 
-			_ethernetIpModel.CommitChanges();
+			_ethernetIoModel.CommitChanges();
 
 			CreateOrUpdateCurrentTaskParameter(PlcTaskType.PlcTask.ToString());
 			CreateStartingModeParameter();
@@ -63,21 +63,21 @@ namespace TORBEVEX.ConfigurationController.Cet
 			// Only ParameterTask is read from the working copy; the rest use GetActualParameter. A
 			// parameter that cannot be found counts as unchanged.
 			var taskParameter =
-				_ethernetIpModel.GetWorkingCopy()
+				_ethernetIoModel.GetWorkingCopy()
 					.ParameterAccess.GetParameter("ParameterTask") as EnumerationOfflineParameter;
 			var startingModeParameter =
-				_ethernetIpModel.GetActualParameter("StartingMode") as
+				_ethernetIoModel.GetActualParameter("StartingMode") as
 					EnumerationOfflineParameter;
 			var periodParameter =
-				_ethernetIpModel.GetActualParameter("Period") as IntOfflineParameter;
+				_ethernetIoModel.GetActualParameter("Period") as IntOfflineParameter;
 			var watchDogParameter =
-				_ethernetIpModel.GetActualParameter("Watchdog") as IntOfflineParameter;
+				_ethernetIoModel.GetActualParameter("Watchdog") as IntOfflineParameter;
 			var holduptimeParameter =
-				_ethernetIpModel.GetActualParameter("ParameterHoldUpTime") as IntOfflineParameter;
+				_ethernetIoModel.GetActualParameter("ParameterHoldUpTime") as IntOfflineParameter;
 			var isCyclicParameter =
-				_ethernetIpModel.GetActualParameter("IsCyclic") as BoolOfflineParameter;
-			var rpiT2O = _ethernetIpModel.GetActualParameter("ParameterRpiT2O") as IntOfflineParameter;
-			var rpiO2T = _ethernetIpModel.GetActualParameter("ParameterRpiO2T") as IntOfflineParameter;
+				_ethernetIoModel.GetActualParameter("IsCyclic") as BoolOfflineParameter;
+			var rpiT2O = _ethernetIoModel.GetActualParameter("ParameterRpiT2O") as IntOfflineParameter;
+			var rpiO2T = _ethernetIoModel.GetActualParameter("ParameterRpiO2T") as IntOfflineParameter;
 
 			return taskParameter != null && taskParameter.IsDirty ||
 			       startingModeParameter != null && startingModeParameter.IsDirty ||
@@ -96,7 +96,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 		public void UpdateCurrentSelectedTaskForPersistence()
 		{
 			UpdateCurrentTask();
-			_ethernetIpModel.CommitChanges();
+			_ethernetIoModel.CommitChanges();
 		}
 
 		public void SetAvailableTasks(List<ParameterGroup> taskGroups)
@@ -108,8 +108,8 @@ namespace TORBEVEX.ConfigurationController.Cet
 				return;
 			}
 
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
-			var existedTaskGroups = task.GroupAccess.GetGroups();
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			var existedTaskGroups = taskRootGroup.GroupAccess.GetGroups();
 			var existedTasks =
 				existedTaskGroups.Select(existedTaskGroup => existedTaskGroup.Id).ToList();
 			var updatedTasks = taskGroups.Select(taskGroup => taskGroup.value).ToList();
@@ -129,7 +129,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 				}
 				select plcTask)
 			{
-				UpdateSpecificTask(plcTask, task);
+				UpdateSpecificTask(plcTask, taskRootGroup);
 			}
 
 			var newAddedTasks = updatedTasks.Except(interSectTasks).ToList();
@@ -165,10 +165,10 @@ namespace TORBEVEX.ConfigurationController.Cet
 				return;
 			}
 
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
-			if (task != null)
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			if (taskRootGroup != null)
 			{
-				var taskGroups = task.GroupAccess.GetGroups();
+				var taskGroups = taskRootGroup.GroupAccess.GetGroups();
 				var taskIds = taskGroups.Select(taskGroup => taskGroup.Id).ToList();
 				// If the selected task no longer exists, selection falls back to the default task,
 				// which keeps the name lookup in CreateOrUpdateCurrentTaskParameter from finding
@@ -180,8 +180,8 @@ namespace TORBEVEX.ConfigurationController.Cet
 
 		public List<ParameterGroup> GetAvailableTasks()
 		{
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
-			var taskGroups = task.GroupAccess.GetGroups();
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			var taskGroups = taskRootGroup.GroupAccess.GetGroups();
 			return taskGroups.Select(parameterGroup => new {parameterGroup, taskInfo = GetSpecificTask(parameterGroup.Id)})
 					.Select(
 						@t =>
@@ -215,7 +215,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 			{
 				var currentTask = new PlcTask();
 
-				var taskParameter = _ethernetIpModel.GetActualParameter("ParameterTask") as EnumerationOfflineParameter;
+				var taskParameter = _ethernetIoModel.GetActualParameter("ParameterTask") as EnumerationOfflineParameter;
 				if (taskParameter != null)
 				{
 					// The enumeration entry's caption text becomes the task name; entries are
@@ -223,7 +223,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 					currentTask.Name = taskParameter.SelectedEntry.Caption.ConstantValue;
 				}
 
-				var startingModeParameter = _ethernetIpModel.GetActualParameter("StartingMode") as EnumerationOfflineParameter;
+				var startingModeParameter = _ethernetIoModel.GetActualParameter("StartingMode") as EnumerationOfflineParameter;
 				if (startingModeParameter != null)
 				{
 					// StartingMode entry 0 gives false and entry 1 gives true. An IsCyclic
@@ -232,7 +232,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 					currentTask.IsCyclic = Convert.ToBoolean(startingModeParameter.SelectedEntry.Value);
 				}
 
-				var periodParameter = _ethernetIpModel.GetActualParameter("Period") as IntOfflineParameter;
+				var periodParameter = _ethernetIoModel.GetActualParameter("Period") as IntOfflineParameter;
 				if (periodParameter != null)
 				{
 					// The int value is cast to ushort and wraps outside 0..65535, e.g. 70000
@@ -240,25 +240,25 @@ namespace TORBEVEX.ConfigurationController.Cet
 					currentTask.Period = (ushort)periodParameter.Value;
 				}
 
-				var watchDogParameter = _ethernetIpModel.GetActualParameter("Watchdog") as IntOfflineParameter;
+				var watchDogParameter = _ethernetIoModel.GetActualParameter("Watchdog") as IntOfflineParameter;
 				if (watchDogParameter != null)
 				{
 					currentTask.WatchDog = (ushort)watchDogParameter.Value;
 				}
 
-				var holdupTimeParameter = _ethernetIpModel.GetActualParameter("ParameterHoldUpTime") as IntOfflineParameter;
+				var holdupTimeParameter = _ethernetIoModel.GetActualParameter("ParameterHoldUpTime") as IntOfflineParameter;
 				if (holdupTimeParameter != null)
 				{
 					currentTask.Holduptime = (ushort)holdupTimeParameter.Value;
 				}
 
-				var isCyclicParameter = _ethernetIpModel.GetActualParameter("IsCyclic") as BoolOfflineParameter;
+				var isCyclicParameter = _ethernetIoModel.GetActualParameter("IsCyclic") as BoolOfflineParameter;
 				if (isCyclicParameter != null)
 				{
 					currentTask.IsCyclic = isCyclicParameter.Value;
 				}
 
-				var rpiT2O = _ethernetIpModel.GetActualParameter("ParameterRpiT2O") as IntOfflineParameter;
+				var rpiT2O = _ethernetIoModel.GetActualParameter("ParameterRpiT2O") as IntOfflineParameter;
 				if (rpiT2O != null)
 				{
 					currentTask.RpiT2O = new Rpi
@@ -271,7 +271,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 					};
 				}
 
-				var rpiO2T = _ethernetIpModel.GetActualParameter("ParameterRpiO2T") as IntOfflineParameter;
+				var rpiO2T = _ethernetIoModel.GetActualParameter("ParameterRpiO2T") as IntOfflineParameter;
 				if (rpiO2T != null)
 				{
 					currentTask.RpiO2T = new Rpi
@@ -312,27 +312,27 @@ namespace TORBEVEX.ConfigurationController.Cet
 
 		public void DeleteTask(string taskName)
 		{
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
-			DeleteSpecificTask(taskName, task);
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			DeleteSpecificTask(taskName, taskRootGroup);
 		}
 
 		public void CreateTask(ParameterGroup taskGroup)
 		{
 			_newAddedTasks.Add(taskGroup.value);
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
 			var plcTask = GetPlcTaskFromTaskGroup(taskGroup);
 
-			CreateTask(plcTask, task);
+			CreateTask(plcTask, taskRootGroup);
 		}
 
 		public void UpdateTask(ParameterGroup updatedTaskGroup)
 		{
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
 
 			var updatedPlcTask = GetPlcTaskFromTaskGroup(updatedTaskGroup);
 			var taskName = updatedPlcTask.Name;
 
-			var currentParameterGroup = task.GroupAccess.GetGroup(taskName);
+			var currentParameterGroup = taskRootGroup.GroupAccess.GetGroup(taskName);
 
 			// An unknown task name is created instead, which also adds it to NewAddedTasks.
 			if (currentParameterGroup == null)
@@ -341,7 +341,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 			}
 			else
 			{
-				UpdateSpecificTask(updatedPlcTask, task);
+				UpdateSpecificTask(updatedPlcTask, taskRootGroup);
 			}
 		}
 
@@ -368,7 +368,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 
 		private void DeleteSpecificTask(string taskName, IParameterGroup taskRootGroup)
 		{
-			_ethernetIpModel.EnableRules(EnableRulesFlags.Disable);
+			_ethernetIoModel.EnableRules(EnableRulesFlags.Disable);
 			var task = taskRootGroup.GroupAccess.GetGroup(taskName);
 			foreach (var parameterId in task.ParameterIds)
 			{
@@ -380,8 +380,8 @@ namespace TORBEVEX.ConfigurationController.Cet
 
 			// The group is removed by name from the working copy, not through taskRootGroup, so
 			// the task name must be unique across the working copy's groups.
-			_ethernetIpModel.GetWorkingCopy().GroupAccess.RemoveGroup(taskName);
-			_ethernetIpModel.EnableRules(EnableRulesFlags.Enable);
+			_ethernetIoModel.GetWorkingCopy().GroupAccess.RemoveGroup(taskName);
+			_ethernetIoModel.EnableRules(EnableRulesFlags.Enable);
 		}
 
 		private void UpdateSpecificTask(PlcTask plcTask, IParameterGroup taskRootGroup)
@@ -405,8 +405,8 @@ namespace TORBEVEX.ConfigurationController.Cet
 			// Rules are off while the group and its parameters are built, so no rule sees a task
 			// with only some of its parameters. Each parameter id carries the task name as a
 			// suffix, e.g. "PeriodPlcTask".
-			_ethernetIpModel.EnableRules(EnableRulesFlags.Disable);
-			var taskGroup = _ethernetIpModel.GetWorkingCopy().GroupAccess.CreateGroup(rootTaskGroup.Id, plcTask.Name);
+			_ethernetIoModel.EnableRules(EnableRulesFlags.Disable);
+			var taskGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.CreateGroup(rootTaskGroup.Id, plcTask.Name);
 			taskGroup.Label = string.IsNullOrEmpty(plcTask.Name) ? new ResourceToken(string.Empty) : new ResourceToken(plcTask.Name);
 			CreateTaskMode(taskGroup, plcTask.IsCyclic);
 			CreatePeriodTime(taskGroup, plcTask.Period);
@@ -414,14 +414,14 @@ namespace TORBEVEX.ConfigurationController.Cet
 			CreateRpiT2OParameter(taskGroup);
 			CreateRpiO2TParameter(taskGroup);
 			CreateHoldupTime(taskGroup, plcTask.Holduptime);
-			_ethernetIpModel.EnableRules(EnableRulesFlags.Enable);
+			_ethernetIoModel.EnableRules(EnableRulesFlags.Enable);
 		}
 
 		private PlcTask GetSpecificTask(string taskName)
 		{
 			var plcTask = new PlcTask { Name = taskName };
 
-			var taskGroup = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup(taskName);
+			var taskGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup(taskName);
 
 			// Lookups use the same suffixed ids that CreateTask gives; a missing parameter leaves
 			// that field at its default.
@@ -451,13 +451,13 @@ namespace TORBEVEX.ConfigurationController.Cet
 		private void CreateOrUpdateCurrentTaskParameter(string selectedTaskName)
 		{
 			var entries = new List<EnumerationEntry>();
-			var task = _ethernetIpModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
-			if (task != null)
+			var taskRootGroup = _ethernetIoModel.GetWorkingCopy().GroupAccess.GetGroup("GroupTask");
+			if (taskRootGroup != null)
 			{
 				// Entry values are 0..n-1 in GetGroups order, and the Tag holds the group id used
 				// to match selectedTaskName.
 				var i = 0;
-				foreach (var taskGroup in task.GroupAccess.GetGroups())
+				foreach (var taskGroup in taskRootGroup.GroupAccess.GetGroups())
 				{
 					var entry = new EnumerationEntry(i, taskGroup.Label) { Tag = taskGroup.Id };
 
@@ -466,12 +466,12 @@ namespace TORBEVEX.ConfigurationController.Cet
 				}
 			}
 
-			var taskParameter = _ethernetIpModel.GetWorkingCopy().ParameterAccess.GetParameter("ParameterTask") as EnumerationOfflineParameter;
+			var taskParameter = _ethernetIoModel.GetWorkingCopy().ParameterAccess.GetParameter("ParameterTask") as EnumerationOfflineParameter;
 
 			if (taskParameter == null)
 			{
 				// On first creation the first task is selected, whatever selectedTaskName is.
-				_ethernetIpModel.AddEnumParameter("ParameterTask", new ResourceToken("", "CONFIG_ETHERNET_IO_TASK"), entries, entries.Count > 0 ? entries[0] : null, new ResourceToken("", "UNIT_EMPTY"), true);
+				_ethernetIoModel.AddEnumParameter("ParameterTask", new ResourceToken("", "CONFIG_ETHERNET_IO_TASK"), entries, entries.Count > 0 ? entries[0] : null, new ResourceToken("", "UNIT_EMPTY"), true);
 			}
 			else
 			{
@@ -490,12 +490,12 @@ namespace TORBEVEX.ConfigurationController.Cet
 			var acyclicEntry = new EnumerationEntry(1, new ResourceToken("", "CONFIG_TASK_MANUAL"));
 			entries.Add(cyclicEntry);
 			entries.Add(acyclicEntry);
-			_ethernetIpModel.AddEnumParameter("StartingMode", new ResourceToken("", "CONFIG_TASK_STARTING_MODE"), entries, cyclicEntry, new ResourceToken(string.Empty), true);
+			_ethernetIoModel.AddEnumParameter("StartingMode", new ResourceToken("", "CONFIG_TASK_STARTING_MODE"), entries, cyclicEntry, new ResourceToken(string.Empty), true);
 		}
 
 		private IParameterGroup CreateTaskRootGroup()
 		{
-			return _ethernetIpModel.CreateGroup("GroupTask", new ResourceToken("GroupTask"));
+			return _ethernetIoModel.CreateGroup("GroupTask", new ResourceToken("GroupTask"));
 		}
 
 		private void CreateTaskMode(IParameterGroup parameterGroup, bool taskMode)

@@ -660,10 +660,10 @@ namespace TORBEVEX.ConfigurationController.Cet
         private List<GeneratedDataModel.CetDtmInformation.Parameter> GetCetControlParameters(sbyte buildType, String groupId)
         {
             List<GeneratedDataModel.CetDtmInformation.Parameter> cetControlParameters = new List<GeneratedDataModel.CetDtmInformation.Parameter>();
-            var ethernetParametersGroup = _ipDhcpModel.GetWorkingCopy().GroupAccess.GetGroup(groupId);
+            var group = _ipDhcpModel.GetWorkingCopy().GroupAccess.GetGroup(groupId);
 
             Boolean dirtyParameterExist = false;
-            foreach (var parameter in ethernetParametersGroup.ParameterAccess.AllParameters)
+            foreach (var parameter in group.ParameterAccess.AllParameters)
             {
                 if (parameter.IsDirty)
                 {
