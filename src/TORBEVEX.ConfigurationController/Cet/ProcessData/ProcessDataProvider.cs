@@ -412,16 +412,15 @@ namespace TORBEVEX.ConfigurationController.Cet.ProcessData
             {
                 var device = new Device();
 
-                string id = deviceId;
                 // FirstOrDefault returns null when no topology device matches, and the dev.IoModel
                 // access that follows would then throw.
-                SlaveDeviceModel dev = _configurationController.ConfigurationModel.TopologyConfiguration.SlaveDevices.FirstOrDefault(slaveDevice => slaveDevice.DeviceInfo.Id == id);
+                SlaveDeviceModel dev = _configurationController.ConfigurationModel.TopologyConfiguration.SlaveDevices.FirstOrDefault(slaveDevice => slaveDevice.DeviceInfo.Id == deviceId);
                var deviceTypeNameObj = ParameterProvider.Instance.GetValue(dev.IoModel.GetWorkingCopy().ParameterAccess,
                     "ParameterStructureName" + dev.IoModel.Id);
                var tagNameObj = ParameterProvider.Instance.GetValue(dev.IoModel.GetWorkingCopy().ParameterAccess,
                     "ParameterVariableName" + dev.IoModel.Id);
                 
-                device.id = id;
+                device.id = deviceId;
                 // Removes only the first "T_" occurrence, wherever it appears in the name; for
                 // example, "T_T_ABC" becomes "T_ABC".
                 Regex rgx = new Regex(Regex.Escape("T_"));
