@@ -165,8 +165,8 @@ namespace TORBEVEX.ConfigurationController.Cet
 
         /// <summary>
         /// Writes the XML only when the DebugProcessDataXmlFile setting is exactly "1". The file
-        /// name uses a 12-hour clock with no AM/PM, so for example 2 AM and 2 PM both give
-        /// ...0200.., and a second call within the same second overwrites the file.
+        /// name is the time to the second (24-hour clock), so a second call within the same second
+        /// overwrites the file.
         /// </summary>
         private void DebugProcessDataXmlFile( string configurationFile )
         {

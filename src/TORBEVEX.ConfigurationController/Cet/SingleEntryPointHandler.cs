@@ -363,7 +363,7 @@ namespace TORBEVEX.ConfigurationController.Cet
                 _ethernetIoModel.CommitChanges();
 
                 // Runs between the two EthernetIo commits, because the rule changes and default
-                // values applied there dirty that model again. The second commit at 334 saves
+                // values applied there dirty that model again. The second commit below saves
                 // those changes.
                 UpdateTaskRules();
 
