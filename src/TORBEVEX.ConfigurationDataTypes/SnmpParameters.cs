@@ -13,7 +13,7 @@ namespace TORBEVEX.ConfigurationDataTypes
 
         public string SysContact { get; set; }
 
-        public bool EnableSnmpManger { get; set; }
+        public bool EnableSnmpManager { get; set; }
 
         public string GetCommunityName { get; set; }
 

@@ -216,7 +216,7 @@ namespace TORBEVEX.PrmFileGenerator
             WriteIp(w, p.IpAddressManager2);
             WriteString(w, p.SysLocation);
             WriteString(w, p.SysContact);
-            w.Write(p.EnableSnmpManger);
+            w.Write(p.EnableSnmpManager);
             WriteString(w, p.GetCommunityName);
             WriteString(w, p.SetCommunityName);
             WriteString(w, p.TrapCommunityName);

@@ -96,7 +96,7 @@ namespace TORBEVEX.ConfigurationController.Cet
 
                 // Only a disabled Eip setting matters here: the build still goes ahead, and this
                 // step only decides whether the user is warned.
-                bool isEipEnabled = Convert.ToBoolean(securityModelHandler.GetParameterProperty("Eip", ViewModelContants.ParameterProperty.EditValue));
+                bool isEipEnabled = Convert.ToBoolean(securityModelHandler.GetParameterProperty("Eip", ViewModelConstants.ParameterProperty.EditValue));
                 if (isEipEnabled == false)
                 {
                     // A set incremental flag stops the warning once and is cleared, so the next

@@ -191,7 +191,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.Modification
             if (IsTaskParameterChanged())
             {
                 _isEthernetIoParameterChanged = true;
-                modificationType |= ModificationTypeEnum.PrmChange | ModificationTypeEnum.DtmParameter | ModificationTypeEnum.DtmParameterGloabal;
+                modificationType |= ModificationTypeEnum.PrmChange | ModificationTypeEnum.DtmParameter | ModificationTypeEnum.DtmParameterGlobal;
             }
 
 

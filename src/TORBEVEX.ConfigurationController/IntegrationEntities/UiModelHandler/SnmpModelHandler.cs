@@ -33,7 +33,7 @@ namespace TORBEVEX.ConfigurationController.IntegrationEntities.UiModelHandler
                 IpAddressManager2 = Convert.ToString(GetParameterValue("IpAddressManager2")),
                 SysLocation = Convert.ToString(GetParameterValue("Location")),
                 SysContact = Convert.ToString(GetParameterValue("Contact")),
-                EnableSnmpManger = Convert.ToUInt32(GetParameterValue("EnableSnmpManager")) == 1,
+                EnableSnmpManager = Convert.ToUInt32(GetParameterValue("EnableSnmpManager")) == 1,
                 GetCommunityName = Convert.ToString(GetParameterValue("CommunityGetNew")),
                 SetCommunityName = Convert.ToString(GetParameterValue("CommunitySetNew")),
                 TrapCommunityName = Convert.ToString(GetParameterValue("CommunityTrapNew")),

@@ -29,7 +29,7 @@ namespace TORBEVEX.ConfigurationModel.ParameterModel.ModificationManagementModel
         ConfigurationParameters = ConfigurationParameterChange,
         ConfigurationModification = ConfigurationParameterChange,
         DtmParameter = ConfigurationParameterChange,
-        DtmParameterGloabal = ConfigurationParameterChange,
+        DtmParameterGlobal = ConfigurationParameterChange,
         TASK_MODIFICATION = ConfigurationParameterChange,
         CET_TASK_MODIFICATION = ConfigurationParameterChange,
 

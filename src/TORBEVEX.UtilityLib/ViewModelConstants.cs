@@ -5,7 +5,7 @@ namespace TORBEVEX.UtilityLib
     /// <summary>
     /// Property ids of the parameter framework used by the configuration logic.
     /// </summary>
-    public static class ViewModelContants
+    public static class ViewModelConstants
     {
         public static class ParameterProperty
         {
